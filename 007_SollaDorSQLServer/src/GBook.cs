@@ -1,0 +1,114 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using SollaDor.Factory;
+using SollaDor.Config;
+using SollaDor.Profile;
+using SollaDor.Model;
+using SollaDor.Common;
+
+namespace SollaDor.SQLServer
+{
+    public class GBook:DbBase, IGBook
+    {
+        #region IGBook 成员
+
+        int IGBook.Edit(int id, int senderId, int receiverId, string content, int pid, int isPub)
+        {
+            SqlConnection cn = new SqlConnection(DBConfig.CnString);
+            cn.Open();
+            SqlTransaction trans = cn.BeginTransaction();
+            try
+            {
+                string sql = "insert into NT_gbook (SendID,RecID,ParentID,Content,PostTime,PostIP,IsLock,isPub)";
+                sql += " values (" + senderId + "," + receiverId + "," + pid + ",@Content,'" + System.DateTime.Now + "',@PostIP,0," + isPub + ");SELECT @@IDENTITY";
+                if (id > 0)
+                {
+                    sql = "update NT_gbook set SendID=" + senderId + ",RecID=" + receiverId + ",Content=@Content,PostTime='" + System.DateTime.Now + "',PostIP=@PostIP where ID=" + id;
+                }
+
+                SqlParameter content1 = new SqlParameter("@Content", SqlDbType.NVarChar, 200);
+                content1.Value = content;
+                SqlParameter postIP = new SqlParameter("@PostIP", Public.GetClientIP());
+                int returnValue = DbHelper.ExecuteNonQuery(trans, CommandType.Text, sql, content1, postIP);
+                if (returnValue > 0 && id == 0)
+                {
+                    // 如果是自已给自已留言,则不通知
+                    if (receiverId != senderId)
+                    {
+                        Notify(trans, EnumNotifyType.留言, senderId, receiverId, "给你留了言。", returnValue);
+                    }
+                }
+                trans.Commit();
+                return returnValue;
+            }
+            catch
+            {
+                trans.Rollback();
+                throw;
+            }
+            finally
+            {
+                if (cn.State == ConnectionState.Open) cn.Close();
+            }
+        }
+
+        int IGBook.Delete(int userId, int id)
+        {
+            SqlConnection cn = new SqlConnection(DBConfig.CnString);
+            cn.Open();
+            try
+            {
+                string sql = "select count(ID) from NT_gbook where ID=" + id + " and (SendID=" + userId + " or RecID=" + userId + ")";
+                int mAuth = (int)DbHelper.ExecuteScalar(cn, CommandType.Text, sql, null);
+                if (mAuth < 1)
+                {
+                    return -1;
+                }
+                sql = "delete from NT_gbook where ID=" + id;
+                sql += "delete from NT_gbook where ParentID=" + id;
+
+                return DbHelper.ExecuteNonQuery(cn, CommandType.Text, sql, null);
+            }
+            finally
+            {
+                if (cn.State == ConnectionState.Open) cn.Close();
+            }
+        }
+
+        bool IGBook.CheckAuthority(int guestId, int masterId)
+        {
+            SqlConnection cn = new SqlConnection(DBConfig.CnString);
+            cn.Open();
+            try
+            {
+                EnumPrivacy privacv = EnumPrivacy.仅限自已和好友;
+                string sql = "select PrivLeaveWord from NT_UserSetting where UserID="+masterId;
+                IDataReader dr = DbHelper.ExecuteReader(cn,CommandType.Text, sql, null);
+                if (dr.Read())
+                {
+                    if(!dr.IsDBNull(0))privacv= (EnumPrivacy)dr.GetInt32(0);
+                }
+                dr.Close();
+
+                return CheckPrivacy(cn, privacv, guestId, masterId);
+            }
+            finally
+            {
+                if (cn.State == ConnectionState.Open) cn.Close();
+            }
+        }
+
+        public IDataReader GetRepayBook(int UserID,int ParentID)
+        {
+            SqlParameter[] parm ={
+									 new SqlParameter("@UserID",SqlDbType.Int,4),
+									 new SqlParameter("@ParentID",SqlDbType.Int,4)
+                                };
+            parm[0].Value = UserID;
+            parm[1].Value = ParentID;
+            return DbHelper.ExecuteReader(CommandType.StoredProcedure, "SollaDor_GetRepayBook", parm);            
+        }
+        #endregion
+    }
+}

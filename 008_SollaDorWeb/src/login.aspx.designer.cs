@@ -1,0 +1,7 @@
+namespace SollaDor.Web
+{
+    public partial class login
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl ptitle;
+    }
+}
