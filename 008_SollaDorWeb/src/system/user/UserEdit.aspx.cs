@@ -74,16 +74,16 @@ namespace SollaDor.Web.system.user
             }
 			switch(dr.State)
 			{
-				case EnumUserState.Normal:
+				case EnumUserState.UnActive:
 					radState.SelectedValue="0";
 					break;
-				case EnumUserState.Review:
+				case EnumUserState.Lock:
 					radState.SelectedValue="1";
 					break;
-				case EnumUserState.Lock:
+				case EnumUserState.Review:
 					radState.SelectedValue="2";
 					break;
-				case EnumUserState.IOSValidate:
+				case EnumUserState.Normal:
 					radState.SelectedValue="5";
 					break;
 			}

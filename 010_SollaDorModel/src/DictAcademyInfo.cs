@@ -1,0 +1,7 @@
+namespace SollaDor.Model
+{
+    public class DictAcademyInfo
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SollaDor.Model
+{
+    public class DictSchoolInfo
+    {
+        public string SchoolName { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace SollaDor.Model
+{
+    public class FriendInfo
+    {
+    }
+}
