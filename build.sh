@@ -3,3 +3,4 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build SollaDor.sln -nologo -v q
+dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
