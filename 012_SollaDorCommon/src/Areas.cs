@@ -1,0 +1,6 @@
+namespace SollaDor.Common
+{
+    public class Areas
+    {
+    }
+}
