@@ -298,6 +298,12 @@ namespace SollaDor.Factory
             return (IUserInfo)Assembly.Load(path).CreateInstance(ClassName);
         }
 
+        public static IBUinfo CreateBUinfo()
+        {
+            string ClassName = path + ".BUinfo";
+            return (IBUinfo)Assembly.Load(path).CreateInstance(ClassName);
+        }
+
         /// <summary>
         /// This is the last factory method. Any new data class needs a matching interface and a
         /// method here that uses the same short name.

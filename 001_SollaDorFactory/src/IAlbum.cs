@@ -34,5 +34,7 @@ namespace SollaDor.Factory
         List<AlbumInfo> FriendAlbumList(int UserID);
         //获取群组相册列表
         List<AlbumInfo> GroupAlbumList(int GroupID);
+        //用户的相册,topnum条一页,page从1开始
+        List<AlbumInfo> getByUserID(int userID, int topnum, int page);
     }
 }

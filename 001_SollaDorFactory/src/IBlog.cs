@@ -109,6 +109,17 @@ namespace SollaDor.Factory
         /// <param name="lockSate">加锁，或解锁</param>
         /// <returns></returns>
         int ChangeLock(int userId, int blogId, bool lockSate);
-    
+
+        //日志列表(topnum为每页条数,page从1开始,blogType:-1所有,0个人,1团体)
+        List<BlogInfo> getAllByUserId(int UserID, int page);
+        List<BlogInfo> getAllByUserId(int UserID, int topnum, int page, int blogType);
+        List<BlogInfo> getBlogByUserId(int UserID, int topnum, int page);
+        BlogInfo getByTypeID(int BlogID, int userID);
+        int updateBlogReads(int BlogID);
+        int UserBlogCount(int userID, int blogtype);
+        List<BCommentInfo> getCommentById(int blogID, int Page);
+        List<BlogInfo> getAllByblogId(int topNum, int Page, int blogType);
+        List<BlogInfo> getBySome(int topnum, int page, string username, string title, string content, string posttime, string orderName, int blogtype);
+        int getBySomeCount(string username, string title, string content, string posttime, string orderName, int blogtype);
     }
 }

@@ -40,5 +40,9 @@ namespace SollaDor.Factory
         /// <param name="masterId">房主ID</param>
         /// <returns></returns>
         bool CheckAuthority(int guestId, int masterId);
+        //收到的留言(不含回复),topNum条一页,Page从1开始
+        System.Collections.Generic.List<SollaDor.Model.GBookInfo> getAllByUserID(int UserID, int topNum, int Page);
+        //被留言次数
+        int getCountByID(int userID);
     }
 }

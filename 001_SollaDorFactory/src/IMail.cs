@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using SollaDor.Model;
 namespace SollaDor.Factory
@@ -25,5 +26,7 @@ namespace SollaDor.Factory
         int InBoxCount(int UserID);
         //短信详细
         Mailinfo Info(int ID);
+        //会话中的全部短信(ID为首信编号)
+        List<Mailinfo> getAllByID(int ID);
     }
 }

@@ -58,6 +58,14 @@ namespace SollaDor.Factory
         int HeadCount(int PhotoID, int UserID);
         //群组相册列表
         List<PhotoInfo> GroupInfoList(int GroupID);
+        //用户上传的相册照片
+        List<PhotoInfo> InfoListD(int UserID);
+        //用户上传的相册照片数
+        int UserPhotoCount(int UserID);
+        //相册照片分页列表(AlbumID、UserID为0时不限,topNum为每页条数,title为描述关键字)
+        List<PhotoInfo> InfoList(int AlbumID, int UserID, int Page, int PhotoType, int topNum, string title);
+        //按上传者所在省(ProTypeID)、市(MtypeID)的照片分页列表,0为不限
+        List<PhotoInfo> getInfoList(int ProTypeID, int MtypeID, int Page, int PhotoType, int topNum, string title);
 
 
     }

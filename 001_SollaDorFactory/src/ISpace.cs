@@ -20,7 +20,7 @@ namespace SollaDor.Factory
         /// <summary>
         /// 列出星座
         /// </summary>
-        /// <param name="flag">1为升序,0为降序</param>
+        /// <param name="flag">0:星座,1:省份,2:行业</param>
         /// <returns></returns>
         DataTable getConstellation(int flag);
         /// <summary>
@@ -147,7 +147,7 @@ namespace SollaDor.Factory
         /// <returns></returns>
         IDataReader GetSpaceTemplate(int TID);
         /// <summary>
-        /// 模板加锁操作和解锁,0为锁定,1解锁
+        /// 模板加锁操作和解锁,1为锁定,0解锁,2删除
         /// </summary>
         /// <param name="ID">实例ID</param>
         /// <param name="num">加锁解锁表示</param>

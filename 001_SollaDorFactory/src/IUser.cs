@@ -245,7 +245,7 @@ namespace SollaDor.Factory
 		/// 删除用户
 		/// </summary>
 		/// <param name="UserID"></param>
-		/// <param name="flag">0代表删除为用户的信息1代表让用户退出登陆2代表删除用户的所有信息</param>
+		/// <param name="flag">0删除用户的所有信息,1设为推荐,2取消推荐</param>
 		/// <returns></returns>
 		int DelUser(int UserID, int flag);
 		#endregion

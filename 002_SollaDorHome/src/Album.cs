@@ -61,6 +61,11 @@ namespace SollaDor.Home
             return Effect;
         }
 
+        public int Del(int AlbumID, int UserID)
+        {
+            return dal.Del(AlbumID, UserID);
+        }
+
         public int Count(int AlbumID)
         {
             return dal.Count(AlbumID);

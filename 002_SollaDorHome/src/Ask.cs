@@ -54,7 +54,7 @@ namespace SollaDor.Home
         /// <returns></returns>
         public int askhfcount(int ParentID, int userid)
         {
-            return dal.askhfcount(ParentID, userid);
+            return dal.GetChildCount(userid, ParentID);
         }
 
 

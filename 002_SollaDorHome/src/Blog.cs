@@ -129,7 +129,7 @@ namespace SollaDor.Home
         /// <returns></returns>
         public BlogInfo getByBlogID(int BlogID)
         {
-            return dal.getByBlogID(BlogID);
+            return dal.GetBlog(BlogID, false);
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace SollaDor.Home
 
 
         //最近访问
-        public List<VisitInfo> Visit(int userId,int boundNum ,int topNum)
+        public List<VisitInfo>[] Visit(int userId,int boundNum ,int topNum)
         {
             return dal.Visit(userId, boundNum, topNum);
         }
@@ -137,7 +137,7 @@ namespace SollaDor.Home
         //添加访问足迹
         public int AddVisit(int userId, int GuestID)
         {
-            return dal.AddVisit(userId, GuestID);
+            return SollaDor.Factory.DataAccess.CreateSpace().InserVisit(userId, GuestID);
         }
     }
 }

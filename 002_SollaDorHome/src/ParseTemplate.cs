@@ -38,12 +38,15 @@ namespace SollaDor.Home
 
         #region 静态调用
         /// <summary>
-        /// Always returns null whatever name is given.
+        /// 读取 ~/template/inc/{tempname}.html 并解析其中的标签
         /// </summary>
         public static string replaceTemplate(string tempname)
         {
-           
-           return null;
+            string content = System.IO.File.ReadAllText(HttpContext.Current.Server.MapPath("~/template/inc/" + tempname + ".html"), Encoding.UTF8);
+            // 第二遍解析标签输出中留下的 {RootDir}
+            for (int i = 0; i < 2; i++)
+                content = System.Text.RegularExpressions.Regex.Replace(content, @"\{\w+\}", m => new ParseTemplate(m.Value).Result);
+            return content;
         }
 
         #endregion
@@ -231,7 +234,7 @@ namespace SollaDor.Home
                 // {RootDir} sits inside the output and is left for a later pass over the template.
                 // The random k keeps the browser from caching the image, and clicking it loads a
                 // new one.
-                string b = "<script type=\"text/javascript\" language=\"JavaScript\">var numkey = Math.random();numkey = Math.round(numkey*10000);document.write(\"<img src='{RootDir}/inc/code/image.aspx?k='+ numkey +'' width='70' onClick='this.src+=Math.random()' alt='图片看不清？点击重新得到验证码' style='cursor:pointer;' height='23' hspace='4' align='absmiddle' />\");</script>";
+                string b = "<script type=\"text/javascript\" language=\"JavaScript\">var numkey = Math.random();numkey = Math.round(numkey*10000);document.write(\"<img src='{RootDir}/Image.aspx?k='+ numkey +'' width='70' onClick='this.src+=Math.random()' alt='图片看不清？点击重新得到验证码' style='cursor:pointer;' height='23' hspace='4' align='absmiddle' />\");</script>";
                 a = a + "<div><input type=\"text\" name=\"TxtLogCode\" id=\"TxtLogCode\" class=\"f-text s30\" maxlength=\"6\" /> " + b + "</div>";
             }
             return a;

@@ -24,7 +24,7 @@ namespace SollaDor.Home
 
         public int getAlbumID(int photoID)
         {
-            return dal.getAlbumID(photoID);
+            return dal.Info(photoID).AlbumID;
 
         }
 
@@ -158,7 +158,7 @@ namespace SollaDor.Home
         /// <returns></returns>
         public List<SollaDor.Model.PhotoInfo>  InfoList(int AlbumID, int UserID, int Page)
         {
-            return dal.InfoList(AlbumID, UserID, Page);
+            return dal.InfoList(AlbumID, UserID);
         }
 
         /// <summary>

@@ -383,5 +383,27 @@ namespace SollaDor.SQLServer
             parameters[7].Value = Info.GroupID;
             return parameters;
         }
+            //用户的相册,topnum条一页,page从1开始
+        public List<AlbumInfo> getByUserID(int userID, int topnum, int page)
+        {
+            int rc, pc;
+            DataTable dt = DbHelper.ExecutePage("[AlbumID],[UserID],[Title],[Description],[ImagesCount],[CreateTime],[Privacy],[GroupID]", "[NT_Album] Where [UserID]=@UserID",
+                "AlbumID", "order by AlbumID desc", page, topnum, out rc, out pc, new SqlParameter[] { new SqlParameter("@UserID", SqlDbType.Int) { Value = userID } });
+            List<AlbumInfo> list = new List<AlbumInfo>();
+            foreach (DataRow r in dt.Rows)
+            {
+                AlbumInfo Info = new AlbumInfo();
+                Info.AlbumID = Convert.ToInt32(r["AlbumID"]);
+                Info.UserID = Convert.ToInt32(r["UserID"]);
+                Info.Title = r["Title"].ToString();
+                Info.Description = r["Description"].ToString();
+                Info.ImagesCount = Convert.ToInt32(r["ImagesCount"]);
+                Info.CreateTime = Convert.ToDateTime(r["CreateTime"]);
+                Info.Privacy = (EnumPrivacy)Convert.ToInt32(r["Privacy"]);
+                if (r["GroupID"] != DBNull.Value) Info.GroupID = Convert.ToInt32(r["GroupID"]);
+                list.Add(Info);
+            }
+            return list;
+        }
     }
 }

@@ -494,5 +494,119 @@ namespace SollaDor.SQLServer {
 			}
 		}
 		#endregion
+		#region 日志列表
+		private const string ListFields = "a.ID,a.UserID,a.Title,a.Content,a.PicPath,a.Privacy,a.PostTime,a.LastModTime,a.Comments,a.Reads,b.UserName,c.FilePath";
+		private const string ListTables = "NT_Blog a inner join NT_User b on a.UserID=b.UserID left join NT_Photo c on b.Portrait=c.PhotoID where a.IsLock=0";
+		private const int DefaultPageSize = 10;
+
+		//blogType: -1 all, 0 personal, 1 group; every NT_Blog post is personal
+		private static string TypeFilter(int blogType) {
+			return blogType == 1 ? " and 1=0" : "";
+		}
+
+		private static List<BlogInfo> BlogPage(string where, string order, int pageSize, int page, out int recordCount, params SqlParameter[] parms) {
+			int pageCount;
+			DataTable dt = DbHelper.ExecutePage(ListFields, ListTables + where, "a.ID", order, page, pageSize, out recordCount, out pageCount, parms);
+			List<BlogInfo> list = new List<BlogInfo>();
+			foreach (DataRow r in dt.Rows) {
+				BlogInfo info = new BlogInfo();
+				info.ID = Convert.ToInt32(r["ID"]);
+				info.UserID = Convert.ToInt32(r["UserID"]);
+				info.Title = r["Title"].ToString();
+				info.Content = r["Content"].ToString();
+				info.PicPath = r["PicPath"].ToString();
+				info.Privacy = (EnumPrivacy)Convert.ToInt32(r["Privacy"]);
+				info.PostTime = Convert.ToDateTime(r["PostTime"]);
+				if (r["LastModTime"] != DBNull.Value) info.LastModTime = Convert.ToDateTime(r["LastModTime"]);
+				info.Comments = Convert.ToInt32(r["Comments"]);
+				info.Reads = Convert.ToInt32(r["Reads"]);
+				info.UserName = r["UserName"].ToString();
+				info.UserPortrait = r["FilePath"].ToString();
+				list.Add(info);
+			}
+			return list;
+		}
+
+		public List<BlogInfo> getAllByUserId(int UserID, int page) {
+			return getAllByUserId(UserID, DefaultPageSize, page, -1);
+		}
+
+		public List<BlogInfo> getAllByUserId(int UserID, int topnum, int page, int blogType) {
+			int rc;
+			return BlogPage(" and a.UserID=@UserID" + TypeFilter(blogType), "order by a.ID desc", topnum, page, out rc, new SqlParameter("@UserID", SqlDbType.Int) { Value = UserID });
+		}
+
+		public List<BlogInfo> getBlogByUserId(int UserID, int topnum, int page) {
+			return getAllByUserId(UserID, topnum, page, 0);
+		}
+
+		//the post, when it belongs to userID
+		public BlogInfo getByTypeID(int BlogID, int userID) {
+			int rc;
+			List<BlogInfo> list = BlogPage(" and a.ID=@ID and a.UserID=@UserID", "order by a.ID", 1, 1, out rc,
+				new SqlParameter("@ID", SqlDbType.Int) { Value = BlogID }, new SqlParameter("@UserID", SqlDbType.Int) { Value = userID });
+			return list.Count > 0 ? list[0] : new BlogInfo();
+		}
+
+		public int updateBlogReads(int BlogID) {
+			return DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_Blog set Reads=Reads+1 where ID=@ID", new SqlParameter("@ID", SqlDbType.Int) { Value = BlogID });
+		}
+
+		public int UserBlogCount(int userID, int blogtype) {
+			return Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, "select count(ID) from NT_Blog a where a.IsLock=0 and a.UserID=@UserID" + TypeFilter(blogtype),
+				new SqlParameter("@UserID", SqlDbType.Int) { Value = userID }));
+		}
+
+		public List<BCommentInfo> getCommentById(int blogID, int Page) {
+			int rc, pc;
+			DataTable dt = DbHelper.ExecutePage("a.ID,a.BlogID,a.UserID,a.Content,a.PostTime,b.UserName,d.Name,c.FilePath",
+				"NT_BlogComment a inner join NT_User b on a.UserID=b.UserID left join NT_Photo c on b.Portrait=c.PhotoID left join NT_Dict_Area d on b.Province=d.ID where a.IsLock=0 and a.BlogID=@BlogID",
+				"a.ID", "order by a.ID", Page, DefaultPageSize, out rc, out pc, new SqlParameter[] { new SqlParameter("@BlogID", SqlDbType.Int) { Value = blogID } });
+			List<BCommentInfo> list = new List<BCommentInfo>();
+			foreach (DataRow r in dt.Rows) {
+				BCommentInfo info = new BCommentInfo();
+				info.ID = Convert.ToInt32(r["ID"]);
+				info.BlogID = Convert.ToInt32(r["BlogID"]);
+				info.UserID = Convert.ToInt32(r["UserID"]);
+				info.Content = r["Content"].ToString();
+				info.PostTime = Convert.ToDateTime(r["PostTime"]);
+				info.UserName = r["UserName"].ToString();
+				info.UserNetwork = r["Name"].ToString();
+				info.UserPortrait = r["FilePath"].ToString();
+				list.Add(info);
+			}
+			return list;
+		}
+
+		public List<BlogInfo> getAllByblogId(int topNum, int Page, int blogType) {
+			int rc;
+			return BlogPage(TypeFilter(blogType), "order by a.ID desc", topNum, Page, out rc);
+		}
+
+		//admin search; empty arguments are not filtered, orderName is PostTime, Reads or Comments (else newest first)
+		private static string SomeFilter(string username, string title, string content, string posttime, List<SqlParameter> parms) {
+			string where = "";
+			if (!string.IsNullOrEmpty(username)) { where += " and b.UserName like @UserName"; parms.Add(new SqlParameter("@UserName", SqlDbType.NVarChar, 50) { Value = "%" + username + "%" }); }
+			if (!string.IsNullOrEmpty(title)) { where += " and a.Title like @Title"; parms.Add(new SqlParameter("@Title", SqlDbType.NVarChar, 40) { Value = "%" + title + "%" }); }
+			if (!string.IsNullOrEmpty(content)) { where += " and a.Content like @Content"; parms.Add(new SqlParameter("@Content", SqlDbType.NVarChar, 4000) { Value = "%" + content + "%" }); }
+			DateTime day;
+			if (DateTime.TryParse(posttime, out day)) { where += " and a.PostTime>=@Day and a.PostTime<@Next"; parms.Add(new SqlParameter("@Day", SqlDbType.DateTime) { Value = day.Date }); parms.Add(new SqlParameter("@Next", SqlDbType.DateTime) { Value = day.Date.AddDays(1) }); }
+			return where;
+		}
+
+		public List<BlogInfo> getBySome(int topnum, int page, string username, string title, string content, string posttime, string orderName, int blogtype) {
+			List<SqlParameter> parms = new List<SqlParameter>();
+			string where = SomeFilter(username, title, content, posttime, parms) + TypeFilter(blogtype);
+			string order = orderName == "PostTime" || orderName == "Reads" || orderName == "Comments" ? "order by a." + orderName + " desc" : "order by a.ID desc";
+			int rc;
+			return BlogPage(where, order, topnum, page, out rc, parms.ToArray());
+		}
+
+		public int getBySomeCount(string username, string title, string content, string posttime, string orderName, int blogtype) {
+			List<SqlParameter> parms = new List<SqlParameter>();
+			string where = SomeFilter(username, title, content, posttime, parms) + TypeFilter(blogtype);
+			return Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, "select count(a.ID) from " + ListTables + where, parms.ToArray()));
+		}
+		#endregion
 	}
 }

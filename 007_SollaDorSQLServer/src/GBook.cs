@@ -110,5 +110,33 @@ namespace SollaDor.SQLServer
             return DbHelper.ExecuteReader(CommandType.StoredProcedure, "SollaDor_GetRepayBook", parm);            
         }
         #endregion
+            //收到的留言(不含回复),topNum条一页,Page从1开始
+        public System.Collections.Generic.List<GBookInfo> getAllByUserID(int UserID, int topNum, int Page)
+        {
+            int rc, pc;
+            DataTable dt = DbHelper.ExecutePage("a.ID,a.SendID,a.RecID,a.ParentID,a.Content,a.PostTime,a.isPub,b.UserName", "NT_Gbook a left join NT_User b on a.SendID=b.UserID where a.RecID=@UserID and a.ParentID=0 and a.IsLock=0",
+                "a.ID", "order by a.ID desc", Page, topNum, out rc, out pc, new SqlParameter[] { new SqlParameter("@UserID", SqlDbType.Int) { Value = UserID } });
+            System.Collections.Generic.List<GBookInfo> list = new System.Collections.Generic.List<GBookInfo>();
+            foreach (DataRow r in dt.Rows)
+            {
+                GBookInfo info = new GBookInfo();
+                info.ID = Convert.ToInt32(r["ID"]);
+                info.SendID = Convert.ToInt32(r["SendID"]);
+                info.RecID = Convert.ToInt32(r["RecID"]);
+                info.ParentID = Convert.ToInt32(r["ParentID"]);
+                info.Content = r["Content"].ToString();
+                info.PostTime = Convert.ToDateTime(r["PostTime"]);
+                info.isPub = Convert.ToInt32(r["isPub"]);
+                info.SendName = r["UserName"].ToString();
+                list.Add(info);
+            }
+            return list;
+        }
+
+        //被留言次数
+        public int getCountByID(int userID)
+        {
+            return Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, "select count(ID) from NT_Gbook where RecID=@UserID and ParentID=0 and IsLock=0", new SqlParameter("@UserID", SqlDbType.Int) { Value = userID }));
+        }
     }
 }

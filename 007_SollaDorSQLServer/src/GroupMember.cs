@@ -331,7 +331,7 @@ namespace SollaDor.SQLServer
 		{
 			// When no row matches, the default model is returned rather than null.
 			SollaDor.Model.GroupMemberInfo Model=new SollaDor.Model.GroupMemberInfo();
-			string str="Select [ID],[GroupID],[UserID],[JoinTime],[Grade] From [NT_UserGroup] Where [ID]="+ID;
+			string str="Select [ID],[GroupID],[UserID],[JoinTime],[Grade] From [NT_GroupMember] Where [ID]="+ID;
 			// The reader is closed only on the normal path.
 			System.Data.IDataReader dataReader=DbHelper.ExecuteReader(CommandType.Text,str);
 

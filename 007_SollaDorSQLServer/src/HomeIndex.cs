@@ -210,13 +210,13 @@ namespace SollaDor.SQLServer
         }
 
         //首页查找好友
-        public List<UserInfo>[] FindFriend(int userId,int Sex)
+        public List<Model.UserInfo>[] FindFriend(int userId,int Sex)
         {
             SqlConnection conn = new SqlConnection(DBConfig.CnString);
             conn.Open();
             try
             {
-                List<UserInfo>[] list = new List<UserInfo>[3];
+                List<Model.UserInfo>[] list = new List<Model.UserInfo>[3];
                 //根据city查找朋友
                 string SqlCommt = "select City from NT_User where UserID=" + userId;
                 object obj = DbHelper.ExecuteScalar(conn, CommandType.Text, SqlCommt, null);
@@ -227,7 +227,7 @@ namespace SollaDor.SQLServer
                 }
                 else
                 {
-                    list[0] = new List<UserInfo>();
+                    list[0] = new List<Model.UserInfo>();
                     parm = new SqlParameter[4];
                     parm[0] = new SqlParameter("@UserID", SqlDbType.Int, 4);
                     parm[0].Value = userId;
@@ -241,7 +241,7 @@ namespace SollaDor.SQLServer
                     IDataReader reader = DbHelper.ExecuteReader(conn, CommandType.StoredProcedure, "SollaDor_GetIndexFriendCity", parm);
                     while (reader.Read())
                     {
-                        UserInfo info = new UserInfo();
+                        Model.UserInfo info = new Model.UserInfo();
                         info.UserID = reader.GetInt32(0);
                         info.Username = reader.GetString(1);
                         if (!reader.IsDBNull(2))
@@ -253,7 +253,7 @@ namespace SollaDor.SQLServer
                     reader.Close();
                 }
                 //随机查找朋友
-                list[1] = new List<UserInfo>();
+                list[1] = new List<Model.UserInfo>();
                 parm = new SqlParameter[2];
                 parm[0] = new SqlParameter("@UserID", SqlDbType.Int, 4);
                 parm[0].Value = userId;
@@ -268,7 +268,7 @@ namespace SollaDor.SQLServer
                 IDataReader reader2 = DbHelper.ExecuteReader(conn, CommandType.StoredProcedure, "SollaDor_GetIndexFriendRam", parm);
                 while (reader2.Read())
                 {
-                    UserInfo info = new UserInfo();
+                    Model.UserInfo info = new Model.UserInfo();
                     info.UserID = reader2.GetInt32(0);
                     info.Username = reader2.GetString(1);
                     if (!reader2.IsDBNull(2))
@@ -279,7 +279,7 @@ namespace SollaDor.SQLServer
                 }
                 reader2.Close();
                 //推荐的好友
-                list[2] = new List<UserInfo>();
+                list[2] = new List<Model.UserInfo>();
                 // Recommended users need isRec=1, a non-zero State and an unlocked portrait photo
                 // (inner join); NEWID() gives a fresh random six on each call.
                 SqlCommt = "select top 6 a.UserID,a.UserName,b.FilePath from NT_User a inner join NT_Photo b on a.Portrait=b.PhotoID and b.IsLock=0 where a.isRec=1 and a.State!=0 and a.UserID!=" + userId + " order by newid()";
@@ -287,7 +287,7 @@ namespace SollaDor.SQLServer
                 reader2 = DbHelper.ExecuteReader(conn, CommandType.Text, SqlCommt, null);
                 while (reader2.Read())
                 {
-                    UserInfo info = new UserInfo();
+                    Model.UserInfo info = new Model.UserInfo();
                     info.UserID = reader2.GetInt32(0);
                     info.Username = reader2.GetString(1);
                     if (!reader2.IsDBNull(2))
@@ -311,14 +311,14 @@ namespace SollaDor.SQLServer
         /// <param name="Sex"></param>
         /// <param name="Num"></param>
         /// <returns></returns>
-        public List<UserInfo>[] FindNewReg(int userId, int Sex, int Num)
+        public List<Model.UserInfo>[] FindNewReg(int userId, int Sex, int Num)
         {
             SqlConnection conn = new SqlConnection(DBConfig.CnString);
             conn.Open();
             try
             {
-                List<UserInfo>[] list = new List<UserInfo>[1];
-                list[0] = new List<UserInfo>();
+                List<Model.UserInfo>[] list = new List<Model.UserInfo>[1];
+                list[0] = new List<Model.UserInfo>();
                 SqlParameter[] parm = new SqlParameter[3];
                 parm[0] = new SqlParameter("@UserID", SqlDbType.Int, 4);
                 parm[0].Value = userId;
@@ -329,7 +329,7 @@ namespace SollaDor.SQLServer
                 IDataReader reader = DbHelper.ExecuteReader(conn, CommandType.StoredProcedure, "SollaDor_GetIndexNewUserReg", parm);
                 while (reader.Read())
                 {
-                    UserInfo info = new UserInfo();
+                    Model.UserInfo info = new Model.UserInfo();
                     info.UserID = reader.GetInt32(0);
                     info.Username = reader.GetString(1);
                     if (!reader.IsDBNull(2))

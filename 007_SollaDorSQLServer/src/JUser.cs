@@ -166,11 +166,11 @@ namespace SollaDor.SQLServer
             parm[2].Value = Num;
             return DbHelper.ExecuteReader(CommandType.StoredProcedure, "SollaDor_BlogMore", parm);
         }
-        public UserInfo GetUserInfo(int UserID)
+        public Model.UserInfo GetUserInfo(int UserID)
         {
             // UserID is set before the read, so an unknown member still returns an object carrying
             // that ID with other fields at defaults.
-            UserInfo info = new UserInfo();
+            Model.UserInfo info = new Model.UserInfo();
             info.UserID = UserID;
             SqlParameter parm = new SqlParameter("@UserID", UserID);
             IDataReader reader = DbHelper.ExecuteReader(CommandType.StoredProcedure, "SollaDor_UserInfo", parm);

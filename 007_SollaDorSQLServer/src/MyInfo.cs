@@ -530,7 +530,7 @@ namespace SollaDor.SQLServer
                             if (ItemID == 3)
                             {
                                 //留言
-                                strSql = "select DISTINCT b.UserName from NT_gbook a inner join NT_User b on a.Sender=b.UserID where a.Receiver=@userid and a.IsLock=0 and a.PostTime<(getdate()-" + day + ")";
+                                strSql = "select DISTINCT b.UserName from NT_gbook a inner join NT_User b on a.SendID=b.UserID where a.RecID=@userid and a.IsLock=0 and a.PostTime<(getdate()-" + day + ")";
                                 strHtml += getEmailUser(conn, strSql, "个新留言，来自：", par);
                             }
                             if (ItemID == 4)

@@ -738,5 +738,83 @@ namespace SollaDor.SQLServer
             read.Dispose();
             return list;
         }
+            #region 照片列表(分页)
+        private static List<PhotoInfo> PhotoPage(string where, int page, int pageSize, List<SqlParameter> parms)
+        {
+            int rc, pc;
+            DataTable dt = DbHelper.ExecutePage("p.[PhotoID],p.[AlbumID],p.[Description],p.[Views],p.[FileSize],p.[State],p.[IsCover],p.[Comments],p.[PostTime],p.[PostIP],p.[IsLock],p.[PhotoType],p.[Width],p.[Height],p.[UploadUser],p.[FilePath]",
+                "[NT_Photo] p inner join [NT_User] u on p.[UploadUser]=u.[UserID] where p.IsLock=0" + where, "p.PhotoID", "order by p.[PhotoID] desc", page, pageSize, out rc, out pc, parms.ToArray());
+            List<PhotoInfo> list = new List<PhotoInfo>();
+            foreach (DataRow r in dt.Rows)
+            {
+                PhotoInfo info = new PhotoInfo();
+                info.PhotoID = Convert.ToInt32(r["PhotoID"]);
+                info.AlbumID = Convert.ToInt32(r["AlbumID"]);
+                info.Description = r["Description"].ToString();
+                info.Views = Convert.ToInt32(r["Views"]);
+                info.FileSize = Convert.ToInt32(r["FileSize"]);
+                info.State = Convert.ToInt32(r["State"]);
+                info.IsCover = Convert.ToBoolean(r["IsCover"]);
+                info.Comments = Convert.ToInt32(r["Comments"]);
+                info.PostTime = Convert.ToDateTime(r["PostTime"]);
+                info.PostIP = r["PostIP"].ToString();
+                info.IsLock = (EnumIsLock)Convert.ToInt32(Convert.ToBoolean(r["IsLock"]));
+                info.PhotoType = Convert.ToInt32(r["PhotoType"]);
+                info.Width = Convert.ToInt32(r["Width"]);
+                info.Height = Convert.ToInt32(r["Height"]);
+                info.UploadUser = Convert.ToInt32(r["UploadUser"]);
+                info.FilePath = r["FilePath"].ToString();
+                list.Add(info);
+            }
+            return list;
+        }
+
+        private static string Filter(string column, string name, int value, List<SqlParameter> parms)
+        {
+            if (value == 0) return "";
+            parms.Add(new SqlParameter(name, SqlDbType.Int) { Value = value });
+            return " and " + column + "=" + name;
+        }
+
+        //用户上传的相册照片
+        public List<PhotoInfo> InfoListD(int UserID)
+        {
+            return InfoList(0, UserID);
+        }
+
+        //用户上传的相册照片数
+        public int UserPhotoCount(int UserID)
+        {
+            return Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, "select count(*) from [NT_Photo] where IsLock=0 and PhotoType=1 and UploadUser=@UserID", new SqlParameter("@UserID", SqlDbType.Int) { Value = UserID }));
+        }
+
+        //相册(AlbumID)、上传者(UserID)为0时不限; topNum条一页, title为描述中的关键字
+        public List<PhotoInfo> InfoList(int AlbumID, int UserID, int Page, int PhotoType, int topNum, string title)
+        {
+            List<SqlParameter> parms = new List<SqlParameter>();
+            string where = Filter("p.AlbumID", "@AlbumID", AlbumID, parms) + Filter("p.UploadUser", "@UserID", UserID, parms);
+            return PhotoPage(where + Type(PhotoType, title, parms), Page, topNum, parms);
+        }
+
+        //上传者所在省(ProTypeID)、市(MtypeID)为0时不限
+        public List<PhotoInfo> getInfoList(int ProTypeID, int MtypeID, int Page, int PhotoType, int topNum, string title)
+        {
+            List<SqlParameter> parms = new List<SqlParameter>();
+            string where = Filter("u.Province", "@Province", ProTypeID, parms) + Filter("u.City", "@City", MtypeID, parms);
+            return PhotoPage(where + Type(PhotoType, title, parms), Page, topNum, parms);
+        }
+
+        private static string Type(int PhotoType, string title, List<SqlParameter> parms)
+        {
+            parms.Add(new SqlParameter("@PhotoType", SqlDbType.Int) { Value = PhotoType });
+            string where = " and p.PhotoType=@PhotoType";
+            if (!string.IsNullOrEmpty(title))
+            {
+                where += " and p.Description like @Title";
+                parms.Add(new SqlParameter("@Title", SqlDbType.NVarChar, 1000) { Value = "%" + title + "%" });
+            }
+            return where;
+        }
+        #endregion
     }
 }

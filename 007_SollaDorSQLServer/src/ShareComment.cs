@@ -19,17 +19,17 @@ namespace SollaDor.SQLServer
         {
             SqlConnection conn = new SqlConnection(DBConfig.CnString);
             conn.Open();
-            SqlTransaction transaction = conn.BeginTransaction();
             try
             {
                 Share info1 = new Share();
                 ShareInfo info = info1.Info(Info.ShareID);
-                // A privacy refusal returns 0 before anything is written. The transaction is never
-                // committed, so it is discarded when the connection closes in the finally block.
+                // A privacy refusal returns 0 before anything is written. The check runs on conn
+                // before the transaction starts.
                 if (!this.CheckPrivacy(conn, info.Privacy, Info.UserID, info.UserID))
                 {
                     return 0;
                 }
+                SqlTransaction transaction = conn.BeginTransaction();
                 try
                 {
                     string commandText = "Update [NT_Share] Set [Comments]=[Comments]+1 Where [ID]=" + Info.ShareID;
@@ -37,17 +37,14 @@ namespace SollaDor.SQLServer
                     SqlParameter[] param = this.getParameters(Info);
                     commandText = "Insert Into [NT_ShareComment]([ShareID],[UserID],[Content],[PostTime],[PostIP],[IsLock]) Values(@ShareID,@UserID,@Content,@PostTime,@PostIP,@IsLock);Select @@IDENTITY";
                     int num = Convert.ToInt32(DbHelper.ExecuteScalar(transaction, CommandType.Text, commandText, param));
-                    string str2 = "select UserID from NT_share where ID=" + num;
-                    // The lookup uses the new comment's ID as a share ID, so num2 is the owner of
-                    // whichever share happens to carry that number, or 0 when no such share
-                    // exists.
+                    string str2 = "select UserID from NT_share where ID=" + Info.ShareID;
                     int num2 = Convert.ToInt32(DbHelper.ExecuteScalar(transaction, CommandType.Text, str2, new SqlParameter[0]));
                     JUser user = new JUser();
                     if (user.CheckPrivacyInfo(transaction, Info.UserID, "ActShareComment"))
                     {
                         this.UserDyn(transaction, 0, 0, "commentShare", Info.UserID, 0, num, "分享评论", info.ID.ToString());
                     }
-                    this.Notify(transaction, EnumNotifyType.ShareComment, info.UserID, num2, "评论了你的分享", new int[] { info.ID });
+                    this.Notify(transaction, EnumNotifyType.ShareComment, Info.UserID, num2, "评论了你的分享", new int[] { info.ID });
                     // Points are granted only after the commit and outside the transaction, so a
                     // failure there leaves the comment saved without the points.
                     transaction.Commit();

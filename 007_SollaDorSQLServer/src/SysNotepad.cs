@@ -17,7 +17,7 @@ namespace SollaDor.SQLServer
         public int Add(SysNotepadInfo Info)
         {
             SqlParameter[] parameters = this.getParameters(Info);
-            string commandText = "Insert Into [NT_SysNotepad]([UserID],[Content],[PostTime],[PostIP],[ReplyContent],[Replier],[ReplyTime],[ReplyIP]) Values(@UserID,@Content,@PostTime,@PostIP,null,0,null,null)";
+            string commandText = "Insert Into [NT_SysNotepad]([UserID],[Content],[PostTime],[PostIP],[ReplyContent],[Replier],[ReplyTime],[ReplyIP]) Values(@SendID,@Content,@PostTime,@PostIP,null,0,null,null)";
             return Convert.ToInt32(DbHelper.ExecuteNonQuery(CommandType.Text, commandText, parameters));
         }
 

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace SollaDor.Tests
+{
+    /// <summary>
+    /// A browser on the running site (./run.sh): keeps cookies, follows redirects, posts Web Forms back
+    /// with their hidden fields.
+    /// </summary>
+    public class Site
+    {
+        public const string Root = "http://127.0.0.1:8080";
+        public const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=SollaDor;User ID=sa;Password=sa;";
+        public readonly CookieContainer Cookies = new CookieContainer();
+        public string Url;
+        public int Status;
+
+        public string Get(string path)
+        {
+            return Send("GET", path, null);
+        }
+
+        /// <summary>
+        /// Posts the form of the page at path: its hidden fields, then the given fields (a button's name
+        /// with its value presses it).
+        /// </summary>
+        public string PostBack(string path, IDictionary<string, string> fields)
+        {
+            Dictionary<string, string> form = Hidden(Get(path));
+            foreach (KeyValuePair<string, string> f in fields) form[f.Key] = f.Value;
+            return Post(path, form);
+        }
+
+        public string Post(string path, IDictionary<string, string> form)
+        {
+            string body = string.Join("&", form.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value ?? "")));
+            return Send("POST", path, body);
+        }
+
+        public static Dictionary<string, string> Hidden(string html)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
+            {
+                Match name = Regex.Match(m.Value, "name=\"([^\"]*)\"");
+                Match value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
+                if (name.Success) form[name.Groups[1].Value] = WebUtility.HtmlDecode(value.Groups[1].Value);
+            }
+            return form;
+        }
+
+        string Send(string method, string path, string body)
+        {
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : Root + path);
+            req.Method = method;
+            req.CookieContainer = Cookies;
+            req.AllowAutoRedirect = true;
+            req.Timeout = 120000;
+            if (body != null)
+            {
+                byte[] data = Encoding.UTF8.GetBytes(body);
+                req.ContentType = "application/x-www-form-urlencoded";
+                using (Stream s = req.GetRequestStream()) s.Write(data, 0, data.Length);
+            }
+            HttpWebResponse res;
+            try { res = (HttpWebResponse)req.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { res = (HttpWebResponse)e.Response; }
+            using (res)
+            using (StreamReader r = new StreamReader(res.GetResponseStream(), Encoding.UTF8))
+            {
+                Url = res.ResponseUri.ToString();
+                Status = (int)res.StatusCode;
+                return r.ReadToEnd();
+            }
+        }
+
+        /// <summary>
+        /// First column of the first row of a query on the site's database, values as @p0, @p1...
+        /// </summary>
+        public static object Scalar(string sql, params object[] values)
+        {
+            using (SqlConnection cn = new SqlConnection(ConnectionString))
+            using (SqlCommand cmd = new SqlCommand(sql, cn))
+            {
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                cn.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        static int count;
+
+        /// <summary>
+        /// A name no other run used.
+        /// </summary>
+        public static string Unique(string prefix)
+        {
+            return prefix + DateTime.Now.ToString("HHmmss") + (++count) + new Random().Next(1000);
+        }
+    }
+}
