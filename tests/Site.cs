@@ -94,6 +94,26 @@ namespace SollaDor.Tests
             }
         }
 
+        /// <summary>
+        /// A new member with a checked e-mail (province 1, city 7), made through the business layer; gives its id.
+        /// </summary>
+        public static int NewUser(string name, string password)
+        {
+            string email = name + "@example.com";
+            new SollaDor.Home.User().Register(new SollaDor.Model.UserInfo { Email = email, Username = name, Password = password, Province = 1, City = 7 },
+                new SollaDor.Model.UserBasicInfo { Sex = 1 });
+            Scalar("update NT_User set State=5 where Email=@p0", email);
+            return Convert.ToInt32(Scalar("select UserID from NT_User where Email=@p0", email));
+        }
+
+        /// <summary>
+        /// Logs in on the login page with the e-mail made by NewUser; gives the page it lands on.
+        /// </summary>
+        public string Login(string name, string password)
+        {
+            return Post("/login.aspx", new Dictionary<string, string> { { "TxtLogEmail", name + "@example.com" }, { "TxtLogPassword", password } });
+        }
+
         static int count;
 
         /// <summary>

@@ -172,7 +172,7 @@ namespace SollaDor.Web
                 sHtml = sHtml
                 + "<div><input type=\"text\" name=\"TxtLogCode\" id=\"TxtLogCode\" class=\"f-text s30\" maxlength=\"6\" />";
                 sHtml = sHtml
-                    + "<script type=\"text/javascript\" language=\"JavaScript\">var numkey = Math.random();numkey = Math.round(numkey*10000);document.write(\"<img src='inc/code/image.aspx?k='+ numkey +'' width='70' onClick='this.src+=Math.random()' alt='图片看不清？点击重新得到验证码' style='cursor:pointer;' height='23' hspace='4' align='absmiddle' />\");</script></div>";
+                    + "<script type=\"text/javascript\" language=\"JavaScript\">var numkey = Math.random();numkey = Math.round(numkey*10000);document.write(\"<img src='Image.aspx?k='+ numkey +'' width='70' onClick='this.src+=Math.random()' alt='图片看不清？点击重新得到验证码' style='cursor:pointer;' height='23' hspace='4' align='absmiddle' />\");</script></div>";
             }
             return sHtml;
         }

@@ -2,11 +2,12 @@ using System;
 using System.Web;
 using System.Web.Services;
 using System.IO;
-using NetSNS.Config;
-using NetSNS.Common;
-using NetSNS.Model;
+using SollaDor.Config;
+using SollaDor.Common;
+using SollaDor.Common.PicUpload;
+using SollaDor.Model;
 using System.Drawing;
-using NetSNS.BLL.User;
+using SollaDor.Home;
 using System.Collections.Generic;
 
 namespace WebService

@@ -27,6 +27,7 @@ namespace SollaDor.UI.Page
         protected HttpCookie SNSToKenCookie;
         protected HttpCookie skinStyle;
         protected string UserPortrait;
+        protected string RawUrl { get { return Request.RawUrl; } }
         /// <summary>
         /// 页面基础构造函数
         /// </summary>
@@ -110,7 +111,7 @@ namespace SollaDor.UI.Page
             SucMsg = Request.QueryString["sucmsg"];
             ErrMsg = Request.QueryString["errmsg"];
 
-            Control abc;
+            System.Web.UI.Control abc;
             abc = FindControl("errmsg");
             if (abc != null && !string.IsNullOrEmpty(ErrMsg))
             {
@@ -125,7 +126,7 @@ namespace SollaDor.UI.Page
             {
                 if (abc != null) abc.Visible = false;
             }
-            Control abccc;
+            System.Web.UI.Control abccc;
             abccc = FindControl("sucmsg");
             if (abccc != null && !string.IsNullOrEmpty(SucMsg))
             {

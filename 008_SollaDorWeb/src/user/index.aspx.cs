@@ -10,6 +10,7 @@ using System.Web.UI.HtmlControls;
 
 namespace SollaDor.Web.user
 {
+    public enum Head { Small = 1, Middle = 2, Big = 3 }
     public partial class index : SollaDor.UI.Page.BasePage
     {
 
@@ -549,6 +550,7 @@ namespace SollaDor.Web.user
         /// <summary>
         /// 判断权限，是否显示用户空间
         /// </summary>
+        public bool CheckSpace(SollaDor.Model.EnumPrivacy Privacy) { return CheckSpace((int)Privacy); }
         public bool CheckSpace(int Privacy)
         {
             bool flag = false;

@@ -20,7 +20,7 @@ namespace SollaDor.Web.home.movie
         protected System.Web.UI.WebControls.FileUpload supfile;
         protected System.Web.UI.WebControls.Button Button1;
 
-        Movie movie = new Movie();
+        SollaDor.Home.Movie movie = new SollaDor.Home.Movie();
         protected void Page_Load(object sender, EventArgs e)
         {
             Response.CacheControl = "no-cache";

@@ -30,7 +30,7 @@ namespace SollaDor.Web.home.Movie
         protected void getSort()
         {
             string str = "";
-            Movie movie = new Movie();
+            SollaDor.Home.Movie movie = new SollaDor.Home.Movie();
             DataTable dictMovieSortList = movie.getDictMovieSortList();
             for (int i = 0; i < dictMovieSortList.Rows.Count; i++)
             {
@@ -52,7 +52,7 @@ namespace SollaDor.Web.home.Movie
 
         protected void LoadList()
         {
-            Movie movie = new Movie();
+            SollaDor.Home.Movie movie = new SollaDor.Home.Movie();
             DataTable topFriendMovie = movie.getTopFriendMovie(base.UserID);
             if ((topFriendMovie != null) && (topFriendMovie.Rows.Count > 0))
             {

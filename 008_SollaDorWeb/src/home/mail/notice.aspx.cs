@@ -107,7 +107,7 @@ namespace SollaDor.Web.home.mail
                     txtinfo = "把你的回复设置为了最佳答案，<a href=\"" + rooDir + "/ask/q" + ids + ".aspx\">查看</a>。"; break;
                
                 case EnumNotifyType.GroupTreadComment:
-                    Group g = new Group();
+                    SollaDor.Home.Group g = new SollaDor.Home.Group();
                     GroupDiscussInfo gn = new GroupDiscussInfo();
                     gn = g.Info(Convert.ToInt32(cId));
                     txtinfo = "回复了你发表的群组主题 <a href=\"" + rooDir + "/home/group/topic.aspx?DisID=" + ids + "\">" + gn.Topic + "</a>。"; break;

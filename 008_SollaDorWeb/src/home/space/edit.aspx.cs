@@ -89,7 +89,7 @@ namespace SollaDor.Web.home.space
             SollaDor.Model.UserInfo ui = new SollaDor.Model.UserInfo();  //在线用户实体类
             User User = new User();
             ui = User.GetUserInfo(UserID);
-            switch (ui.State)
+            switch ((int)ui.State)
             {
                 case 0:
                     StateStr = "<strong class=\"reshow\">帐号状态：</strong>注册未验证邮件";

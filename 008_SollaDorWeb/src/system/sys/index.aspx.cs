@@ -55,7 +55,7 @@ namespace SollaDor.Web.system.sys
             int pagesize = 20;
             page = Convert.ToInt32(Request.QueryString["Page"]);
             DataTable dt1 = null;
-            dt1 = sp.GetSpaceTemplateList1(page, pagesize, ref i, ref pagecount,null);
+            dt1 = sp.GetSpaceTemplateList1(page, pagesize, out i, out pagecount,null);
            
 
                 if (dt1 != null && dt1.Rows.Count > 0)

@@ -199,7 +199,7 @@ namespace SollaDor.Web.user.share
             switch (sharetype.ToString())
             {
                 case "3":
-                    Album album = new Album();
+                    SollaDor.Home.Album album = new SollaDor.Home.Album();
                     string picimgs = base.GetSmallPic(album.CoverPath(Convert.ToInt32(caseid.ToString())),1);
                     if (!string.IsNullOrEmpty(picimgs))
                     {

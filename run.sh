@@ -1,0 +1,37 @@
+#!/bin/bash
+# Starts the site: PostgreSQL and the SQL Server stand-in, the schema on first start, the SMTP sink (mails in .data/mail/new),
+# fastcgi-mono-server4 for the site (tcp 9000) and the test app (tcp 9001), nginx (http://127.0.0.1:8080/ and :8081/).
+set -e
+ROOT="$(cd "$(dirname "$0")" && pwd)"
+DATA="$ROOT/.data"
+cd "$ROOT"
+mkdir -p "$DATA/nginx"
+[ -f 008_SollaDorWeb/src/bin/SollaDor.Web.dll ] || ./build.sh
+if [ -x stubs/SqlServer/start.sh ]; then
+  stubs/SqlServer/start.sh
+  if [ ! -f "$DATA/schema.loaded" ] && ls 007_SollaDorSQLServer/db/*.sql >/dev/null 2>&1; then
+    # tables first, seed rows last
+    DB=007_SollaDorSQLServer/db
+    stubs/SqlServer/load.sh $(ls $DB/schema.sql; ls $DB/*.sql | grep -v -e /schema.sql -e /seed.sql; ls $DB/seed.sql)
+    touch "$DATA/schema.loaded"
+  fi
+fi
+start() {
+  local name=$1; shift
+  if [ -f "$DATA/$name.pid" ] && kill -0 "$(cat "$DATA/$name.pid")" 2>/dev/null; then return; fi
+  nohup "$@" >"$DATA/$name.log" 2>&1 &
+  echo $! >"$DATA/$name.pid"
+}
+start smtp /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$DATA/mail"
+start fastcgi-site fastcgi-mono-server4 --applications=/:"$ROOT/008_SollaDorWeb/src" --socket=tcp:127.0.0.1:9000
+start fastcgi-testapp fastcgi-mono-server4 --applications=/:"$ROOT/004_testapp/src" --socket=tcp:127.0.0.1:9001
+if ! { [ -f "$DATA/nginx/nginx.pid" ] && kill -0 "$(cat "$DATA/nginx/nginx.pid")" 2>/dev/null; }; then
+  nginx -p "$ROOT/" -c host/nginx.conf -e .data/nginx/error.log
+fi
+for i in $(seq 120); do
+  code=$(curl -s -o /dev/null -w '%{http_code}' http://127.0.0.1:8080/ || true)
+  [ "$code" != "000" ] && [ "$code" != "502" ] && exit 0
+  sleep 1
+done
+echo "the site did not answer at http://127.0.0.1:8080/; see $DATA/fastcgi-site.log and $DATA/nginx/error.log" >&2
+exit 1
