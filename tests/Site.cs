@@ -18,6 +18,10 @@ namespace SollaDor.Tests
         public const string Root = "http://127.0.0.1:8080";
         public const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=SollaDor;User ID=sa;Password=sa;";
         public readonly CookieContainer Cookies = new CookieContainer();
+
+        // Read the connection string before anything touches System.Web's HttpRuntime, which under Mono
+        // swaps in the web configuration (no Web.config here) for the rest of the process.
+        static readonly string cn = SollaDor.Config.DBConfig.CnString;
         public string Url;
         public int Status;
 
@@ -99,6 +103,7 @@ namespace SollaDor.Tests
         /// </summary>
         public static int NewUser(string name, string password)
         {
+            Context();
             string email = name + "@example.com";
             new SollaDor.Home.User().Register(new SollaDor.Model.UserInfo { Email = email, Username = name, Password = password, Province = 1, City = 7 },
                 new SollaDor.Model.UserBasicInfo { Sex = 1 });
@@ -112,6 +117,16 @@ namespace SollaDor.Tests
         public string Login(string name, string password)
         {
             return Post("/login.aspx", new Dictionary<string, string> { { "TxtLogEmail", name + "@example.com" }, { "TxtLogPassword", password } });
+        }
+
+        /// <summary>
+        /// Gives this thread a request from 127.0.0.1, as the business classes read the client's address from it;
+        /// call it before calling them.
+        /// </summary>
+        public static void Context()
+        {
+            if (System.Web.HttpContext.Current == null)
+                System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.HttpRequest("", Root + "/", ""), new System.Web.HttpResponse(new StringWriter()));
         }
 
         static int count;
