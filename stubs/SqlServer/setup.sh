@@ -6,6 +6,8 @@ PGDATA="$ROOT/.data/pg"
 BIN=/usr/lib/postgresql/15/bin
 [ -f "$PGDATA/PG_VERSION" ] && exit 0
 mkdir -p "$PGDATA"
+# PostgreSQL runs as postgres, which must be able to reach the project's folder.
+runuser -u postgres -- test -x "$ROOT" || { d="$ROOT"; while [ "$d" != / ]; do chmod o+x "$d"; d="$(dirname "$d")"; done; }
 chown postgres "$ROOT/.data" "$PGDATA"
 chmod 700 "$PGDATA"
 runuser -u postgres -- "$BIN/initdb" -D "$PGDATA" -U postgres --auth=trust -E UTF8 --locale=C.UTF-8 >/dev/null
