@@ -19,9 +19,11 @@ namespace SollaDor.Tests
         public const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=SollaDor;User ID=sa;Password=sa;";
         public readonly CookieContainer Cookies = new CookieContainer();
 
-        // Read the connection string before anything touches System.Web's HttpRuntime, which under Mono
-        // swaps in the web configuration (no Web.config here) for the rest of the process.
+        // Read the connection string and the web request settings before anything touches System.Web's
+        // HttpRuntime, which under Mono swaps in the web configuration (no Web.config here) for the rest of the process.
         static readonly string cn = SollaDor.Config.DBConfig.CnString;
+        static readonly WebRequest first = WebRequest.Create(Root);
+        static readonly ServicePoint point = ServicePointManager.FindServicePoint(new Uri(Root));
         public string Url;
         public int Status;
 
