@@ -91,11 +91,25 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void OwnerTopsAndDeletesATopic()
+        public void OwnerModeratesAndInviteeAcceptsOrIgnores()
         {
-            int ownerId; string ownerName;
+            int ownerId, inviteeId, otherId; string ownerName, inviteeName, otherName;
             Site owner = Member(out ownerId, out ownerName);
+            Site invitee = Member(out inviteeId, out inviteeName);
+            Site other = Member(out otherId, out otherName);
             int gid = CreateGroup(owner, Site.Unique("群"));
+            foreach (int u in new[] { inviteeId, otherId })
+                Site.Scalar("insert into NT_GroupInvite (GroupID,UserID,JoinUserID,Response,InviteFlag,Postscript,PostTime,PostIP) values (@p0,@p1,@p2,0,0,'',getdate(),'127.0.0.1')", gid, ownerId, u);
+
+            Assert.Contains("成功", invitee.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=AcceptGroup&groupid=" + gid));
+            Assert.Equal(1, Site.Scalar("select Response from NT_GroupInvite where GroupID=@p0 and JoinUserID=@p1", gid, inviteeId));
+            Assert.Contains("忽略", other.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=IgnoreGroup&groupid=" + gid));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_GroupMember where GroupID=@p0 and UserID=@p1", gid, otherId));
+
+            owner.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=SetGroupAdmin&groupid=" + gid + "&userid=" + inviteeId);
+            Assert.Equal(1, Site.Scalar("select Grade from NT_GroupMember where GroupID=@p0 and UserID=@p1", gid, inviteeId));
+            other.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=DelGroupAdmin&groupid=" + gid + "&userid=" + inviteeId);
+            Assert.Equal(1, Site.Scalar("select Grade from NT_GroupMember where GroupID=@p0 and UserID=@p1", gid, inviteeId));
             int did = PostTopic(owner, gid, Site.Unique("话题"));
             string ajax = "/Inc/Ajax/DelGroupMemAjax.ascx?groupid=" + did + "&userid=" + ownerId + "&Type=";
 
