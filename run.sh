@@ -1,5 +1,5 @@
 #!/bin/bash
-# Starts the site: PostgreSQL and the SQL Server stand-in, the schema on first start, the SMTP sink (mails in .data/mail/new),
+# Starts the site: PostgreSQL and the SQL Server stand-in, the schema on first start, the SMTP sink (mails in .data/mail/new), the MSN stand-in (stubs/MSN, 127.0.0.1:1863),
 # fastcgi-mono-server4 for the site (tcp 9000) and the test app (tcp 9001), nginx (http://127.0.0.1:8080/ and :8081/).
 set -e
 ROOT="$(cd "$(dirname "$0")" && pwd)"
@@ -22,6 +22,7 @@ start() {
   nohup "$@" >"$DATA/$name.log" 2>&1 &
   echo $! >"$DATA/$name.pid"
 }
+[ -f "$DATA/msn.pid" ] && kill -0 "$(cat "$DATA/msn.pid")" 2>/dev/null || stubs/MSN/start.sh
 start smtp /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$DATA/mail"
 start fastcgi-site fastcgi-mono-server4 --applications=/:"$ROOT/008_SollaDorWeb/src" --socket=tcp:127.0.0.1:9000
 start fastcgi-testapp fastcgi-mono-server4 --applications=/:"$ROOT/004_testapp/src" --socket=tcp:127.0.0.1:9001

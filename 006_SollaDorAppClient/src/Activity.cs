@@ -19,7 +19,7 @@ namespace SollaDor.AppClient
             string Params = "";
             for (int i = 0; i < param.Length; i++)
             {
-                Params += "," + param[i];
+                Params += "|" + param[i];
             }
             if (Params != "")
             {

@@ -57,6 +57,7 @@ namespace SollaDor.AppClient
             System.Net.WebResponse wResp = wReq.GetResponse();
             System.IO.StreamReader sr = new System.IO.StreamReader(wResp.GetResponseStream());
             string respData = sr.ReadToEnd();
+            wResp.Close();
             Array ErrList = Enum.GetValues(typeof(EnumErr));
             for (int i = 0; i < ErrList.Length; i++)
             {

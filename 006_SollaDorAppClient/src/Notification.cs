@@ -13,9 +13,9 @@ namespace SollaDor.AppClient
             param.Append(",");
             param.Append(info.Receiver);
             param.Append(",");
-            param.Append(info.PostIP);
-            param.Append(",");
             param.Append(info.Notice);
+            param.Append(",");
+            param.Append(info.PostIP);
             AppRequest req = new AppRequest("Notification", "Send", param.ToString());
             int ID = 0;
             int.TryParse(req.Result, out ID);

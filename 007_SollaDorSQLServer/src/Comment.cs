@@ -93,8 +93,8 @@ namespace SollaDor.SQLServer
                         sql = "delete from NT_MoodComment where Commentator=" + UserID + " and ID=" + id ;
                     break;
                   }
-                DbHelper.ExecuteNonQuery(myTransaction, CommandType.Text, sql);
-                if (ID > 0)
+                int deleted = DbHelper.ExecuteNonQuery(myTransaction, CommandType.Text, sql);
+                if (ID > 0 && deleted > 0)
                 {
                     string sqlCount = "update NT_Mood set Comments=Comments-1 where ID=" + ID;
                     DbHelper.ExecuteNonQuery(myTransaction, CommandType.Text, sqlCount);

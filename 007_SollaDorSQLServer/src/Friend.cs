@@ -243,7 +243,7 @@ namespace SollaDor.SQLServer
         }
 
         /// <summary>
-        /// One page of userId's friends, filtered by network (province, 0 = all), name part and class (c: "" all, else ClassID);
+        /// One page of userId's friends, filtered by network (province, 0 = all), name part and class (c: "#0" all, "#1" unclassified, else ClassID);
         /// stat = friends per province.
         /// </summary>
         public IList<FriendInfo> GetList(int pageIndex, int pageSize, out int recordCount, out int pageCount, int userId, int netWork, string searchName, string c, out Dictionary<NetworkInfo, int> stat)
@@ -254,7 +254,8 @@ namespace SollaDor.SQLServer
             if (netWork > 0) { where += " and u.Province=@Network"; parm.Add(P("@Network", SqlDbType.Int, netWork)); }
             if (!string.IsNullOrEmpty(searchName)) { where += " and u.UserName like @Name"; parm.Add(P("@Name", SqlDbType.NVarChar, "%" + searchName + "%")); }
             int classId;
-            if (int.TryParse(c, out classId)) { where += " and f.ClassID=@ClassID"; parm.Add(P("@ClassID", SqlDbType.Int, classId)); }
+            if (c == "#1") where += " and (f.ClassID=0 or f.ClassID is null)";
+            else if (int.TryParse(c, out classId)) { where += " and f.ClassID=@ClassID"; parm.Add(P("@ClassID", SqlDbType.Int, classId)); }
             string fields = "u.UserID,u.UserName,p.FilePath,d.Name as ProvinceName,u.integral,"
                 + "(select top 1 Content from NT_Mood m where m.UserID=u.UserID order by m.ID desc) as LastMiniBlog,"
                 + "(select top 1 PostTime from NT_Mood m where m.UserID=u.UserID order by m.ID desc) as LastMiniBlogTime";

@@ -429,15 +429,14 @@ namespace SollaDor.SQLServer
                 string FilePath = string.Empty;
                 string cleardyn = string.Empty;
                 // For a positive user, the "cleardyn" value from that user's XML settings file is
-                // added as an excluded UserID; Convert.ToInt32 means it must reduce to one
-                // integer.
+                // added as excluded UserIDs (a comma list, each read through Convert.ToInt32).
                 if (UserId > 0)
                 {
                     FilePath = "~/user/config/xml/" + UserId.ToString() + ".xml";
                     cleardyn = Public.LostDot(Public.getXML(FilePath, "cleardyn", "0", 1));
                     if (!string.IsNullOrEmpty(cleardyn))
                     {
-                        sqlCmd2 += " and a.UserID not in ("+Convert.ToInt32(cleardyn)+")";
+                        sqlCmd2 += " and a.UserID not in (" + string.Join(",", Array.ConvertAll(cleardyn.Split(','), s => Convert.ToInt32(s).ToString())) + ")";
                     }
                 }
                

@@ -68,11 +68,10 @@ namespace SollaDor.SQLServer
             mail.Send();
         }
 
-        private EnumRegister Register(Model.UserInfo ui, UserBasicInfo bi, int inviterId, out int userId)
+        private EnumRegister Register(Model.UserInfo ui, UserBasicInfo bi, int inviterId, bool verify, out int userId)
         {
             userId = 0;
             if (IsExist(ui.Email)) return EnumRegister.Exceed;
-            bool verify = Public.GetXMLValue("RegVer") == "1";
             string code = Rand.Str(11);
             SqlConnection conn = new SqlConnection(DBConfig.CnString);
             conn.Open();
@@ -106,7 +105,7 @@ namespace SollaDor.SQLServer
         public EnumRegister Register(Model.UserInfo ui, UserBasicInfo bi)
         {
             int userId;
-            return Register(ui, bi, 0, out userId);
+            return Register(ui, bi, 0, Public.GetXMLValue("RegVer") == "1", out userId);
         }
 
         /// <summary>0 confirmed, -1 no such code/email, -2 already confirmed, -3 update failed.</summary>
@@ -161,13 +160,13 @@ namespace SollaDor.SQLServer
                 P("@Code", SqlDbType.VarChar, code), P("@Mode", SqlDbType.Int, (int)mode)));
         }
 
-        /// <summary>Registers from an invitation (NT_FriendInvite.Code); the new member and the inviter become friends.</summary>
+        /// <summary>Registers from an invitation (NT_FriendInvite.Code); the new member and the inviter become friends. A mailed invitation needs no check mail.</summary>
         public EnumRegister InviterRegister(Model.UserInfo ui, UserBasicInfo bi, EnumFriendInviteMode mode, string code, out int userId)
         {
             userId = 0;
             int inviterId = InviterOf(code, mode);
             if (inviterId == 0) return EnumRegister.InvitationInvalid;
-            EnumRegister result = Register(ui, bi, inviterId, out userId);
+            EnumRegister result = Register(ui, bi, inviterId, mode == EnumFriendInviteMode.Url && Public.GetXMLValue("RegVer") == "1", out userId);
             if (userId == 0) return result;
             SqlParameter[] parm = { P("@UserID", SqlDbType.Int, userId), P("@InviterID", SqlDbType.Int, inviterId), P("@Code", SqlDbType.VarChar, code) };
             DbHelper.ExecuteNonQuery(CommandType.Text, "insert into NT_Friend (UserID,FriendID) values (@UserID,@InviterID);insert into NT_Friend (UserID,FriendID) values (@InviterID,@UserID);update NT_FriendInvite set Reply=1,InviteeID=@UserID where Code=@Code and Method=" + (int)EnumFriendInviteMode.Email, parm);
@@ -467,7 +466,7 @@ namespace SollaDor.SQLServer
                 mail.To = email;
                 mail.From = UiConfig.SiteName + "<" + EmailConfig.from + ">";
                 mail.Subject = UiConfig.SiteName + "密码找回";
-                string url = UiConfig.RootUrl + "/getPassword.aspx?r=" + code + "&e=" + System.Web.HttpUtility.UrlEncode(email);
+                string url = UiConfig.RootUrl + "/ResetPassword.aspx?r=" + code + "&e=" + System.Web.HttpUtility.UrlEncode(email);
                 mail.Body = "<a href=\"" + url + "\">" + url + "</a>";
                 mail.Send();
             }
@@ -586,18 +585,17 @@ namespace SollaDor.SQLServer
             return DbHelper.ExecuteNonQuery(CommandType.Text, "delete from NT_UserSetting where UserID in (select UserID from NT_User where State=0 and LoginTimes=0);delete from NT_UserInfo where UserID in (select UserID from NT_User where State=0 and LoginTimes=0);delete from NT_User where State=0 and LoginTimes=0");
         }
 
-        /// <summary>Saves the contact and interest part of NT_UserInfo.</summary>
+        /// <summary>Admin profile edit (system/user/userBase): sex, birthday, zodiac, vocation, home town and contacts in NT_UserInfo.</summary>
         public int UpdateUserBase(UserBasicInfo info)
         {
             SqlParameter[] parm = {
-                P("@UserID", SqlDbType.Int, info.UserID), P("@Vocation", SqlDbType.Int, info.Vocation), P("@Presetation", SqlDbType.NVarChar, info.Presetation),
-                P("@Favourite", SqlDbType.NVarChar, info.Favourite), P("@FavMusics", SqlDbType.NVarChar, info.FavMusics), P("@FavMovies", SqlDbType.NVarChar, info.FavMovies),
-                P("@FavBooks", SqlDbType.NVarChar, info.FavBooks), P("@FavCartoons", SqlDbType.NVarChar, info.FavCartoons), P("@FavGames", SqlDbType.NVarChar, info.FavGames),
-                P("@FavSports", SqlDbType.NVarChar, info.FavSports), P("@FavAdages", SqlDbType.NVarChar, info.FavAdages), P("@AppreciateMen", SqlDbType.NVarChar, info.AppreciateMen),
+                P("@UserID", SqlDbType.Int, info.UserID), P("@Sex", SqlDbType.Int, info.Sex), P("@Birthday", SqlDbType.DateTime, info.Birthday),
+                P("@BirthidayDisplay", SqlDbType.Int, info.BirthidayDisplay), P("@Constellation", SqlDbType.Int, info.Constellation), P("@Vocation", SqlDbType.Int, info.Vocation),
+                P("@HomeProv", SqlDbType.Int, info.HomeProv), P("@HomeCity", SqlDbType.Int, info.HomeCity),
                 P("@QQ", SqlDbType.NVarChar, info.QQ), P("@MSN", SqlDbType.NVarChar, info.MSN), P("@GTalk", SqlDbType.NVarChar, info.GTalk), P("@Skype", SqlDbType.NVarChar, info.Skype),
                 P("@Mobile", SqlDbType.NVarChar, info.Mobile), P("@Tel", SqlDbType.NVarChar, info.Tel), P("@WebSite", SqlDbType.NVarChar, info.WebSite), P("@Addr", SqlDbType.NVarChar, info.Addr)
             };
-            return DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_UserInfo set Vocation=@Vocation,Presetation=@Presetation,Favourite=@Favourite,FavMusics=@FavMusics,FavMovies=@FavMovies,FavBooks=@FavBooks,FavCartoons=@FavCartoons,FavGames=@FavGames,FavSports=@FavSports,FavAdages=@FavAdages,AppreciateMen=@AppreciateMen,QQ=@QQ,MSN=@MSN,GTalk=@GTalk,Skype=@Skype,Mobile=@Mobile,Tel=@Tel,WebSite=@WebSite,Addr=@Addr where UserID=@UserID", parm);
+            return DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_UserInfo set Sex=@Sex,Birthday=@Birthday,BirthidayDisplay=@BirthidayDisplay,Constellation=@Constellation,Vocation=@Vocation,HomeProv=@HomeProv,HomeCity=@HomeCity,QQ=@QQ,MSN=@MSN,GTalk=@GTalk,Skype=@Skype,Mobile=@Mobile,Tel=@Tel,WebSite=@WebSite,Addr=@Addr where UserID=@UserID", parm);
         }
 
         public int UpdateUserPrivacy(UserBasicInfo ub)

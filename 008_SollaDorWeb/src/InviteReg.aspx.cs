@@ -150,6 +150,7 @@ namespace SollaDor.Web
             if (isIncomplete)
             {
                 error = "所有项目必须填写！";
+                Response.Redirect(rooDir + "/?r=" + Input.URLEncode(error));
             }
             EnumRegister ev = user.InviterRegister(info, baseinfo, mode, Request["r"], out id);
 

@@ -23,7 +23,7 @@ public class user_share_LinkTo : UserPage
         {
             case "1":
             {
-                string str5 = "../URL.aspx?url=" + Input.URLEncode(this.sd.GetURLAddress(Convert.ToInt32(str)));
+                string str5 = this.rooDir + "/home/url.aspx?url=" + Input.URLEncode(this.sd.GetURLAddress(Convert.ToInt32(str)));
                 base.Response.Redirect(str5);
                 break;
             }

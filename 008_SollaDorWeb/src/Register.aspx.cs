@@ -37,7 +37,7 @@ namespace SollaDor.Web
                 }
             }
 
-            if (SMS == "1") { SMS = "或手机"; }
+            if (SMS == "1") { isRegMobile = "或手机"; }
 
             if (!IsPostBack)
             {
@@ -72,8 +72,6 @@ namespace SollaDor.Web
             userinfo.Email = email = Request["TxtEmail"];
             userinfo.Username = Request["TxtName"];
             userinfo.Password = Request["TxtPassword"];
-            userinfo.Province = Convert.ToInt32(Request["SlctProvince"]);
-            userinfo.City = Convert.ToInt32(Request["SlctCity"]);
             bool rerror = false;
 
             //红色检测提示
@@ -82,8 +80,6 @@ namespace SollaDor.Web
             {
                 rerror = true;
             }
-            UserBasicInfo Basicinfo = new UserBasicInfo();
-            Basicinfo.Sex = Convert.ToInt32(Request["Slctgender"]);
 
             if ( string.IsNullOrEmpty(Request["Slctgender"]))
             {
@@ -93,7 +89,12 @@ namespace SollaDor.Web
             if (rerror == true)
             {
                 error = "所有项目必须填写！";
+                PageError(error, "javascript:history.back()");
             }
+            userinfo.Province = Convert.ToInt32(Request["SlctProvince"]);
+            userinfo.City = Convert.ToInt32(Request["SlctCity"]);
+            UserBasicInfo Basicinfo = new UserBasicInfo();
+            Basicinfo.Sex = Convert.ToInt32(Request["Slctgender"]);
 
             User o = new User();
             EnumRegister result = o.Register(userinfo, Basicinfo);          

@@ -151,7 +151,7 @@ namespace SollaDor.Web
             string strTemp = string.Empty;
             JUser userbll = new JUser();
             int temp = userbll.GetUserCount();
-            string str1 = "<div>欢迎您！<a href=\"" + rooDir + "/register.aspx\">加入" + SollaDor.Config.UiConfig.SiteName + "</a>！建立您的人脉关系。</div>";
+            string str1 = "<div>欢迎您！<a href=\"" + rooDir + "/Register.aspx\">加入" + SollaDor.Config.UiConfig.SiteName + "</a>！建立您的人脉关系。</div>";
             string res = SollaDor.Common.Public.GetXMLValue("ShowRegCount");
             var strs = res.Split('|');
             if (strs[0] == "1")

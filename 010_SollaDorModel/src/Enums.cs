@@ -128,10 +128,11 @@ namespace SollaDor.Model
         Refuse = 2
     }
 
+    // NT_FriendInvite.Method; InviteReg posts mode=2 for the link form.
     public enum EnumFriendInviteMode
     {
-        Email,
-        Url
+        Email = 1,
+        Url = 2
     }
 
     public enum EnumDynType

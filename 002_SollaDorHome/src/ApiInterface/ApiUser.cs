@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SollaDor.Factory.ApiInterface;
 
 namespace SollaDor.ApiInterface
@@ -18,6 +19,51 @@ namespace SollaDor.ApiInterface
         public bool IsAppAdded(int AppID)
         {
             return dal.IsAppAdded(UserID, AppID);
+        }
+
+        public string GetProperty(string Field)
+        {
+            return dal.GetProperty(UserID, Field);
+        }
+
+        public Dictionary<string, string> GetAllProperty(string[] Fields)
+        {
+            return dal.GetAllProperty(UserID, Fields);
+        }
+
+        public bool HasField(string Field)
+        {
+            return dal.HasField(Field);
+        }
+
+        public string[] GetFields()
+        {
+            return dal.GetFields();
+        }
+
+        public int SetField(string Field, object value)
+        {
+            return dal.SetField(UserID, Field, value);
+        }
+
+        public bool CanWrite(string Field)
+        {
+            return dal.CanWrite(Field);
+        }
+
+        public string GetHeadImg()
+        {
+            return dal.GetHeadImg(UserID);
+        }
+
+        public bool ExistUserID()
+        {
+            return dal.ExistUserID(UserID);
+        }
+
+        public bool ExistEmail(string email)
+        {
+            return dal.ExistEmail(email);
         }
     }
 }

@@ -22,8 +22,8 @@ namespace SollaDor.SQLServer.ApiInterface
             {
                 int ActiveID = 0;
                 SqlParameter[] parms = GetParameters(info);
-                string strSql = "Insert into App_Activity(UserID,Content,CreationTime,AppID,Params) values(@UserID,@Content,@CreationTime,@AppID,@Params)";
-                ActiveID = Convert.ToInt32(DbHelper.ExecuteNonQuery(tran, CommandType.Text, strSql, parms));
+                string strSql = "Insert into App_Activity(UserID,Content,CreationTime,AppID,Params) values(@UserID,@Content,@CreationTime,@AppID,@Params);select @@Identity";
+                ActiveID = Convert.ToInt32(DbHelper.ExecuteScalar(tran, CommandType.Text, strSql, parms));
                 JUser user = new JUser();
                 if (user.CheckPrivacyInfo(tran, info.UserID, "ActSecede"))
                     UserDyn(tran, 0, info.AppID, "App", info.UserID, 0, ActiveID, info.Content, ActiveID.ToString());

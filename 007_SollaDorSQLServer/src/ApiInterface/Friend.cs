@@ -47,7 +47,7 @@ namespace SollaDor.SQLServer.ApiInterface
                 new SqlParameter("@UserID",UserID),
                 new SqlParameter("@AppID",AppID)
             };
-            string sql = "Select FriendID From Nt_Friend A where UserID=@UserID and Exists(Select AppID from App_UserApp where UserID=A.UserID and AppID=@AppID)";
+            string sql = "Select FriendID From Nt_Friend A where UserID=@UserID and Exists(Select AppID from App_UserApp where UserID=A.FriendID and AppID=@AppID)";
             using (IDataReader IDR = DbHelper.ExecuteReader(CommandType.Text, sql, parm))
             {
                 int index = 0;

@@ -161,7 +161,7 @@ namespace SollaDor.Web.appserver
 
             List<AppActiveInfo> list = new List<AppActiveInfo>();
 
-            list.Add(SollaDor.ApiInterface.Activity.GetInfo(UserID, ActiveID));
+            list.Add(SollaDor.ApiInterface.Activity.GetInfo(AppID, ActiveID));
 
             writeXml(list);
         }

@@ -146,7 +146,7 @@ namespace SollaDor.Web.user
                 SollaDor.Model.PrivacyInfo mdl = us.GetPrivacy(uID);
                 if (!CheckSpace(mdl.PrivacySpace))
                 {
-                    Response.Redirect(rooDir + "/user/Search.aspx?a=uid&r=" + uID);
+                    Response.Redirect(rooDir + "/user/search.aspx?a=uid&r=" + uID);
                 }
             }
             GetUserInfo();
@@ -539,11 +539,11 @@ namespace SollaDor.Web.user
             string Bind = string.Empty;
             SollaDor.Model.UserBasicInfo ud = us.GetUserBasic(GetUserID());
             if (!String.IsNullOrEmpty(ud.MSN))
-                Bind = Bind + "<a href=\"" + rooDir + "/home/base/msn.aspx\" title=\"捆绑了MSN\"><img src=\"/template/images/msn.gif\" align=\"absmiddle\" /></a>&nbsp;";
+                Bind = Bind + "<a href=\"" + rooDir + "/home/ibase/msn.aspx\" title=\"捆绑了MSN\"><img src=\"/template/images/msn.gif\" align=\"absmiddle\" /></a>&nbsp;";
             if (!String.IsNullOrEmpty(ud.GTalk))
-                Bind = Bind + "<a href=\"" + rooDir + "/home/base/msn.aspx\" title=\"捆绑了GTalk\"><img src=\"/template/images/gtalk.gif\" align=\"absmiddle\" /></a>&nbsp;";
+                Bind = Bind + "<a href=\"" + rooDir + "/home/ibase/msn.aspx\" title=\"捆绑了GTalk\"><img src=\"/template/images/gtalk.gif\" align=\"absmiddle\" /></a>&nbsp;";
             if (!String.IsNullOrEmpty(ud.Mobile))
-                Bind = Bind + "<a href=\"" + rooDir + "/home/base/mobile.aspx\" title=\"捆绑了手机\"><img src=\"/template/images/mobile.gif\" align=\"absmiddle\" /></a>";
+                Bind = Bind + "<a href=\"" + rooDir + "/home/ibase/msn.aspx\" title=\"捆绑了手机\"><img src=\"/template/images/mobile.gif\" align=\"absmiddle\" /></a>";
             return Bind;
         }
 
@@ -608,7 +608,7 @@ namespace SollaDor.Web.user
                 #region //所在地显示
                 if (data.Rows[0]["Province"].ToString() != "")
                 {
-                    Network = "<a href=\"" + rooDir + "/network/?r=" + data.Rows[0]["Pro"].ToString() + "\">" +
+                    Network = "<a href=\"" + rooDir + "/home/network/?r=" + data.Rows[0]["Pro"].ToString() + "\">" +
                         data.Rows[0]["Province"].ToString() + "</a>";
                     Province = data.Rows[0]["Province"].ToString();
                 }
@@ -734,7 +734,7 @@ namespace SollaDor.Web.user
             else
             {
                 html = quanR();
-                html = html + "<li><a href=\"" + rooDir + "/home/Space/edit.aspx\">编辑我的资料</a></li>";
+                html = html + "<li><a href=\"" + rooDir + "/home/space/edit.aspx\">编辑我的资料</a></li>";
             }
             return html;
         }
@@ -1122,7 +1122,7 @@ namespace SollaDor.Web.user
                 if (uID == GetUserID())
                 {
                     careerInfo = careerInfo + "<div class=\"sp_bold height25\">工作信息<a href=\"" + rooDir
-                        + "/home/space/edit-work.aspx\">(编辑)</a></div>";
+                        + "/home/space/edit_work.aspx\">(编辑)</a></div>";
                 }
                 else
                 {
@@ -1246,7 +1246,7 @@ namespace SollaDor.Web.user
                 {
                     if (uID == GetUserID())
                     {
-                        shoolInfo = "<div class=\"c\"></div><p  class=\"sp_bold\" height25>学校信息<a href=\"" + rooDir + "/home/space/edit-edu.aspx\">(编辑)</a></p>" + shoolInfo;
+                        shoolInfo = "<div class=\"c\"></div><p  class=\"sp_bold\" height25>学校信息<a href=\"" + rooDir + "/home/space/edit_edu.aspx\">(编辑)</a></p>" + shoolInfo;
                     }
                     else
                     {
@@ -1308,7 +1308,7 @@ namespace SollaDor.Web.user
                 {
                     if (uID == GetUserID())
                     {
-                        Info += "<div class=\"c\"></div><p class=\"sp_bold height25\">联系信息<a href=\"" + rooDir + "/home/space/edit-link.aspx\">(编辑)</a></p>";
+                        Info += "<div class=\"c\"></div><p class=\"sp_bold height25\">联系信息<a href=\"" + rooDir + "/home/ibase/msn.aspx\">(编辑)</a></p>";
                     }
                     else
                     {
@@ -1320,7 +1320,7 @@ namespace SollaDor.Web.user
                 {
                     if (uID == GetUserID())
                     {
-                        Info += "<p class=\"sp_bold height25\">个人爱好<a href=\"" + rooDir + "/home/space/edit-like.aspx\">(编辑)</a></p>";
+                        Info += "<p class=\"sp_bold height25\">个人爱好<a href=\"" + rooDir + "/home/space/edit_like.aspx\">(编辑)</a></p>";
                     }
                     else
                     {

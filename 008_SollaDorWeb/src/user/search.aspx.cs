@@ -105,7 +105,7 @@ namespace SollaDor.Web.user
                 dt.Columns.Add("Info", typeof(string));
                 if (dt.Rows[0]["Province"].ToString() != "")
                 {
-                    Network = "<a href=\"" + rooDir + "/network/?r=" + HttpUtility.UrlEncode(dt.Rows[0]["Pro"].ToString()) + "\">" + HttpUtility.HtmlEncode(dt.Rows[0]["Province"].ToString()) + "</a>";
+                    Network = "<a href=\"" + rooDir + "/home/network/?r=" + HttpUtility.UrlEncode(dt.Rows[0]["Pro"].ToString()) + "\">" + HttpUtility.HtmlEncode(dt.Rows[0]["Province"].ToString()) + "</a>";
                 }
                 if (dt.Rows[0]["Sex"].ToString() != "")
                 {
@@ -198,7 +198,7 @@ namespace SollaDor.Web.user
             else
             {
                 ret = quanR();
-                ret += "<li><a href=\"" + rooDir + "/home/Space/edit.aspx\">编辑我的资料</a></li>";
+                ret += "<li><a href=\"" + rooDir + "/home/space/edit.aspx\">编辑我的资料</a></li>";
             }
 
             return ret;

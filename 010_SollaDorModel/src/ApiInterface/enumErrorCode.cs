@@ -4,6 +4,9 @@ namespace SollaDor.Model.ApiInterface
     public enum enumErrorCode
     {
         AppKeyNotCorrect = 101,
+        NoExistUserID = 102,
+        ErrUserID = 103,
+        ErrField = 104,
         ParamIsInvalid = 105,
         UndefinedMethod = 106
     }

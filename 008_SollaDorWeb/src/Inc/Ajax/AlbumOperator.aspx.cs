@@ -26,7 +26,7 @@ namespace SollaDor.Web.Inc.Ajax
             SollaDor.Home.Album Al = new  SollaDor.Home.Album();
             string r = Input.Filter(Request.QueryString["r"]);
             int result = Al.Del(Convert.ToInt32(r), UserID);
-            if (result == 1)
+            if (result > 0)
             {
                 Response.Write("location.href='" + rooDir + "/home/album/?r[0]=" + UserID + "'");
             }

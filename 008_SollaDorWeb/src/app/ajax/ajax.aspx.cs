@@ -23,7 +23,7 @@ namespace SollaDor.Web.app.ajax
             String action = Request.Form["action"];
             String param = Request.Form["param"];
             object[] arguments = !String.IsNullOrEmpty(param) ? param.Split('|') : null;
-            System.Reflection.MethodInfo methodInfo = this.GetType().GetMethod(action, System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            System.Reflection.MethodInfo methodInfo = this.GetType().GetMethod(action, System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
             methodInfo.Invoke(this, arguments);
         }

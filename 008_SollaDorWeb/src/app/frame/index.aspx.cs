@@ -17,7 +17,7 @@ namespace SollaDor.Web.app.frame
             int.TryParse(Request.QueryString["id"], out AppID);
             if (AppID == 0)
             {
-                Response.Redirect("?errmsg=" + System.Web.HttpUtility.UrlEncode("链接不正确！"));
+                Response.Redirect("../index.aspx?errmsg=" + System.Web.HttpUtility.UrlEncode("链接不正确！"));
                 Response.End();
                 return;
             }

@@ -115,7 +115,7 @@ namespace SollaDor.Web.home.Album
                     {
                         phID = "";
                         num = 0;
-                        Response.Write("<script>alert(\"对不起，你没有上传自己的头像，只能查看" + photonum + "张相片！\");window.location.href=\"/user/Space/UserHeadPhoto.aspx\";</script>");
+                        Response.Write("<script>alert(\"对不起，你没有上传自己的头像，只能查看" + photonum + "张相片！\");window.location.href=\"" + rooDir + "/home/space/userheadphoto.aspx\";</script>");
                         Response.End();
                         return;
                     }

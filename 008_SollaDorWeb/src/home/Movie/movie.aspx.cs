@@ -284,9 +284,9 @@ namespace SollaDor.Web.home.Movie
             switch (Point)
             {
                 case 0: a_Think.Attributes.Remove("onmouseout"); a_Think.Attributes.Remove("onmouseover"); a_Think.Attributes.Add("class", "movie-wannasee");
-                    Session["ThinkMovie"] = "True"; break;//想看
+                    Session["ThinkMovie" + mid] = "True"; break;//想看
                 case -1: a_NoThink.Attributes.Remove("onmouseout"); a_NoThink.Attributes.Remove("onmouseover"); a_NoThink.Attributes.Add("class", "movie-notinterested");
-                    Session["NoThinkMovie"] = "True"; break;//不看
+                    Session["NoThinkMovie" + mid] = "True"; break;//不看
                 case -3: break;
                 default: span_star.Attributes.Add("class", "rate-star rate-star" + Point);
                     Session["Star"] = "True"; break;

@@ -13,7 +13,7 @@ namespace SollaDor.Web.home.friend
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            this.Response.Redirect("../Search");
+            this.Response.Redirect("../search/");
         }
     }
 

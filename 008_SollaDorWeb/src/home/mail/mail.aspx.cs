@@ -45,13 +45,13 @@ namespace SollaDor.Web.home.mail
             if (PageCount > 20)
             {
                 DivPage.Visible = true;
-                DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(Page, RecordCount, "Mailinfo.aspx");
+                DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(Page, RecordCount, "mail.aspx?mid=" + TopicID);
             }
             Mail mail = new Mail();
             Mailinfo mailinfo = new Mailinfo();
                 mailinfo = mail.Info(TopicID);
                 H_Title.InnerHtml = HttpUtility.HtmlEncode(mailinfo.Title);
-                Hid_Receiver.Value = mailinfo.Sender.ToString();
+                Hid_Receiver.Value = (mailinfo.Sender == UserID ? mailinfo.Receiver : mailinfo.Sender).ToString();
                 Hid_LetterID.Value = TopicID.ToString();
                 mail.Read(TopicID, UserID);   
         }

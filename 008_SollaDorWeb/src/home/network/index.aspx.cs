@@ -151,7 +151,7 @@ namespace SollaDor.Web.home.network
                 }
                 else if (InfoID == 4)
                 {
-                    AddLi = "<li><a href=\"../friend/frdconfirm.aspx\" class=\"complexlink friend-add\">处理请求</a></li>";
+                    AddLi = "<li><a href=\"../friend/req.aspx\" class=\"complexlink friend-add\">处理请求</a></li>";
                 }
 
             }

@@ -79,11 +79,11 @@ namespace SollaDor.Web.home.ram
                 if (nid == adx.ID)
                 {
                     cName = adx.Name;
-                    repHTML = repHTML + "<li class=\"current\"><a href=\"../ram?r=" + adx.ID + "\">" + adx.Name + "</a></li>";
+                    repHTML = repHTML + "<li class=\"current\"><a href=\"city.aspx?r=" + adx.ID + "\">" + adx.Name + "</a></li>";
                 }
                 else
                 {
-                    repHTML = repHTML + "<li><a href=\"../ram?r=" + adx.ID + "\">" + adx.Name + "</a></li>";
+                    repHTML = repHTML + "<li><a href=\"city.aspx?r=" + adx.ID + "\">" + adx.Name + "</a></li>";
                 }
                 
             }

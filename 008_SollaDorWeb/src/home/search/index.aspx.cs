@@ -226,7 +226,7 @@ namespace SollaDor.Web.home.search
             }
             if (totalCount > pageSize)
             {
-                DivPage.InnerHtml = PageNavigator.Pagination(PageCurrent, totalCount, "Search.aspx?namekey=" + EscapeQueryValue(Key) + "&Pr=" + EscapeQueryValue(Pr) + "&City=" + EscapeQueryValue(City) + "&Begin=" + EscapeQueryValue(beginYear) + "&End=" + EscapeQueryValue(YearEnd) + "&Sex=" + EscapeQueryValue(Sex) + "&TX=" + EscapeQueryValue(IsTx));
+                DivPage.InnerHtml = PageNavigator.Pagination(PageCurrent, totall, "index.aspx?namekey=" + EscapeQueryValue(Key) + "&Pr=" + EscapeQueryValue(Pr) + "&City=" + EscapeQueryValue(City) + "&Begin=" + EscapeQueryValue(beginYear) + "&End=" + EscapeQueryValue(YearEnd) + "&Sex=" + EscapeQueryValue(Sex) + "&TX=" + EscapeQueryValue(IsTx));
             }
             else
             {

@@ -69,7 +69,7 @@ namespace SollaDor.Web.home.space
            
             makeRectImage(filename, xx, yy, ww, hh);
 
-            Response.Redirect("UserHeadPhoto.aspx?sucmsg=" + Server.UrlEncode("成功上传头像。可能要几分钟后才能生效。"));
+            Response.Redirect("userheadphoto.aspx?sucmsg=" + Server.UrlEncode("成功上传头像。可能要几分钟后才能生效。"));
         }
 
         protected void makeRectImage(string filename, int x, int y, int w, int h)

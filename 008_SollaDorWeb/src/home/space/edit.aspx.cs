@@ -47,7 +47,7 @@ namespace SollaDor.Web.home.space
                 {
                     isFirst = true;
                     param = "?f=1";
-                    GetTiShiDivStr = "<div class=\"msg-warn\">您是第一次登陆本系统，请您完善基本资料。以方便未来的朋友认识您！特别是您的<a href=\"" + rooDir + "/home/space/userHeadPhoto.aspx\">头像</a>！</div>";
+                    GetTiShiDivStr = "<div class=\"msg-warn\">您是第一次登陆本系统，请您完善基本资料。以方便未来的朋友认识您！特别是您的<a href=\"" + rooDir + "/home/space/userheadphoto.aspx\">头像</a>！</div>";
                 }
                 else
                 {
@@ -60,7 +60,7 @@ namespace SollaDor.Web.home.space
                     else
                     {
                         isFirst = true;
-                        GetTiShiDivStr = "<div class=\"msg-warn\">您还没上传头像！为方便朋友找到您！请及时<a href=\"" + rooDir + "/home/space/userHeadPhoto.aspx\">上传头像</a>，也可以使用<a href=\"" + rooDir + "/home/space/UserHead-Camera.aspx?r=" + UserID + "\">摄像头拍摄头像</a>。</div>";
+                        GetTiShiDivStr = "<div class=\"msg-warn\">您还没上传头像！为方便朋友找到您！请及时<a href=\"" + rooDir + "/home/space/userheadphoto.aspx\">上传头像</a>，也可以使用<a href=\"" + rooDir + "/home/space/UserHead-Camera.aspx?r=" + UserID + "\">摄像头拍摄头像</a>。</div>";
                     }
                 }
             }

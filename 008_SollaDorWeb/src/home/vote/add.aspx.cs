@@ -110,7 +110,7 @@ namespace SollaDor.Web.home.vote
                             return true;
                         }
                         TimeSpan ts = System.DateTime.Now - Tendtime;
-                        if (ts.Days < 0)
+                        if (ts.Days > 0)
                         {
                             ShowErr("结束时间不能小于今天", div_Error);
                             return true;

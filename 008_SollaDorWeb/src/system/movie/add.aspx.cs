@@ -100,6 +100,8 @@ namespace SollaDor.Web.system.movie
                 int num = this.movie.AddMovie(movieinfo);
                 if (num > 0)
                 {
+                    foreach (string sortID in strLst)
+                        this.movie.AddSortForMovie(new MovieSortInfo { MovieID = num, SortID = Convert.ToInt32(sortID), PostTime = DateTime.Now, PostIP = Public.GetClientIP() });
                     Response.Redirect("index.aspx");
                 }
                 else

@@ -49,7 +49,7 @@ namespace SollaDor.Web.system.sys
                     xe.AppendChild(xntxtContent);
                     xDoc.Save(absolutConfigPath);
                     emailsetConfig.Reload();
-                    Response.Redirect("email.aspx");
+                    Response.Redirect("Email.aspx");
                 }
             }
         }

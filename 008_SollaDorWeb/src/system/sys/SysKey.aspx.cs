@@ -44,7 +44,7 @@ namespace SollaDor.Web.system.sys
                     }
                     else if (type == "2")
                     {
-                        radreg.SelectedValue = Common.Public.GetXMLValue("RegSwitch");
+                        radreg.SelectedValue = Common.Public.GetXMLValue("OpenReg");
                         title = "是否开启会员注册设置";
                     }
                 }
@@ -154,11 +154,11 @@ namespace SollaDor.Web.system.sys
                             XmlElement child = (XmlElement)cd[i];
                             // Every non-comment child of appSettings needs a key attribute, or
                             // this lookup throws.
-                            if (child.Attributes["key"].InnerXml == "RegSwitch")
+                            if (child.Attributes["key"].InnerXml == "OpenReg")
                             {
                                 child.SetAttribute("value", radreg.SelectedValue);//开启关闭
                                 xmldoc.Save(filepath);
-                                // Saving and the message happen only when a RegSwitch entry
+                                // Saving and the message happen only when an OpenReg entry
                                 // exists. Otherwise the file is left untouched and nothing is
                                 // shown.
                                 PageRight("设置成功!", "SysKey.aspx?type="+type);

@@ -192,7 +192,7 @@ namespace SollaDor.Web.system.user
 			
 			if(ser>0 && ser1>0)
 			{
-                Response.Redirect("userEdit.aspx?r=" + txtUserID.Value);
+                Response.Redirect("UserEdit.aspx?r=" + txtUserID.Value);
 			}
 			else
 			{

@@ -51,7 +51,8 @@ namespace SollaDor.Web.user.Album
 
             if (title == "")
             {
-                Session["ErrMSG"] = "<li>相册的名称不能为空";
+                Session["ErrMSG"] = "<ul><li>相册的名称不能为空</ul>";
+                Response.Redirect("AlbumAdd.aspx");
             }
 
             //敏感关键字检查

@@ -194,6 +194,7 @@ namespace SollaDor.Web.user.Album
                 sb.Append("返回群组所有相册");
             }
             sb.Append("</a></p>");
+            toc.InnerHtml = sb.ToString();
         }
         protected void albumContent()
         {

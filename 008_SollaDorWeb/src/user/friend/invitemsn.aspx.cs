@@ -26,7 +26,7 @@ namespace SollaDor.Web.user.friend
         }
         protected void ShowErr(string MSG)
         {
-            Response.Redirect("find.aspx?r=" + Input.URLEncode(MSG));
+            Response.Redirect(rooDir + "/user/ErrorPage.aspx?r=" + Input.URLEncode(MSG));
         }
         protected void FindData()
         {

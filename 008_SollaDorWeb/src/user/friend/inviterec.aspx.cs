@@ -53,14 +53,14 @@ namespace SollaDor.Web.user.friend
             if (action == "confirmed")
             {
                 HlkLink.Text = "待确认邀请记录";
-                HlkLink.NavigateUrl = "invite-rec.aspx?a=pending";
+                HlkLink.NavigateUrl = "inviterec.aspx?a=pending";
                 LtrCaption.Text = "已成功邀请 " + confirm + " 人";
                 conditions[1] = new SqlConditionInfo("@Reply", 1, TypeCode.Int32);
             }
             else
             {
                 HlkLink.Text = "成功邀请记录";
-                HlkLink.NavigateUrl = "invite-rec.aspx?a=confirmed";
+                HlkLink.NavigateUrl = "inviterec.aspx?a=confirmed";
                 this.showr = true;
                 conditions[1] = new SqlConditionInfo("@Reply", 0, TypeCode.Int32);
             }

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" Inherits="SollaDor.Web.inc.Ajax.ShareCommonality_frame" %>
+<iframe src="<%= root %>/user/share/ShareCommonality.aspx?Id=<%= HttpUtility.UrlEncode(sid) %>&amp;type=<%= HttpUtility.UrlEncode(stype) %>&amp;title=<%= stitle %>&amp;url=<%= surl %>&amp;content=<%= scontent %>&amp;linkUserID=<%= HttpUtility.UrlEncode(slinkUserID) %>" width="100%" height="300" frameborder="0"></iframe>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="user_share_LinkTo" %>

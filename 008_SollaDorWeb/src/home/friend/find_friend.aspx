@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="SollaDor.Web.home.friend.find_friend" %>

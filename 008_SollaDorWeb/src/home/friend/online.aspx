@@ -1,0 +1,21 @@
+<%@ Page Language="C#" Inherits="SollaDor.Web.home.friend.online" %>
+<!DOCTYPE html>
+<html>
+<head>
+<meta charset="utf-8" />
+<title>在线好友</title>
+<script type="text/javascript" src="<%= rooDir %>/js/public.js"></script>
+</head>
+<body>
+<%= GetHtmlHead() %>
+<div id="left"><%= GetHtmlLeft() %></div>
+<div id="main">
+<h2 id="ptitle" runat="server">在线好友</h2>
+<ul>
+<asp:Repeater ID="MyNoteList" runat="server"><ItemTemplate><%# Eval("d") %></ItemTemplate></asp:Repeater>
+</ul>
+<div id="DivPage" runat="server"></div>
+</div>
+<%= GetHtmlFoot() %>
+</body>
+</html>

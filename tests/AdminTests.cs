@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using SollaDor.Common;
+using Xunit;
+
+namespace SollaDor.Tests
+{
+    public class AdminTests
+    {
+        static readonly string SiteSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../008_SollaDorWeb/src/config/sys/juSite.config");
+        static readonly object settingsLock = new object();
+
+        // A test can't read the picture code, so the login is posted while the site's adminLoginCode
+        // setting is 0 (the form then skips the code), and the setting is put back after.
+        static string AdminLogin(Site s, string name, string password)
+        {
+            lock (settingsLock)
+            {
+                SetSetting("adminLoginCode", "0");
+                try { return s.PostBack("/system/login.aspx", Fields("TxtName", name, "TxtPass", password, "IBtnLogin.x", "1", "IBtnLogin.y", "1")); }
+                finally { SetSetting("adminLoginCode", "1"); }
+            }
+        }
+
+        static Site Admin()
+        {
+            Site s = new Site();
+            AdminLogin(s, "admin", "admin123");
+            return s;
+        }
+
+        static string SetSetting(string key, string value)
+        {
+            string xml = File.ReadAllText(SiteSettings);
+            string old = Regex.Match(xml, "key=\"" + key + "\" value=\"([^\"]*)\"").Groups[1].Value;
+            File.WriteAllText(SiteSettings, Regex.Replace(xml, "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + value + "\""));
+            return old;
+        }
+
+        static Dictionary<string, string> Fields(params string[] kv)
+        {
+            Dictionary<string, string> d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        static int NewAdmin(string name, string password)
+        {
+            Site.Scalar("insert into NT_Admin (LoginName, TrueName, Password, State, LoginTimes) values (@p0, @p0, @p1, 5, 0)", name, Input.MD5(password, false));
+            return Convert.ToInt32(Site.Scalar("select AdminID from NT_Admin where LoginName=@p0", name));
+        }
+
+        [Fact]
+        public void AD1_AdminLogsInSeesMenuAndLogsOut()
+        {
+            Site s = Admin();
+            Assert.Contains("/system/login.aspx?r=out", s.Get("/system/"));
+            Assert.Contains("管理首页", s.Get("/system/index.aspx"));
+
+            s.Get("/system/login.aspx?r=out");
+            Assert.Contains("/system/login.aspx", s.Get("/system/index.aspx"));
+            Assert.DoesNotContain("管理首页", s.Get("/system/index.aspx"));
+        }
+
+        [Fact]
+        public void AD1_LoginChecksPasswordAndPictureCode()
+        {
+            Site s = new Site();
+            Assert.Contains("用户名不存在或者密码错误", AdminLogin(s, "admin", "wrong"));
+            Assert.Contains("请输入用户名和密码", AdminLogin(s, "", ""));
+
+            // With the setting on (as shipped) the code is asked for and checked.
+            Dictionary<string, string> f = Fields("TxtName", "admin", "TxtPass", "admin123", "IBtnLogin.x", "1", "IBtnLogin.y", "1");
+            Assert.Contains("请输入验证码", s.PostBack("/system/login.aspx", f));
+            f["TxtVerify"] = "x";
+            Assert.Contains("验证码超时", s.PostBack("/system/login.aspx", f));
+            s.Get("/Image.aspx");
+            Assert.Contains("验证码输入错误", s.PostBack("/system/login.aspx", f));
+            Assert.Contains("/system/login.aspx", s.Get("/system/index.aspx"));
+        }
+
+        [Fact]
+        public void AD2_AdminChangesOwnPasswordAndEditsAnAdmin()
+        {
+            string name = Site.Unique("adm");
+            int id = NewAdmin(name, "pass123");
+            Site s = new Site();
+            AdminLogin(s, name, "pass123");
+            Assert.Contains("旧密码错误", s.PostBack("/system/admin/index.aspx", Fields("TxtOldPass", "bad123", "TxtPassword", "newpass1", "TxtConfirm", "newpass1", "BtnSave", "保存")));
+            Assert.Contains("密码修改成功", s.PostBack("/system/admin/index.aspx", Fields("TxtOldPass", "pass123", "TxtPassword", "newpass1", "TxtConfirm", "newpass1", "BtnSave", "保存")));
+            Assert.Equal(Input.MD5("newpass1", false), Site.Scalar("select Password from NT_Admin where AdminID=@p0", id));
+
+            Site a = Admin();
+            Assert.Contains(name, a.Get("/system/admin/adminEdit.aspx?ID=" + id));
+            a.PostBack("/system/admin/adminEdit.aspx?ID=" + id, Fields("TxtUserName", name, "TxtTrueName", "改名", "isLock", "on", "BtnSave", "保存"));
+            Assert.Equal("改名", Site.Scalar("select TrueName from NT_Admin where AdminID=@p0", id));
+            Assert.Contains("锁定", AdminLogin(new Site(), name, "newpass1"));
+        }
+
+        [Fact]
+        public void AD17_AdminListsEditsRecommendsAndDeletesMembers()
+        {
+            string name = Site.Unique("mem");
+            int uid = Site.NewUser(name, "pass123");
+            Site a = Admin();
+            Assert.Contains(name, a.PostBack("/system/user/index.aspx", Fields("Key", name, "Button1", "搜索")));
+
+            a.Get("/system/user/index.aspx?Type=Recommended&flag=1&id=" + uid);
+            Assert.Equal(1, Site.Scalar("select isRec from NT_User where UserID=@p0", uid));
+
+            string page = a.PostBack("/system/user/UserEdit.aspx?r=" + uid, Fields("txtName", name, "txtEmail", name + "@example.com", "txtPwd", "", "radState", "1",
+                "DrpProvince", "1", "DrpCity", "7", "integral", "50", "inteyb", "3", "Click", "9", "Button1", "保存"));
+            Assert.Contains("50", page);
+            Assert.Equal(1, Site.Scalar("select State from NT_User where UserID=@p0", uid));
+            Assert.Equal(50, Site.Scalar("select integral from NT_User where UserID=@p0", uid));
+
+            a.PostBack("/system/user/userBase.aspx?r=" + uid, Fields("gender", "0", "txtBrith", "1990-05-06", "birthPrivacy", "1", "zodiac", "2", "selVocation", "1",
+                "homeprovince", "1", "SelCity", "7", "txtQQ", "12345", "Button1", "保存"));
+            Assert.Equal("12345", Site.Scalar("select QQ from NT_UserInfo where UserID=@p0", uid));
+            Assert.Equal(0, Site.Scalar("select Sex from NT_UserInfo where UserID=@p0", uid));
+
+            Site.Scalar("insert into NT_UserAdv (UserID, AdvType, IsComm) values (@p0, 'top', 0)", uid);
+            Assert.Contains("操作成功", a.Get("/system/user/adv.aspx?uID=" + uid + "&uName=" + name + "&Type=del&l=top"));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_UserAdv where UserID=@p0", uid));
+
+            a.Get("/system/user/index.aspx?Type=del&id=" + uid);
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_User where UserID=@p0", uid));
+        }
+
+        [Fact]
+        public void AD17_MemberPagesNeedTheAdmin()
+        {
+            int uid = Site.NewUser(Site.Unique("mem"), "pass123");
+            new Site().Get("/system/user/index.aspx?Type=del&id=" + uid);
+            Assert.Equal(1, Site.Scalar("select count(*) from NT_User where UserID=@p0", uid));
+        }
+        [Fact]
+        public void AD3_AdminLocksCoversDeletesPhotosAndAlbums()
+        {
+            int uid = Site.NewUser(Site.Unique("alb"), "pass123");
+            string title = Site.Unique("a");
+            Site.Scalar("insert into NT_Album (UserID, Title, ImagesCount) values (@p0, @p1, 2)", uid, title);
+            int album = Convert.ToInt32(Site.Scalar("select AlbumID from NT_Album where Title=@p0", title));
+            Site.Scalar("insert into NT_Photo (AlbumID, UploadUser, FilePath, PhotoType) values (@p0, @p1, 'uploads/photo/none1.jpg', 1)", album, uid);
+            Site.Scalar("insert into NT_Photo (AlbumID, UploadUser, FilePath, PhotoType) values (@p0, @p1, 'uploads/photo/none2.jpg', 1)", album, uid);
+            int p1 = Convert.ToInt32(Site.Scalar("select min(PhotoID) from NT_Photo where AlbumID=@p0", album));
+            int p2 = Convert.ToInt32(Site.Scalar("select max(PhotoID) from NT_Photo where AlbumID=@p0", album));
+
+            Site a = Admin();
+            Assert.Contains(title, a.Get("/system/album/index.aspx?key=" + title));
+            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p1.ToString(), "lockPhoto", "锁定"));
+            Assert.Equal(true, Site.Scalar("select IsLock from NT_Photo where PhotoID=@p0", p1));
+            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p1.ToString(), "unlockPhoto", "解锁"));
+            Assert.Equal(false, Site.Scalar("select IsLock from NT_Photo where PhotoID=@p0", p1));
+            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p2.ToString(), "setCover", "设为封面"));
+            Assert.Equal(true, Site.Scalar("select IsCover from NT_Photo where PhotoID=@p0", p2));
+            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p1.ToString(), "delPhoto", "删除"));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_Photo where PhotoID=@p0", p1));
+
+            a.PostBack("/system/album/index.aspx", Fields("delAlbum", "删除所选相册"));
+            Assert.Contains("DivErr=", a.Url);
+            a.PostBack("/system/album/index.aspx", Fields("albumchkedid", album.ToString(), "delAlbum", "删除所选相册"));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_Album where AlbumID=@p0", album));
+        }
+
+        [Fact]
+        public void AD14_AdminSetsRegistrationSwitchWordsAndMailTemplate()
+        {
+            Site a = Admin();
+            Assert.Contains("是否开启会员注册设置", a.Get("/system/sys/SysKey.aspx?type=2"));
+            try
+            {
+                Assert.Contains("设置成功", a.PostBack("/system/sys/SysKey.aspx?type=2", Fields("radreg", "0", "Button1", "保存")));
+                Assert.Contains("管理员禁止注册", new Site().Get("/Register.aspx"));
+            }
+            finally { a.PostBack("/system/sys/SysKey.aspx?type=2", Fields("radreg", "1", "Button1", "保存")); }
+            Assert.DoesNotContain("管理员禁止注册", new Site().Get("/Register.aspx"));
+
+            string words = Site.Unique("w");
+            string page = a.Get("/system/sys/SysKey.aspx?type=0");
+            string old = System.Net.WebUtility.HtmlDecode(Regex.Match(page, "<textarea[^>]*id=\"txtKey\"[^>]*>([^<]*)</textarea>").Groups[1].Value).Trim();
+            try { Assert.Contains(words, a.PostBack("/system/sys/SysKey.aspx?type=0", Fields("txtKey", old + "|" + words, "Button1", "保存"))); }
+            finally { a.PostBack("/system/sys/SysKey.aspx?type=0", Fields("txtKey", old, "Button1", "保存")); }
+
+            page = a.Get("/system/sys/Email.aspx");
+            string letter = System.Net.WebUtility.HtmlDecode(Regex.Match(page, "<textarea[^>]*id=\"txtContent\"[^>]*>([\\s\\S]*?)</textarea>").Groups[1].Value);
+            Assert.Contains("{Content}", letter);
+            try { Assert.Contains(words, a.PostBack("/system/sys/Email.aspx", Fields("txtContent", letter + words, "Button1", "保存"))); }
+            finally { a.PostBack("/system/sys/Email.aspx", Fields("txtContent", letter, "Button1", "保存")); }
+        }
+        [Fact]
+        public void AD10_AdminAddsMovieSortsPostersAndDeletes()
+        {
+            Site a = Admin();
+            string sortName = Site.Unique("k");
+            a.PostBack("/system/movie/class.aspx", Fields("ClassName", sortName, "Button1", "保存"));
+            int sortID = Convert.ToInt32(Site.Scalar("select ID from NT_MovieSort where SortName=@p0", sortName));
+            Assert.Contains(sortName, a.Get("/system/movie/add.aspx"));
+
+            string title = Site.Unique("m");
+            a.PostBack("/system/movie/add.aspx", Fields("Title", title, "Director", "导演", "Billing", "主演", "YearOnShow", "2020", "MovieSort", sortID.ToString(),
+                "zt_dy", "youku", "zt_url", "高清$http://v.example/1", "zt_dy1", "", "zt_url1", "", "Gut", "剧情", "Button1", "添加"));
+            int movieID = Convert.ToInt32(Site.Scalar("select MovieID from NT_Movie where Title=@p0", title));
+            Assert.Equal("uploads/Movie/default.jpg", Site.Scalar("select PosterFile from NT_Movie where MovieID=@p0", movieID));
+            Assert.Contains(title, a.Get("/system/movie/index.aspx?c=" + sortID));
+            Assert.Contains(title, a.PostBack("/system/movie/index.aspx", Fields("Key", title, "Button1", "搜索")));
+
+            Site.Scalar("insert into NT_MoviePoster (MovieID, UserID, FileName, isLock) values (@p0, 0, 'uploads/movie/p.jpg', 1)", movieID);
+            int poster = Convert.ToInt32(Site.Scalar("select ID from NT_MoviePoster where MovieID=@p0", movieID));
+            Assert.Contains("未审核", a.Get("/system/movie/pic.aspx?movieid=" + movieID));
+            a.Get("/system/movie/pic.aspx?movieid=" + movieID + "&action=lock&id=" + poster + "&type=0");
+            Assert.Equal(0, Convert.ToInt32(Site.Scalar("select isLock from NT_MoviePoster where ID=@p0", poster)));
+            a.Get("/system/movie/pic.aspx?movieid=" + movieID + "&action=setpic&id=" + poster);
+            Assert.Equal("uploads/movie/p.jpg", Site.Scalar("select PosterFile from NT_Movie where MovieID=@p0", movieID));
+            a.Get("/system/movie/pic.aspx?movieid=" + movieID + "&action=del&id=" + poster);
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_MoviePoster where ID=@p0", poster));
+            Assert.Contains("参数传递错误", a.Get("/system/movie/pic.aspx"));
+
+            a.Get("/system/movie/index.aspx?action=del&id=" + movieID);
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_Movie where MovieID=@p0", movieID));
+            a.Get("/system/movie/class.aspx?Type=del&id=" + sortID);
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_MovieSort where ID=@p0", sortID));
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Net;
+using System.Text;
+using SollaDor.Model;
+using Xunit;
+
+namespace SollaDor.Tests
+{
+    public class AlbumTests
+    {
+        static readonly string Web = AppDomain.CurrentDomain.BaseDirectory + "../../../../008_SollaDorWeb/src/";
+
+        // System.Net reads its settings from the config once; after an HttpContext is made (Site.Context), that read fails.
+        static AlbumTests()
+        {
+            new Site().Get("/");
+        }
+
+        [Fact]
+        public void Scratch()
+        {
+            string a = Site.Unique("sa");
+            int ia = Site.NewUser(a, "pass123");
+            Photo(ia, 0, 0);
+            File.WriteAllText("/tmp/al12/user.txt", a + " " + ia);
+        }
+
+        [Fact]
+        public void MemberCreatesAlbumAndLandsOnUpload()
+        {
+            Site s = Member(out int uid);
+            string title = Site.Unique("album");
+            string page = s.Post("/user/Album/AlbumAdd.aspx", new Dictionary<string, string> { { "title", title }, { "desc", "trip" }, { "attr", "3" }, { "groupid", "" } });
+            Assert.Contains("/album/photoadd.aspx", s.Url.ToLower());
+            Assert.Contains(title, page);
+            Assert.Equal(3, Site.Scalar("select Privacy from NT_Album where UserID=@p0 and Title=@p1", uid, title));
+
+            s.Post("/user/Album/AlbumAdd.aspx", new Dictionary<string, string> { { "title", "" }, { "desc", "x" }, { "attr", "0" }, { "groupid", "" } });
+            Assert.Contains("相册的名称不能为空", s.Get("/user/Album/AlbumAdd.aspx"));
+            Assert.Equal(1, Site.Scalar("select count(*) from NT_Album where UserID=@p0", uid));
+        }
+
+        [Fact]
+        public void OwnerEditsAlbumOthersCannot()
+        {
+            Site s = Member(out int uid);
+            int album = Album(uid, 0);
+            string page = s.PostBack("/home/album/AlbumEdit.aspx?r=" + album, new Dictionary<string, string> { { "title", "renamed" }, { "desc", "new desc" }, { "attr", "2" } });
+            Assert.Contains("修改相册成功", page);
+            Assert.Equal("renamed", Site.Scalar("select Title from NT_Album where AlbumID=@p0", album));
+            Assert.Equal(2, Site.Scalar("select Privacy from NT_Album where AlbumID=@p0", album));
+
+            Assert.Contains("相册的名称不能为空", s.PostBack("/home/album/AlbumEdit.aspx?r=" + album, new Dictionary<string, string> { { "title", "" }, { "desc", "" }, { "attr", "0" } }));
+            Site other = Member(out int oid);
+            Assert.Contains("不是你的相册", other.Get("/home/album/AlbumEdit.aspx?r=" + album));
+        }
+
+        [Fact]
+        public void OwnerDeletesAlbumWithPhotosOthersCannot()
+        {
+            Site s = Member(out int uid);
+            int album = Album(uid, 0);
+            int photo = Photo(uid, album, 1);
+            Site other = Member(out int oid);
+            Assert.Contains("删除失败", other.Get("/Inc/Ajax/AlbumOperator.aspx?action=del&r=" + album));
+            Assert.Equal(1, Site.Scalar("select count(*) from NT_Album where AlbumID=@p0", album));
+
+            Assert.Contains("location.href", s.Get("/Inc/Ajax/AlbumOperator.aspx?action=del&r=" + album));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_Album where AlbumID=@p0", album));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_Photo where PhotoID=@p0", photo));
+        }
+
+        [Fact]
+        public void MemberUploadsPicturesWithAllSizes()
+        {
+            Site s = Member(out int uid);
+            int album = Album(uid, 0);
+            string to = Upload(s, "/home/album/PhotoAdd.aspx?r=" + album, "a.jpg", "b.png");
+            Assert.Contains("photoedit.aspx?r=" + album, to);
+            Assert.Contains("caption[", s.Get(to));
+            Assert.Equal(2, Site.Scalar("select ImagesCount from NT_Album where AlbumID=@p0", album));
+            string file = (string)Site.Scalar("select FilePath from NT_Photo where AlbumID=@p0 and Width=700 and Height=500", album);
+            foreach (string dir in new[] { "photo/org", "photo/0", "photo/1", "photo/2", "photo/6", "head/1", "head/2", "head/3", "head/4" })
+                Assert.True(File.Exists(Web + "uploads/" + dir + "/" + file), Web + "uploads/" + dir + "/" + file);
+            using (Image small = Image.FromFile(Web + "uploads/photo/2/" + file))
+                Assert.Equal(200, small.Width);
+
+            Assert.Contains("上传图片不成功", s.Get(Upload(s, "/home/album/PhotoAdd.aspx?r=" + album, "c.txt")));
+            Assert.Equal(2, Site.Scalar("select count(*) from NT_Photo where AlbumID=@p0", album));
+        }
+
+        [Fact]
+        public void GroupMembersUploadToGroupAlbumOthersCannot()
+        {
+            Member(out int owner);
+            int group = Convert.ToInt32(Site.Scalar("insert into NT_UserGroup(GroupName,UserID) values(@p0,@p1);select @@IDENTITY", Site.Unique("g"), owner));
+            int album = Album(owner, group);
+            Site member = Member(out int mid);
+            Site.Scalar("insert into NT_GroupMember(GroupID,UserID,Grade) values(@p0,@p1,2)", group, mid);
+            Assert.Contains("albumview.aspx?r[1]=" + album, Upload(member, "/home/album/PhotoAdd.aspx?r=" + album, "a.jpg").ToLower());
+            Assert.Equal(1, Site.Scalar("select count(*) from NT_Photo where AlbumID=@p0 and UploadUser=@p1", album, mid));
+
+            Site other = Member(out int oid);
+            Assert.Contains("没有权限增加照片", other.Get("/home/album/PhotoAdd.aspx?r=" + album));
+        }
+
+        // Posts the form of the page at path as multipart/form-data with its hidden fields and the
+        // named files (.jpg and .png pictures made here, anything else text); gives the redirect target.
+        static string Upload(Site s, string path, params string[] files)
+        {
+            string boundary = "----" + Site.Unique("b");
+            MemoryStream body = new MemoryStream();
+            Action<string> write = t => { byte[] b = Encoding.UTF8.GetBytes(t); body.Write(b, 0, b.Length); };
+            foreach (KeyValuePair<string, string> f in Site.Hidden(s.Get(path)))
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+            for (int i = 0; i < files.Length; i++)
+            {
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file" + i + "\"; filename=\"" + files[i] + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+                byte[] data = Encoding.UTF8.GetBytes("not a picture");
+                if (files[i].EndsWith(".jpg")) data = Picture(ImageFormat.Jpeg);
+                if (files[i].EndsWith(".png")) data = Picture(ImageFormat.Png);
+                body.Write(data, 0, data.Length);
+                write("\r\n");
+            }
+            write("--" + boundary + "--\r\n");
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(Site.Root + path);
+            req.Method = "POST";
+            req.CookieContainer = s.Cookies;
+            req.AllowAutoRedirect = false;
+            req.ContentType = "multipart/form-data; boundary=" + boundary;
+            using (Stream st = req.GetRequestStream()) body.WriteTo(st);
+            using (HttpWebResponse res = (HttpWebResponse)req.GetResponse())
+                return new Uri(new Uri(Site.Root + path), res.Headers["Location"]).ToString();
+        }
+
+        static byte[] Picture(ImageFormat format)
+        {
+            using (Bitmap bmp = new Bitmap(700, 500))
+            using (Graphics g = Graphics.FromImage(bmp))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                g.Clear(Color.SteelBlue);
+                bmp.Save(ms, format);
+                return ms.ToArray();
+            }
+        }
+
+        // A member with a head picture (PhotoView limits members without one) who is logged in.
+        static Site Member(out int uid)
+        {
+            string name = Site.Unique("al");
+            uid = Site.NewUser(name, "pass123");
+            Photo(uid, 0, 0);
+            Site s = new Site();
+            s.Login(name, "pass123");
+            return s;
+        }
+
+        static int Album(int uid, int groupId)
+        {
+            Site.Context();
+            int id = new SollaDor.Home.Album().Add(new AlbumInfo { UserID = uid, Title = Site.Unique("a"), Description = "", CreateTime = DateTime.Now, GroupID = groupId });
+            return id;
+        }
+
+        // Adds a photo row (type 1 album photo, 0 head picture) and gives its id.
+        static int Photo(int uid, int album, int type)
+        {
+            Site.Context();
+            string file = Site.Unique("p") + ".jpg";
+            new SollaDor.Home.Photo().Add(new PhotoInfo { AlbumID = album, UploadUser = uid, FilePath = file, PhotoType = type, Description = "", PostTime = DateTime.Now, PostIP = "127.0.0.1" });
+            return Convert.ToInt32(Site.Scalar("select PhotoID from NT_Photo where FilePath=@p0", file));
+        }
+    }
+}

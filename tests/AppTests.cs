@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Linq;
+using Xunit;
+
+namespace SollaDor.Tests
+{
+    public class AppTests
+    {
+        // the test app's key (AppID 2 of the seed rows), as its App.config holds it
+        static readonly string Key = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../004_testapp/src/App.config"))
+            .Root.Element("appSettings").Elements("add").First(e => (string)e.Attribute("key") == "AppKey").Attribute("value").Value;
+
+        static AppTests()
+        {
+            // one request before the site's classes touch HttpRuntime: System.Net reads the process config once, which fails after that
+            new Site().Get("/");
+        }
+
+        static string Api(string access, string action, string param, string userid = null, string key = null)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string> { { "appkey", key ?? Key }, { "action", action }, { "param", param } };
+            if (userid != null) form["userid"] = userid;
+            return new Site().Post("/appserver/S" + access + ".aspx", form);
+        }
+
+        static Site Member(out int uid)
+        {
+            string name = Site.Unique("app");
+            uid = Site.NewUser(name, "pass123");
+            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", uid);
+            Site s = new Site();
+            s.Login(name, "pass123");
+            return s;
+        }
+
+        static string Ajax(Site s, string path, string action, string param)
+        {
+            return s.Post(path, new Dictionary<string, string> { { "action", action }, { "param", param } });
+        }
+
+        [Fact]
+        public void Dbg()
+        {
+            int uid;
+            Site s = Member(out uid);
+            System.IO.File.WriteAllText("/tmp/ap16_add.html", Ajax(s, "/app/ajax/ajax.aspx", "AddApp", "2"));
+            System.IO.File.WriteAllText("/tmp/ap16_frame.html", s.Get("/app/frame/?id=2"));
+        }
+
+        [Fact]
+        public void MemberAddsListsAndRemovesAnApp()
+        {
+            int uid;
+            Site s = Member(out uid);
+            Assert.Contains("测试应用", s.Get("/app/appinstall.aspx?id=2"));
+            Assert.Equal("1", Ajax(s, "/app/ajax/ajax.aspx", "AddApp", "2"));
+            string list = s.Get("/app/index.aspx");
+            Assert.Contains("测试应用", list);
+            Assert.Contains("frame/?id=2", list);
+
+            Assert.Equal("1", Ajax(s, "/app/ajax/ajax.aspx", "deleteApp", "2"));
+            Assert.Equal(0, Site.Scalar("select count(*) from App_UserApp where UserID=@p0", uid));
+            Assert.DoesNotContain("测试应用", s.Get("/app/index.aspx"));
+        }
+
+        [Fact]
+        public void RunAppGoesToInstallUntilAddedThenFramesItOrOpensTheSystemApp()
+        {
+            int uid;
+            Site s = Member(out uid);
+            s.Get("/app/frame?id=2");
+            Assert.Contains("/app/appinstall.aspx?id=2", s.Url);
+
+            Ajax(s, "/app/ajax/ajax.aspx", "AddApp", "2");
+            string frame = s.Get("/app/frame?id=2");
+            Match src = Regex.Match(frame, "src=\"http://127.0.0.1:8081/_Default.aspx\\?u=([0-9A-F]+)\"");
+            Assert.True(src.Success);
+            Assert.Equal(uid.ToString(), Api("SecretUser", "DecryptUserID", src.Groups[1].Value));
+
+            Ajax(s, "/app/ajax/ajax.aspx", "AddApp", "1");
+            s.Get("/app/frame/?id=1");
+            Assert.EndsWith("/home/Movie/index.aspx", s.Url);
+        }
+
+        [Fact]
+        public void DeveloperDeletesOnlyOwnApp()
+        {
+            int uid, other;
+            Site s = Member(out uid);
+            Member(out other);
+            Func<int, int> newApp = owner => Convert.ToInt32(Site.Scalar("insert into App_App(AppName,UserID,Url) values(@p0,@p1,'x.aspx');select @@Identity", Site.Unique("dev"), owner));
+            int mine = newApp(uid), theirs = newApp(other);
+
+            Assert.Equal("0", Ajax(s, "/dev/ajax/ajax.aspx", "deleteApp", uid + "|" + theirs));
+            Assert.Equal(1, Site.Scalar("select count(*) from App_App where AppID=@p0", theirs));
+            Assert.Equal("1", Ajax(s, "/dev/ajax/ajax.aspx", "deleteApp", uid + "|" + mine));
+            Assert.Equal(0, Site.Scalar("select count(*) from App_App where AppID=@p0", mine));
+        }
+
+        [Fact]
+        public void ActivityApiAddsListsGetsAndDeletes()
+        {
+            int uid = Site.NewUser(Site.Unique("act"), "pass123");
+            int id = int.Parse(Api("Activity", "Add", uid + ",{UserID} played {0} {1},chess|3"));
+            Assert.Equal(id, Site.Scalar("select max(ActiveID) from App_Activity where UserID=@p0", uid));
+            string list = Api("Activity", "GetList", uid + ",5");
+            Assert.Contains("<ActiveID>" + id + "</ActiveID>", list);
+            Assert.Contains("played chess 3", list);
+            Assert.Contains("<ActiveID>" + id + "</ActiveID>", Api("Activity", "GetInfo", uid + "," + id));
+
+            Assert.Equal("1", Api("Activity", "Del", id.ToString()));
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-8\"?><root></root>", Api("Activity", "GetList", uid + ",5").Replace("utf-16", "utf-8"));
+        }
+
+        [Fact]
+        public void ApiPagesRefuseWrongKeyUnknownActionAndBadParams()
+        {
+            Assert.Equal("101", Api("Activity", "GetList", "1,5", key: "00"));
+            Assert.Equal("101", Api("Friend", "Get", "1", key: "00"));
+            Assert.Equal("106", Api("Notification", "Nothing", "1"));
+            Assert.Equal("106", Api("SecretUser", "Nothing", "1"));
+            Assert.Equal("105", Api("Activity", "GetList", "x,5"));
+            Assert.Equal("105", Api("Notification", "Send", "1,2,hi"));
+            Assert.Equal("103", Api("ApiUser", "GetProperty", "UserName", "x"));
+            Assert.Equal("102", Api("ApiUser", "GetProperty", "UserName", "0"));
+        }
+
+        [Fact]
+        public void NotificationApiSendsAndReadsTheUsersNotices()
+        {
+            int from = Site.NewUser(Site.Unique("nfrom"), "pass123"), to = Site.NewUser(Site.Unique("nto"), "pass123");
+            Assert.Equal("1", Api("Notification", "Send", from + "," + to + ",hello there,10.0.0.1"));
+            string notices = Api("Notification", "GetNotice", to.ToString());
+            Assert.Contains("<Notice>hello there</Notice>", notices);
+            Assert.Contains("<PostIP>10.0.0.1</PostIP>", notices);
+            Assert.DoesNotContain("<Row>", Api("Notification", "GetNotice", from.ToString()));
+        }
+
+        [Fact]
+        public void UserAndFriendApisAnswerForTheMember()
+        {
+            string name = Site.Unique("au");
+            int uid = Site.NewUser(name, "pass123"), friend = Site.NewUser(Site.Unique("af"), "pass123");
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1)", uid, friend);
+            Site.Scalar("insert into App_UserApp(UserID,AppID) values(@p0,2)", friend);
+
+            Assert.Equal(name, Api("ApiUser", "GetProperty", "UserName", uid.ToString()));
+            Assert.Equal(name + "," + name + "@example.com", Api("ApiUser", "GetAllProperty", "UserName,Email", uid.ToString()));
+            Assert.Equal("104", Api("ApiUser", "GetProperty", "Password", uid.ToString()));
+            Assert.Equal("0", Api("ApiUser", "IsAppAdded", "0", uid.ToString()));
+            Assert.Equal("1", Api("ApiUser", "SetField", "QQ,12345", uid.ToString()));
+            Assert.Equal("12345", Api("ApiUser", "GetProperty", "QQ", uid.ToString()));
+            Assert.Equal("0", Api("ApiUser", "SetField", "Email,x@y.z", uid.ToString()));
+
+            Assert.Equal(friend.ToString(), Api("Friend", "Get", uid.ToString()));
+            Assert.Equal("1", Api("Friend", "AreFriends", uid + "," + friend));
+            Assert.Equal("0", Api("Friend", "AreFriends", friend + "," + uid));
+            Assert.Equal(friend.ToString(), Api("Friend", "GetAppUsers", uid.ToString()));
+        }
+
+        [Fact]
+        public void TestAppRunsInTheFrameThroughAppClient()
+        {
+            int uid;
+            Site s = Member(out uid);
+            int f1 = Site.NewUser(Site.Unique("tf"), "pass123"), f2 = Site.NewUser(Site.Unique("tf"), "pass123");
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1)", uid, f1);
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1)", uid, f2);
+            Api("Notification", "Send", f1 + "," + uid + ",hi,10.0.0.1");
+            Ajax(s, "/app/ajax/ajax.aspx", "AddApp", "2");
+
+            string src = Regex.Match(s.Get("/app/frame/?id=2"), "src=\"(http://127.0.0.1:8081/[^\"]+)\"").Groups[1].Value;
+            string page = s.Get(src);
+            Assert.StartsWith("1<br />2<br />1", page);
+            Assert.Equal(1, Site.Scalar("select count(*) from App_Activity where UserID=@p0 and AppID=2 and Content='testcontent'", uid));
+        }
+    }
+}
