@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using SollaDor.Common;
 using Xunit;
 
 namespace SollaDor.Tests
@@ -47,6 +46,16 @@ namespace SollaDor.Tests
         static object User(string column, string email)
         {
             return Site.Scalar("select " + column + " from NT_User where Email=@p0", email);
+        }
+
+        // A member past the first-login profile step, logged in.
+        static Site Inviter(string name, out int id)
+        {
+            id = Site.NewUser(name, "pass123");
+            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", id);
+            Site s = new Site();
+            s.Login(name, "pass123");
+            return s;
         }
 
         static void WithSetting(string key, string value, Action action)
@@ -106,11 +115,14 @@ namespace SollaDor.Tests
         [Fact]
         public void A2_MailedInvitationRegistersFriendAndLogsIn()
         {
-            string inviter = Site.Unique("inv"), name = Site.Unique("invitee"), email = name + "@example.com", code = Rand.Str(11);
-            int inviterId = Site.NewUser(inviter, "pass123");
-            Site.Scalar("insert into NT_FriendInvite (UserID,Invitee,Code,Method,Reply,Postscript,PostTime,InviteeID) values (@p0,@p1,@p2,1,0,@p3,getdate(),0)", inviterId, email, code, "来吧");
+            string inviter = Site.Unique("inv"), name = Site.Unique("invitee"), email = name + "@example.com";
+            int inviterId;
+            Site i = Inviter(inviter, out inviterId);
+            i.Post("/user/friend/invitefine.aspx", Fields("TxtEmails", email, "TxtExtraNote", "来吧", "ReVite", "0"));
+            string link = Link(email), code = Regex.Match(link, "r=(\\w+)").Groups[1].Value;
+            Assert.StartsWith(Site.Root + "/InviteReg.aspx?r=", link);
             Site s = new Site();
-            string page = s.Get("/InviteReg.aspx?r=" + code);
+            string page = s.Get(link);
             Assert.Contains(inviter, page);
             Assert.Contains("来吧", page);
             Assert.Contains("value=\"" + email + "\"", page);
@@ -120,7 +132,7 @@ namespace SollaDor.Tests
             int id = Convert.ToInt32(User("UserID", email));
             Assert.Equal(inviterId, User("InviterID", email));
             Assert.Equal(2, User("State", email));
-            Assert.Null(Mail(email));
+            Assert.Equal(link, Link(email));
             Assert.Equal(2, Site.Scalar("select count(*) from NT_Friend where (UserID=@p0 and FriendID=@p1) or (UserID=@p1 and FriendID=@p0)", id, inviterId));
             Assert.Equal(1, Site.Scalar("select Reply from NT_FriendInvite where Code=@p0", code));
             Assert.DoesNotContain("需要登录", s.Get("/home/"));
@@ -134,10 +146,8 @@ namespace SollaDor.Tests
         public void A2_A3_InviteLinkRegistersAndAsksToCheckMail()
         {
             string inviter = Site.Unique("invl"), name = Site.Unique("linked"), email = name + "@example.com";
-            int inviterId = Site.NewUser(inviter, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", inviterId);
-            Site i = new Site();
-            i.Login(inviter, "pass123");
+            int inviterId;
+            Site i = Inviter(inviter, out inviterId);
             string url = System.Net.WebUtility.HtmlDecode(Regex.Match(i.Get("/user/friend/invite.aspx"), "id=\"inviteurl\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
             Site s = new Site();
             string page = s.Get(url);
@@ -154,7 +164,9 @@ namespace SollaDor.Tests
             Assert.Equal(0, User("State", email));
             Assert.StartsWith(Site.Root + "/RegVerify.aspx?r=", Link(email));
 
-            Assert.Contains("发生了以下错误", new Site().Get("/InviteReg.aspx?a=url&r=0011223344556677"));
+            page = new Site().Get("/InviteReg.aspx?a=url&r=0011223344556677");
+            Assert.Contains("参数无效", page);
+            Assert.DoesNotContain("Thread was being aborted", page);
         }
 
         [Fact]

@@ -223,5 +223,201 @@ namespace SollaDor.Tests
             a.Get("/system/movie/class.aspx?Type=del&id=" + sortID);
             Assert.Equal(0, Site.Scalar("select count(*) from NT_MovieSort where ID=@p0", sortID));
         }
+        static int Id(string sql, params object[] values)
+        {
+            return Convert.ToInt32(Site.Scalar(sql, values));
+        }
+
+        [Fact]
+        public void AdminMenuEntriesOpen()
+        {
+            Site a = Admin();
+            foreach (string path in new[] { "album", "mood", "news", "group", "gift", "movie", "sys/gbook.aspx", "user", "ask", "app", "sys", "help", "admin" })
+            {
+                a.Get("/system/" + path);
+                Assert.Equal(200, a.Status);
+            }
+        }
+
+        [Fact]
+        public void AD4_AdminLocksAppsAndPassesDevelopers()
+        {
+            int uid = Site.NewUser(Site.Unique("dev"), "pass123");
+            string name = Site.Unique("app");
+            Site.Scalar("insert into App_App (AppName, UserID, ToAdmin) values (@p0, @p1, 1)", name, uid);
+            int app = Id("select AppID from App_App where AppName=@p0", name);
+            Site.Scalar("insert into App_Developer (UserID, Enabled) values (@p0, 0)", uid);
+            int dev = Id("select ID from App_Developer where UserID=@p0", uid);
+            Site a = Admin();
+            Assert.Contains(name, a.Get("/system/app/index.aspx?key=" + name));
+            Assert.Contains(name, a.Get("/system/app/appmore.aspx?id=" + app));
+            a.Get("/system/app/index.aspx?type=lock&value=1&id=" + app);
+            Assert.Equal(1, Id("select IsLock from App_App where AppID=@p0", app));
+            a.Get("/system/app/index.aspx?type=lock&value=0&id=" + app);
+            Assert.Equal(0, Id("select IsLock from App_App where AppID=@p0", app));
+            Assert.Contains("已开通", a.Get("/system/app/devrequest.aspx?type=pass&value=1&id=" + dev));
+            a.Get("/system/app/devrequest.aspx?type=del&id=" + dev);
+            Assert.Equal(0, Id("select count(*) from App_Developer where ID=@p0", dev));
+            a.Get("/system/app/index.aspx?type=del&id=" + app);
+            Assert.Equal(0, Id("select count(*) from App_App where AppID=@p0", app));
+        }
+
+        [Fact]
+        public void AD5_AdminAddsAndDeletesAskCategories()
+        {
+            Site a = Admin();
+            string top = Site.Unique("c"), sub = Site.Unique("c");
+            a.PostBack("/system/ask/index.aspx", Fields("ParentID", "0", "ClassName", top, "Button1", "添加"));
+            int topID = Id("select ID from NT_askClass where ClassName=@p0", top);
+            a.PostBack("/system/ask/index.aspx", Fields("ParentID", topID.ToString(), "ClassName", sub, "Button1", "添加"));
+            Assert.Equal(topID, Id("select ParentID from NT_askClass where ClassName=@p0", sub));
+            Assert.Contains(sub, a.Get("/system/ask/index.aspx"));
+            a.Get("/system/ask/index.aspx?Type=del&id=" + topID);
+            Assert.Equal(0, Id("select count(*) from NT_askClass where ID=@p0", topID));
+        }
+
+        [Fact]
+        public void AD6_AdminEditsLocksAndDeletesGiftsAndClasses()
+        {
+            Site a = Admin();
+            string cls = Site.Unique("g");
+            a.PostBack("/system/gift/class.aspx", Fields("ClassName", cls, "Button1", "保存"));
+            int classID = Id("select ID from NT_GiftClass where CName=@p0", cls);
+            string gift = Site.Unique("g");
+            Site.Scalar("insert into NT_Gift (GName, Picture, point, Content, ClassID) values (@p0, 'g.gif', 5, 'x', @p1)", gift, classID);
+            int giftID = Id("select ID from NT_Gift where GName=@p0", gift);
+            Assert.Contains("请选择图片", a.PostBack("/system/gift/add.aspx", Fields("gName", "new", "point", "1", "Content", "", "ClassID", classID.ToString(), "Button1", "保存")));
+            a.PostBack("/system/gift/add.aspx?ID=" + giftID, Fields("gName", gift + "x", "point", "9", "Button1", "保存"));
+            Assert.Equal(9, Id("select point from NT_Gift where ID=@p0", giftID));
+            Assert.Equal("g.gif", Site.Scalar("select Picture from NT_Gift where ID=@p0", giftID));
+            Assert.Contains(gift + "x", a.Get("/system/gift/index.aspx?c=" + classID));
+            a.Get("/system/gift/index.aspx?Type=Lock&value=1&id=" + giftID);
+            Assert.Equal(1, Id("select isLock from NT_Gift where ID=@p0", giftID));
+            a.Get("/system/gift/index.aspx?Type=del&id=" + giftID);
+            Assert.Equal(0, Id("select count(*) from NT_Gift where ID=@p0", giftID));
+            a.Get("/system/gift/class.aspx?Type=del&id=" + classID);
+            Assert.Equal(0, Id("select count(*) from NT_GiftClass where ID=@p0", classID));
+        }
+
+        [Fact]
+        public void AD7_AdminRecommendsAndDeletesGroups()
+        {
+            int uid = Site.NewUser(Site.Unique("grp"), "pass123");
+            string name = Site.Unique("G");
+            Site.Scalar("insert into NT_UserGroup (GroupName, UserID, Members) values (@p0, @p1, 1)", name, uid);
+            int gid = Id("select GroupID from NT_UserGroup where GroupName=@p0", name);
+            Site a = Admin();
+            Assert.Contains(name, a.PostBack("/system/group/index.aspx", Fields("Key", name, "Button1", "搜索")));
+            a.Get("/system/group/index.aspx?action=isRec&st=1&id=" + gid);
+            Assert.Equal(1, Id("select isRec from NT_UserGroup where GroupID=@p0", gid));
+            Assert.Contains("删除群组成功", a.Get("/system/group/index.aspx?action=del&id=" + gid));
+            Assert.Equal(0, Id("select count(*) from NT_UserGroup where GroupID=@p0", gid));
+        }
+
+        [Fact]
+        public void AD8_AdminSearchesAndDeletesHelp()
+        {
+            string title = Site.Unique("h");
+            Site.Scalar("insert into NT_Help (SN, Title, Content) values ('1', @p0, 'x')", title);
+            int id = Id("select ID from NT_Help where Title=@p0", title);
+            Site a = Admin();
+            Assert.Contains(title, a.PostBack("/system/help/index.aspx", Fields("Key", title, "Button1", "搜索")));
+            a.Get("/system/help/index.aspx?Type=del&id=" + id);
+            Assert.Equal(0, Id("select count(*) from NT_Help where ID=@p0", id));
+        }
+
+        [Fact]
+        public void AD9_AdminSearchesAndRecommendsMoods()
+        {
+            int uid = Site.NewUser(Site.Unique("md"), "pass123");
+            string text = Site.Unique("mood");
+            Site.Scalar("insert into NT_Mood (UserID, Content) values (@p0, @p1)", uid, text);
+            int id = Id("select ID from NT_Mood where Content=@p0", text);
+            Site a = Admin();
+            Assert.Contains(text, a.PostBack("/system/mood/index.aspx", Fields("Condtion", "2", "Key", text, "Order", "1", "BtnSearch", "搜索")));
+            a.Get("/system/mood/index.aspx?isRec=1&id=" + id);
+            Assert.Equal(1, Id("select isRec from NT_Mood where ID=@p0", id));
+        }
+
+        [Fact]
+        public void AD11_AdminAddsEditsNewsAndClasses()
+        {
+            Site a = Admin();
+            string cls = Site.Unique("n");
+            a.PostBack("/system/news/class.aspx", Fields("ClassName", cls, "Button1", "保存"));
+            int classID = Id("select ID from NT_Newsclass where className=@p0", cls);
+            string title = Site.Unique("t");
+            a.PostBack("/system/news/add.aspx", Fields("TxtTitle", title, "TxtClassID", classID.ToString(), "TxtContent", "正文", "TxtCreatTime", DateTime.Now.ToString(), "TxtClick", "0", "Button1", "保存"));
+            Assert.Equal(200, a.Status);
+            int id = Id("select ID from NT_News where Title=@p0", title);
+            Assert.Equal(classID, Id("select ClassID from NT_News where ID=@p0", id));
+            Assert.Contains(title, a.Get("/system/news/add.aspx?r=" + id));
+            a.PostBack("/system/news/add.aspx?r=" + id, Fields("TxtTitle", title + "x", "TxtClassID", classID.ToString(), "Button1", "保存"));
+            Assert.Equal(title + "x", Site.Scalar("select Title from NT_News where ID=@p0", id));
+            a.Get("/system/news/class.aspx?Type=del&id=" + classID);
+            Assert.Equal(0, Id("select count(*) from NT_Newsclass where ID=@p0", classID));
+        }
+
+        [Fact]
+        public void AD12_AdminAddsLocksAndDeletesRegions()
+        {
+            Site a = Admin();
+            string name = Site.Unique("r");
+            a.Get("/system/sys/areaadd.aspx?Type=Add&ParentID=1&name=" + name);
+            int id = Id("select ID from NT_Dict_Area where Name=@p0", name);
+            Assert.Equal(1, Id("select ParentID from NT_Dict_Area where ID=@p0", id));
+            a.Get("/system/sys/Area.aspx?Type=Lock&value=0&id=" + id);
+            Assert.Equal(true, Site.Scalar("select IsLock from NT_Dict_Area where ID=@p0", id));
+            Assert.Contains("不能删除", a.Get("/system/sys/Area.aspx?Type=del&id=1"));
+            a.Get("/system/sys/Area.aspx?Type=del&id=" + id);
+            Assert.Equal(0, Id("select count(*) from NT_Dict_Area where ID=@p0", id));
+            Assert.Contains("/Area.aspx", a.Url);
+        }
+
+        [Fact]
+        public void AD13_AdminAddsEditsLocksAndDeletesVocations()
+        {
+            Site a = Admin();
+            string name = Site.Unique("v");
+            a.PostBack("/system/sys/VoAdd.aspx?Flag=0", Fields("txtVocationName", name, "Button1", "保存"));
+            int id = Id("select ID from NT_Dict_Vocation where Name=@p0", name);
+            Assert.Contains("已经存在", a.PostBack("/system/sys/VoAdd.aspx?Flag=0", Fields("txtVocationName", name, "Button1", "保存")));
+            a.PostBack("/system/sys/VoAdd.aspx?Flag=1&ID=" + id + "&Name=" + name, Fields("txtVocationName", name + "x", "Button1", "保存"));
+            Assert.Equal(name + "x", Site.Scalar("select Name from NT_Dict_Vocation where ID=@p0", id));
+            a.Get("/system/sys/vo.aspx?Type=Lock&value=1&id=" + id);
+            Assert.Equal(true, Site.Scalar("select IsLock from NT_Dict_Vocation where ID=@p0", id));
+            a.Get("/system/sys/vo.aspx?Type=del&id=" + id);
+            Assert.Equal(0, Id("select count(*) from NT_Dict_Vocation where ID=@p0", id));
+        }
+
+        [Fact]
+        public void AD15_AdminRepliesToAMembersMessage()
+        {
+            int uid = Site.NewUser(Site.Unique("gb"), "pass123");
+            string text = Site.Unique("msg");
+            Site.Scalar("insert into NT_Gbook (SendID, RecID, ParentID, Content) values (@p0, -1, 0, @p1)", uid, text);
+            int id = Id("select ID from NT_Gbook where Content=@p0", text);
+            Site a = Admin();
+            Assert.Contains("gbookedit.aspx?id=" + id, a.Get("/system/sys/gbook.aspx"));
+            Assert.Contains(text, a.Get("/system/sys/gbookedit.aspx?id=" + id));
+            a.PostBack("/system/sys/gbookedit.aspx?id=" + id, Fields("ReplyContent", "回复" + text, "Button1", "回复"));
+            Assert.Equal(uid, Id("select RecID from NT_Gbook where SendID=-1 and Content=@p0", "回复" + text));
+            Assert.Contains("参数传递错误", a.Get("/system/sys/gbookedit.aspx"));
+        }
+
+        [Fact]
+        public void AD16_AdminAddsLocksAndDeletesSpaceTemplates()
+        {
+            Site a = Admin();
+            string name = Site.Unique("tp");
+            a.PostBack("/system/sys/spaceedit.aspx", Fields("TName", name, "TPath", "default", "IPoint", "0", "GPoint", "0", "UserNumber", "0", "Button1", "保存"));
+            int id = Id("select ID from NT_SpaceTemplate where TName=@p0", name);
+            a.PostBack("/system/sys/spaceedit.aspx?r=edit&id=" + id, Fields("TName", name, "TPath", "blue", "Button1", "保存"));
+            Assert.Equal("blue", Site.Scalar("select TPath from NT_SpaceTemplate where ID=@p0", id));
+            a.Get("/system/sys/index.aspx?r=islock&id=" + id);
+            Assert.Equal(1, Id("select IsLock from NT_SpaceTemplate where ID=@p0", id));
+            a.Get("/system/sys/index.aspx?r=del&id=" + id);
+            Assert.Equal(0, Id("select count(*) from NT_SpaceTemplate where ID=@p0", id));
+        }
     }
 }

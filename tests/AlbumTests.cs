@@ -12,7 +12,7 @@ namespace SollaDor.Tests
 {
     public class AlbumTests
     {
-        static readonly string Web = AppDomain.CurrentDomain.BaseDirectory + "../../../../008_SollaDorWeb/src/";
+        static readonly string Web = AppDomain.CurrentDomain.BaseDirectory + "/../../../../008_SollaDorWeb/src/";
 
         // System.Net reads its settings from the config once; after an HttpContext is made (Site.Context), that read fails.
         static AlbumTests()
@@ -85,7 +85,7 @@ namespace SollaDor.Tests
             Assert.Equal(2, Site.Scalar("select ImagesCount from NT_Album where AlbumID=@p0", album));
             string file = (string)Site.Scalar("select FilePath from NT_Photo where AlbumID=@p0 and Width=700 and Height=500", album);
             foreach (string dir in new[] { "photo/org", "photo/0", "photo/1", "photo/2", "photo/6", "head/1", "head/2", "head/3", "head/4" })
-                Assert.True(File.Exists(Web + "uploads/" + dir + "/" + file), Web + "uploads/" + dir + "/" + file);
+                Assert.True(File.Exists(Web + "uploads/" + dir + "/" + file), dir);
             using (Image small = Image.FromFile(Web + "uploads/photo/2/" + file))
                 Assert.Equal(200, small.Width);
 

@@ -41,15 +41,6 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void Dbg()
-        {
-            int uid;
-            Site s = Member(out uid);
-            System.IO.File.WriteAllText("/tmp/ap16_add.html", Ajax(s, "/app/ajax/ajax.aspx", "AddApp", "2"));
-            System.IO.File.WriteAllText("/tmp/ap16_frame.html", s.Get("/app/frame/?id=2"));
-        }
-
-        [Fact]
         public void MemberAddsListsAndRemovesAnApp()
         {
             int uid;

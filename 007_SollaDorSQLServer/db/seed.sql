@@ -126,8 +126,8 @@ INSERT INTO NT_NewsClass (ClassName, ParentID) VALUES (N'国际', 2)
 GO
 
 -- space templates (TPath = folder under template/space/)
-INSERT INTO NT_SpaceTemplate (TName, TPath, TPicture, IsLock, IPoint, GPoint, isBG, UserID, UserNumber) VALUES (N'默认模板', 'default', 'template/space/default/preview.jpg', 0, 0, 0, 0, 0, 0)
-INSERT INTO NT_SpaceTemplate (TName, TPath, TPicture, IsLock, IPoint, GPoint, isBG, UserID, UserNumber) VALUES (N'经典模板', 'default', 'template/space/default/preview.jpg', 0, 10, 0, 0, 0, 0)
+INSERT INTO NT_SpaceTemplate (TName, TPath, TPicture, IsLock, IPoint, GPoint, isBG, UserID, UserNumber) VALUES (N'默认模板', 'default', 'default.jpg', 0, 0, 0, 0, 0, 0)
+INSERT INTO NT_SpaceTemplate (TName, TPath, TPicture, IsLock, IPoint, GPoint, isBG, UserID, UserNumber) VALUES (N'经典模板', 'default', 'default.jpg', 0, 10, 0, 0, 0, 0)
 GO
 
 -- help entries (SN = help key)

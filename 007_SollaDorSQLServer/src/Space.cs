@@ -225,9 +225,10 @@ namespace SollaDor.SQLServer
             return DbHelper.ExecuteNonQuery(CommandType.Text, sql, parm) > 0 ? 1 : 0;
         }
 
-        /// <summary>flag 1 sets IsLock to value, flag 0 deletes. 1 when done.</summary>
+        /// <summary>flag 1 sets IsLock to value, flag 0 deletes (2 when members use it). 1 when done.</summary>
         public int LockDelVocation(int ID, int value, int flag)
         {
+            if (flag == 0 && Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, "select count(*) from NT_UserInfo where Vocation=@ID", P("@ID", SqlDbType.Int, ID))) > 0) return 2;
             string sql = flag == 1 ? "update NT_Dict_Vocation set IsLock=@Value where ID=@ID" : "delete from NT_Dict_Vocation where ID=@ID";
             return DbHelper.ExecuteNonQuery(CommandType.Text, sql, P("@Value", SqlDbType.Int, value), P("@ID", SqlDbType.Int, ID)) > 0 ? 1 : 0;
         }

@@ -632,6 +632,7 @@ namespace SollaDor.SQLServer
                 DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_Dict_Area set IsLock=@IsLock where ID=@ID", P("@IsLock", SqlDbType.Bit, value == 0), P("@ID", SqlDbType.Int, ID));
                 return 1;
             }
+            if (Int(DbHelper.ExecuteScalar(CommandType.Text, "select count(*) from NT_User where Province=@ID or City=@ID", P("@ID", SqlDbType.Int, ID))) > 0) return 3;
             DbHelper.ExecuteNonQuery(CommandType.Text, "delete from NT_Dict_Area where ID=@ID or ParentID=@ID", P("@ID", SqlDbType.Int, ID));
             return 2;
         }

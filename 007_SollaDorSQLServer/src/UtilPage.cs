@@ -77,6 +77,7 @@ namespace SollaDor.SQLServer
 
             { "leaveword_aspx", new[] { GbookCols, GbookFrom + "a.RecID=@Receiver and a.ParentID=0", "a.ID", "order by a.ID desc" } },
             { "leaveword_manage_aspx", new[] { GbookCols, GbookFrom + "((a.SendID=@Receiver and a.RecID=-1) or (a.SendID=-1 and a.RecID=@Receiver))", "a.ID", "order by a.ID desc" } },
+            { "manageGbook_aspx", new[] { GbookCols, GbookFrom + "a.RecID=-1", "a.ID", "order by a.ID desc" } },
             { "leaveword_record_aspx", new[] { GbookCols, GbookFrom + "((a.SendID=@SendID and a.RecID=@Receiver) or (a.SendID=@Receiver and a.RecID=@SendID))", "a.ID", "order by a.ID desc" } },
             { "Notice_aspx", new[] { "a.ID,a.Sender,a.Receiver,a.Content,a.Correspond,a.MsgType,a.IsRead,a.PostTime,b.UserName", "NT_Notice a left join NT_User b on a.Sender=b.UserID where a.Receiver=@Receiver and a.IsDel=0", "a.ID", "order by a.ID desc" } },
             { "Mailinfo_aspx", new[] { "a.ID,a.Sender,a.Receiver,a.Title,a.Content,a.PostTime,a.isRead,b.UserName", "NT_Mail a left join NT_User b on a.Sender=b.UserID where (a.ID=@TopicID or a.TopicID=@TopicID)", "a.ID", "order by a.ID" } },
@@ -147,9 +148,10 @@ namespace SollaDor.SQLServer
             List<DbParameter> parms = new List<DbParameter>();
             if (conditions != null)
             {
+                // A caller may pass one condition variable that is null (system/app/index with no filter).
                 foreach (SqlConditionInfo c in conditions)
                 {
-                    parms.Add(new SqlParameter(c.ParamName, Value(c)));
+                    if (c != null) parms.Add(new SqlParameter(c.ParamName, Value(c)));
                 }
             }
             return DbHelper.ExecutePage(q[0], q[1], q[2], q[3], pageIndex, pageSize, out recordCount, out pageCount, parms.ToArray());

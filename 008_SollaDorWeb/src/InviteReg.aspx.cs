@@ -87,7 +87,7 @@ namespace SollaDor.Web
                             info.Postscript = Public.GetXMLValue("inviteReg").Replace("{siteName}", UiConfig.SiteName);
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
                     {
                         PageError(ex.Message, "");
                     }

@@ -77,7 +77,7 @@ namespace WebService
                     model.Description = "";
                     model.FilePath = Photo;
                     model.FileSize = 3 * 1024;
-                    temBitmap = new Bitmap(root + "\\" + Photo);
+                    temBitmap = new Bitmap(root + Photo);
                     model.Height = temBitmap.Height;
                     model.Width = temBitmap.Width;
                     model.IsCover = false;
@@ -139,8 +139,8 @@ namespace WebService
             //path 为生成图的文件夹名
             String path = PicConfig.ProtraitServer;
             String path1 = path + "/" + portrait["1"].Directory;
-            String videopath = path1 + "\\" + filename;
-            String tempVideoPath = path1 + "\\temp" + filename;
+            String videopath = path1 + "/" + filename;
+            String tempVideoPath = path1 + "/temp" + filename;
             videopath = HttpContext.Current.Server.MapPath(videopath);
             tempVideoPath = HttpContext.Current.Server.MapPath(tempVideoPath);
 

@@ -3,8 +3,8 @@ namespace SollaDor.Model
     // Values as the privacy drop-downs store them (0 all, 1 friends and network, 2 friends, 3 self).
     public enum EnumPrivacy
     {
-        Public = 0, ALL = Public, 完全公开 = Public, 公开 = Public, Pub = Public,
-        FriendAndNetwork = 1, SameClass = FriendAndNetwork, 好友分享 = FriendAndNetwork, gooffriend = FriendAndNetwork,
+        Public = 0, ALL = Public, 完全公开 = Public, 公开 = Public,
+        FriendAndNetwork = 1, SameClass = FriendAndNetwork, 好友分享 = FriendAndNetwork, gooffriend = FriendAndNetwork, Pub = FriendAndNetwork,
         OnlyFriend = 2, OnlyFriends = OnlyFriend, Friend = OnlyFriend, friend = OnlyFriend, 好友可见 = OnlyFriend, 仅限自已和好友 = OnlyFriend,
         OnlyMySelf = 3, Owner = OnlyMySelf, self = OnlyMySelf, Self = OnlyMySelf, 自己可见 = OnlyMySelf,
         // A setting column name (read through ToString()), so it keeps a value of its own.

@@ -13,9 +13,9 @@ function save() {
     ajaxPost('edit.aspx', 'Type=Edit&sex=' + $('gender').value + '&birth=' + encodeURIComponent($('birth').value) + '&birthPrivacy=' + $('birthPrivacy').value
         + '&zodiac=' + $('zodiac').value + '&homeprovince=' + $('homeprovince').value + '&SelCity=' + $('SelCity').value + '&vocation=' + $('vocation').value + '&Marriage=' + mv,
         function (t) {
-            var msg = { '1': '保存成功', '2': '保存成功，请上传头像', '3': '生日格式不正确', '4': '年龄不能小于10岁' }[t];
+            var msg = { '1': '保存成功', '2': '保存成功，请上传头像', '3': '生日格式不正确', '4': '年龄不能小于10岁' }[t.charAt(0)];
             $('result').innerHTML = msg || '保存失败';
-            if (t == '2') location.href = RootDir + '/home/space/userheadphoto.aspx';
+            if (t.charAt(0) == '2') location.href = RootDir + '/home/space/userheadphoto.aspx';
         });
     return false;
 }

@@ -30,7 +30,7 @@ namespace SollaDor.Web.system.sys
                     temp = us.LockDelArea(int.Parse(Request.QueryString["id"]), int.Parse(Request.QueryString["value"]), 1);
                     if (temp == 1)
                     {
-                        Response.Redirect("area.aspx");
+                        Response.Redirect("Area.aspx");
                     }
                     else
                     {
@@ -40,9 +40,9 @@ namespace SollaDor.Web.system.sys
                 else if (Type == "del") //删除地区
                 {
                     temp = us.LockDelArea(int.Parse(Request.QueryString["id"]), 0,0);
-                    if (temp == 1)
+                    if (temp == 2)
                     {
-                        Response.Redirect("area.aspx");
+                        Response.Redirect("Area.aspx");
                     }
                     else if (temp == 3)
                     {
@@ -89,7 +89,7 @@ namespace SollaDor.Web.system.sys
 			}
             if (recordCount > 20)
             {
-                DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(pageIndex, pageCount, "area.aspx");
+                DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(pageIndex, pageCount, "Area.aspx");
             }
 
 		}

@@ -24,7 +24,7 @@ namespace SollaDor.Web.system.sys
             int num = this.us.UpdateAddArea(0, int.Parse(base.Request.QueryString["ParentID"]), base.Request.QueryString["name"], 0);
             if (num == 1)
             {
-                base.Response.Redirect("area.aspx");
+                base.Response.Redirect("Area.aspx");
             }
             else if (num == 2)
             {
