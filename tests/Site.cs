@@ -7,8 +7,21 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 
+[assembly: Xunit.TestFramework("SollaDor.Tests.Startup", "SollaDor.Tests")]
+
 namespace SollaDor.Tests
 {
+    /// <summary>
+    /// Runs Site's settings reads before any test can touch System.Web (see Site's first fields).
+    /// </summary>
+    public class Startup : Xunit.Sdk.XunitTestFramework
+    {
+        public Startup(Xunit.Abstractions.IMessageSink sink) : base(sink)
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Site).TypeHandle);
+        }
+    }
+
     /// <summary>
     /// A browser on the running site (./run.sh): keeps cookies, follows redirects, posts Web Forms back
     /// with their hidden fields.
