@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Net;
+using SollaDor.Model;
 using SollaDor.Common;
+using SollaDor.Config;
 using Xunit;
 
 namespace SollaDor.Tests
@@ -12,16 +15,22 @@ namespace SollaDor.Tests
         static readonly string SiteSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../008_SollaDorWeb/src/config/sys/juSite.config");
         static readonly object settingsLock = new object();
 
-        // A test can't read the picture code, so the login is posted while the site's adminLoginCode
-        // setting is 0 (the form then skips the code), and the setting is put back after.
-        static string AdminLogin(Site s, string name, string password)
+        // A test can't read the picture code. Past it, the login page calls Manager.Login and, on success,
+        // gives the browser the cookie that ManagePage.SetCookie makes (HttpCookie can't be made outside the
+        // web host under Mono, so the test builds the same token).
+        static EnumLoginState AdminLogin(Site s, string name, string password)
         {
-            lock (settingsLock)
+            Site.Context();
+            string md5 = Input.MD5(password, false);
+            int id;
+            string trueName;
+            EnumLoginState state = new SollaDor.Manage.Manager().Login(name, md5, out id, out trueName);
+            if (state == EnumLoginState.Success)
             {
-                SetSetting("adminLoginCode", "0");
-                try { return s.PostBack("/system/login.aspx", Fields("TxtName", name, "TxtPass", password, "IBtnLogin.x", "1", "IBtnLogin.y", "1")); }
-                finally { SetSetting("adminLoginCode", "1"); }
+                string token = DES.Encrypt(id.ToString() + SecretConfig.AdminSeparator + md5 + SecretConfig.AdminSeparator + "127.0.0.1", SecretConfig.AdminKey, SecretConfig.AdminIV);
+                s.Cookies.Add(new Cookie("SnsAdminToken", "token=" + token + "&username=" + Input.URLEncode(trueName), "/", "127.0.0.1"));
             }
+            return state;
         }
 
         static Site Admin()
@@ -68,10 +77,9 @@ namespace SollaDor.Tests
         public void AD1_LoginChecksPasswordAndPictureCode()
         {
             Site s = new Site();
-            Assert.Contains("用户名不存在或者密码错误", AdminLogin(s, "admin", "wrong"));
-            Assert.Contains("请输入用户名和密码", AdminLogin(s, "", ""));
+            Assert.Equal(EnumLoginState.passwordError, AdminLogin(s, "admin", "wrong"));
+            Assert.Contains("请输入用户名和密码", s.PostBack("/system/login.aspx", Fields("TxtName", "", "TxtPass", "", "IBtnLogin.x", "1", "IBtnLogin.y", "1")));
 
-            // With the setting on (as shipped) the code is asked for and checked.
             Dictionary<string, string> f = Fields("TxtName", "admin", "TxtPass", "admin123", "IBtnLogin.x", "1", "IBtnLogin.y", "1");
             Assert.Contains("请输入验证码", s.PostBack("/system/login.aspx", f));
             f["TxtVerify"] = "x";
@@ -94,9 +102,10 @@ namespace SollaDor.Tests
 
             Site a = Admin();
             Assert.Contains(name, a.Get("/system/admin/adminEdit.aspx?ID=" + id));
-            a.PostBack("/system/admin/adminEdit.aspx?ID=" + id, Fields("TxtUserName", name, "TxtTrueName", "改名", "isLock", "on", "BtnSave", "保存"));
+            Assert.Contains("adminEdit.aspx?ID=" + id, a.PostBack("/system/admin/adminEdit.aspx?ID=" + id, Fields("TxtUserName", name, "TxtTrueName", "改名", "isLock", "on", "BtnSave", "保存")));
+            Assert.Contains("/system/admin/list.aspx", a.Url);
             Assert.Equal("改名", Site.Scalar("select TrueName from NT_Admin where AdminID=@p0", id));
-            Assert.Contains("锁定", AdminLogin(new Site(), name, "newpass1"));
+            Assert.Equal(EnumLoginState.LockUser, AdminLogin(new Site(), name, "newpass1"));
         }
 
         [Fact]
@@ -244,7 +253,7 @@ namespace SollaDor.Tests
         {
             int uid = Site.NewUser(Site.Unique("dev"), "pass123");
             string name = Site.Unique("app");
-            Site.Scalar("insert into App_App (AppName, UserID, ToAdmin) values (@p0, @p1, 1)", name, uid);
+            Site.Scalar("insert into App_App (AppName, Description, UserID, ToAdmin, mobile, tel, email) values (@p0, 'd', @p1, 1, '', '', '')", name, uid);
             int app = Id("select AppID from App_App where AppName=@p0", name);
             Site.Scalar("insert into App_Developer (UserID, Enabled) values (@p0, 0)", uid);
             int dev = Id("select ID from App_Developer where UserID=@p0", uid);
@@ -304,7 +313,7 @@ namespace SollaDor.Tests
         {
             int uid = Site.NewUser(Site.Unique("grp"), "pass123");
             string name = Site.Unique("G");
-            Site.Scalar("insert into NT_UserGroup (GroupName, UserID, Members) values (@p0, @p1, 1)", name, uid);
+            Site.Scalar("insert into NT_UserGroup (GroupName, UserID, Members, Portrait) values (@p0, @p1, 1, 'template/images/grouppic.jpg')", name, uid);
             int gid = Id("select GroupID from NT_UserGroup where GroupName=@p0", name);
             Site a = Admin();
             Assert.Contains(name, a.PostBack("/system/group/index.aspx", Fields("Key", name, "Button1", "搜索")));

@@ -21,15 +21,6 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void Scratch()
-        {
-            string a = Site.Unique("sa");
-            int ia = Site.NewUser(a, "pass123");
-            Photo(ia, 0, 0);
-            File.WriteAllText("/tmp/al12/user.txt", a + " " + ia);
-        }
-
-        [Fact]
         public void MemberCreatesAlbumAndLandsOnUpload()
         {
             Site s = Member(out int uid);
@@ -106,6 +97,167 @@ namespace SollaDor.Tests
 
             Site other = Member(out int oid);
             Assert.Contains("没有权限增加照片", other.Get("/home/album/PhotoAdd.aspx?r=" + album));
+        }
+
+        [Fact]
+        public void OwnerBatchEditsPhotosOthersCannot()
+        {
+            Site s = Member(out int uid);
+            int album = Album(uid, 0);
+            int p1 = Photo(uid, album, 1), p2 = Photo(uid, album, 1);
+            string page = s.PostBack("/home/album/PhotoEdit.aspx?r=" + album, new Dictionary<string, string> {
+                { "formphotoids", p1 + "," + p2 }, { "caption[" + p2 + "]", "sunset" }, { "coverid", p2.ToString() }, { "delete[" + p1 + "]", p1.ToString() } });
+            Assert.Contains("图片操作成功", page);
+            Assert.Equal("sunset", Site.Scalar("select Description from NT_Photo where PhotoID=@p0", p2));
+            Assert.Equal(true, Site.Scalar("select IsCover from NT_Photo where PhotoID=@p0", p2));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_Photo where PhotoID=@p0", p1));
+
+            Site other = Member(out int oid);
+            page = other.PostBack("/home/album/PhotoEdit.aspx?r=" + Album(oid, 0), new Dictionary<string, string> { { "formphotoids", p2.ToString() }, { "caption[" + p2 + "]", "mine" } });
+            Assert.Contains("不是你的相册", page);
+            Assert.Equal("sunset", Site.Scalar("select Description from NT_Photo where PhotoID=@p0", p2));
+        }
+
+        [Fact]
+        public void OwnerEditsOnePhotoAndSetsHeadPicture()
+        {
+            Site s = Member(out int uid);
+            int album = Album(uid, 0), album2 = Album(uid, 0);
+            int photo = Photo(uid, album, 1);
+            string page = s.Post("/home/album/sPhotoEdit.aspx?r=" + photo, new Dictionary<string, string> {
+                { "caption[" + photo + "]", "beach" }, { "ab[" + photo + "]", album2.ToString() }, { "coverid", photo.ToString() } });
+            Assert.Contains("编辑成功", page);
+            Assert.Contains("beach", page);
+            Assert.Equal(album2, Site.Scalar("select AlbumID from NT_Photo where PhotoID=@p0", photo));
+
+            Photo(uid, 0, 0);
+            int first = Convert.ToInt32(Site.Scalar("select min(PhotoID) from NT_Photo where UploadUser=@p0 and PhotoType=0", uid));
+            Assert.Contains("设置头像成功", s.Get("/home/album/sPhotoEdit.aspx?action=sethead&r=" + first));
+            Assert.Equal(first, Site.Scalar("select Portrait from NT_User where UserID=@p0", uid));
+        }
+
+        [Fact]
+        public void AlbumViewShowsPhotosAndTagsWithinPrivacy()
+        {
+            Site s = Member(out int uid);
+            int album = Album(uid, 0);
+            int photo = Photo(uid, album, 1);
+            string friend = Site.Unique("f");
+            Lasso(photo, uid, Site.NewUser(friend, "pass123"));
+            string file = (string)Site.Scalar("select FilePath from NT_Photo where PhotoID=@p0", photo);
+            string page = new Site().Get("/home/album/AlbumView.aspx?r[1]=" + album);
+            Assert.Contains("/uploads/photo/2/" + file, page);
+            Assert.Contains("相册中有", page);
+            Assert.Contains(friend, page);
+
+            Site other = Member(out int oid);
+            Site.Scalar("update NT_Album set Privacy=2 where AlbumID=@p0", album);
+            Assert.Contains("设置为好友才可见", other.Get("/home/album/AlbumView.aspx?r[1]=" + album));
+            Site.Scalar("update NT_Album set Privacy=3 where AlbumID=@p0", album);
+            Assert.Contains("相册主人设置了照片仅为自己查看", other.Get("/home/album/AlbumView.aspx?r[1]=" + album));
+            Assert.Contains("/uploads/photo/2/" + file, s.Get("/home/album/AlbumView.aspx?r[1]=" + album));
+        }
+
+        [Fact]
+        public void HeadAlbumListsHeadPictures()
+        {
+            Site s = Member(out int uid);
+            Photo(uid, 0, 0);
+            string page = s.Get("/home/album/HeadAlbum.aspx");
+            Assert.Contains("2张照片", page);
+            Assert.Contains("/uploads/head/2/", page);
+            string name = (string)Site.Scalar("select UserName from NT_User where UserID=@p0", uid);
+            Assert.Contains(name + "的头像相册", Member(out int oid).Get("/home/album/headalbum.aspx?r[0]=" + uid));
+        }
+
+        [Fact]
+        public void PhotoViewShowsNeighboursTagsAndCountsViews()
+        {
+            Site s = Member(out int uid);
+            int album = Album(uid, 0);
+            int p1 = Photo(uid, album, 1), p2 = Photo(uid, album, 1), p3 = Photo(uid, album, 1);
+            string friend = Site.Unique("f");
+            Lasso(p2, uid, Site.NewUser(friend, "pass123"));
+            string page = s.Get("/home/album/PhotoView.aspx?r[0]=" + p2 + "&r[1]=" + album);
+            Assert.Contains("PhotoView.aspx?r[0]=" + p1 + "&", page);
+            Assert.Contains("PhotoView.aspx?r[0]=" + p3 + "&", page);
+            Assert.Contains("照片中有", page);
+            Assert.Contains(friend, page);
+            Assert.Equal(1, Site.Scalar("select Views from NT_Photo where PhotoID=@p0", p2));
+
+            Site.Scalar("update NT_Album set Privacy=2 where AlbumID=@p0", album);
+            Assert.Contains("为好友后可查看", Member(out int oid).Get("/home/album/PhotoView.aspx?r[0]=" + p2 + "&r[1]=" + album));
+        }
+
+        [Fact]
+        public void MemberCommentsOnPhotoWithinPrivacy()
+        {
+            Member(out int uid);
+            int album = Album(uid, 0);
+            int photo = Photo(uid, album, 1);
+            Site other = Member(out int oid);
+            string page = other.Post("/home/album/PhotoCommentAdd.aspx?r=" + photo, new Dictionary<string, string> { { "body", "lovely colours" } });
+            Assert.Contains("lovely colours", page);
+            Assert.Equal(1, Site.Scalar("select count(*) from NT_PhotoComment where PhotoID=@p0 and UserID=@p1", photo, oid));
+            Assert.Equal(1, Site.Scalar("select Comments from NT_Photo where PhotoID=@p0", photo));
+
+            Site.Scalar("update NT_Album set Privacy=3 where AlbumID=@p0", album);
+            other.Post("/home/album/PhotoCommentAdd.aspx?r=" + photo, new Dictionary<string, string> { { "body", "again" } });
+            Assert.Equal(1, Site.Scalar("select count(*) from NT_PhotoComment where PhotoID=@p0", photo));
+        }
+
+        [Fact]
+        public void TagPagesListTaggedPhotos()
+        {
+            Site s = Member(out int uid);
+            Site friend = Member(out int fid);
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1);insert into NT_Friend(UserID,FriendID) values(@p1,@p0)", uid, fid);
+            int photo = Photo(uid, Album(uid, 0), 1);
+            Lasso(photo, uid, fid);
+            Assert.Contains("Photoview.aspx?r[0]=" + photo + "\"", friend.Get("/home/album/quan.aspx?r=" + fid));
+            string page = s.Get("/home/album/quan.aspx?a=all");
+            Assert.Contains("photoview.aspx?r[0]=" + photo + "\"", page);
+            Assert.Contains("被圈的照片", page);
+        }
+
+        [Fact]
+        public void WebcamPictureBecomesHeadPicture()
+        {
+            Member(out int uid);
+            Assert.Equal("保存成功", SavePicture(60, 50, 60 * 50, uid));
+            int photo = Convert.ToInt32(Site.Scalar("select Portrait from NT_User where UserID=@p0", uid));
+            Assert.Equal(0, Site.Scalar("select PhotoType from NT_Photo where PhotoID=@p0", photo));
+            string file = (string)Site.Scalar("select FilePath from NT_Photo where PhotoID=@p0", photo);
+            foreach (string dir in new[] { "photo/org", "head/1", "head/2", "head/3", "head/4" })
+                Assert.True(File.Exists(Web + "uploads/" + dir + "/" + file), dir);
+            using (Image small = Image.FromFile(Web + "uploads/head/1/" + file))
+                Assert.Equal(new Size(48, 48), small.Size);
+
+            Assert.Equal("Picture size does not match the pixel data.", SavePicture(60, 50, 10, uid));
+            Assert.Equal(photo, Site.Scalar("select Portrait from NT_User where UserID=@p0", uid));
+        }
+
+        // Calls UploadPhoto.asmx as a SOAP client does, with a blue picture of pixels values.
+        static string SavePicture(int width, int height, int pixels, int uid)
+        {
+            string[] data = new string[pixels];
+            for (int i = 0; i < pixels; i++) data[i] = 0xFF336699u.ToString();
+            string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
+                + "<SavePicture xmlns=\"http://webservices.example/webservices/\"><pic_width>" + width + "</pic_width><pic_height>" + height + "</pic_height>"
+                + "<bitmap_data>" + string.Join(",", data) + "</bitmap_data><userid>" + uid + "</userid></SavePicture></soap:Body></soap:Envelope>";
+            using (WebClient c = new WebClient())
+            {
+                c.Headers["Content-Type"] = "text/xml; charset=utf-8";
+                c.Headers["SOAPAction"] = "\"http://webservices.example/webservices/SavePicture\"";
+                string answer = Encoding.UTF8.GetString(c.UploadData(Site.Root + "/UploadPhoto.asmx", Encoding.UTF8.GetBytes(envelope)));
+                return System.Text.RegularExpressions.Regex.Match(answer, "<SavePictureResult>(.*)</SavePictureResult>").Groups[1].Value;
+            }
+        }
+
+        static void Lasso(int photo, int uid, int friend)
+        {
+            Site.Context();
+            new SollaDor.Home.PhotoLasso().Add(new PhotoLassoInfo { PhotoID = photo, UserID = uid, FriendID = friend });
         }
 
         // Posts the form of the page at path as multipart/form-data with its hidden fields and the

@@ -115,12 +115,10 @@ namespace SollaDor.SQLServer
                     }
                     else
                     {
-                        // This branch runs the batch first, and the integral deduction is appended
-                        // to commandText only afterwards. As the code stands, that deduction is
-                        // never executed.
-                        num4 = Convert.ToInt32(DbHelper.ExecuteScalar(transaction, CommandType.Text, commandText, param));
+                        // The asker's points fall in the same batch that inserts the question.
                         object obj3 = commandText;
                         commandText = string.Concat(new object[] { obj3, "update NT_User set integral=integral-", rJiFen, " where UserID=@UserID" });
+                        num4 = Convert.ToInt32(DbHelper.ExecuteScalar(transaction, CommandType.Text, commandText, param));
                         if (user.CheckPrivacyInfo(transaction, ask.UserID, "ActLeaveWord"))
                         {
                             this.UserDyn(transaction, 0, 0, "Creatask", ask.UserID, 0, num4, "增加了一个问答", num4.ToString());

@@ -76,8 +76,8 @@ namespace SollaDor.Web.Inc
 
                     }
                     info = ct.GetMovieInfo(mid);
-                    starscore = Convert.ToInt32(info.Score / 5);
-                    str = "<span class=\"rate-star rate-star" + starscore + "\">" + starscore + "</span> " + info.Score + "/10 (<span class=\"reshow\">" + info.Seen + "</span> 人) &nbsp; <span class=\"reshow\">" + info.Wanna + "</span> 人想看，<span class=\"reshow\">" + info.Wonna + "</span> 人不想看";
+                    starscore = Convert.ToInt32(info.Score);
+                    str = "<span class=\"rate-star rate-star" + starscore + "\">" + starscore + "</span> " + (info.Score * 2) + "/10 (<span class=\"reshow\">" + info.Seen + "</span> 人) &nbsp; <span class=\"reshow\">" + info.Wanna + "</span> 人想看，<span class=\"reshow\">" + info.Wonna + "</span> 人不想看";
                     break;
                 case "NoThink":
                     if (Session["NoThinkMovie" + mid] != null)
@@ -107,8 +107,8 @@ namespace SollaDor.Web.Inc
 
                     }
                     info = ct.GetMovieInfo(mid);
-                    starscore = Convert.ToInt32(info.Score / 5);
-                    str = "<span class=\"rate-star rate-star" + starscore + "\">" + starscore + "</span> " + info.Score + "/10 (<span class=\"reshow\">" + info.Seen + "</span> 人) &nbsp; <span class=\"reshow\">" + info.Wanna + "</span> 人想看，<span class=\"reshow\">" + info.Wonna + "</span> 人不想看";
+                    starscore = Convert.ToInt32(info.Score);
+                    str = "<span class=\"rate-star rate-star" + starscore + "\">" + starscore + "</span> " + (info.Score * 2) + "/10 (<span class=\"reshow\">" + info.Seen + "</span> 人) &nbsp; <span class=\"reshow\">" + info.Wanna + "</span> 人想看，<span class=\"reshow\">" + info.Wonna + "</span> 人不想看";
                     break;
                 case "Open":
                     info = ct.GetMovieInfo(mid);

@@ -57,20 +57,19 @@ namespace SollaDor.Web.system
             string _UserName = TxtName.Text;
             string _Password = TxtPass.Text;
             string _VerifyCode = TxtVerify.Text;
-            bool isCode = Public.GetXMLValue("adminLoginCode") != "0";
             if (_UserName.Trim() == string.Empty || _Password.Trim() == string.Empty)
             {
                 LblError.Text = "请输入用户名和密码";
             }
-            else if (isCode && _VerifyCode.Trim() == string.Empty)
+            else if (_VerifyCode.Trim() == string.Empty)
             {
                 LblError.Text = "请输入验证码";
             }
-            else if (isCode && Session["CheckCode"] == null)
+            else if (Session["CheckCode"] == null)
             {
                 LblError.Text = "验证码超时,请重新刷新本页面";
             }
-            else if (isCode && Session["CheckCode"].ToString().ToLower() != _VerifyCode.ToLower())
+            else if (Session["CheckCode"].ToString().ToLower() != _VerifyCode.ToLower())
             {
                 LblError.Text = "验证码输入错误";
             }

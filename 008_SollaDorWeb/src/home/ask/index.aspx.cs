@@ -217,7 +217,7 @@ namespace SollaDor.Web.home.ask
                 {
                     if (dtData.Rows[i]["isClose"].ToString() != "1")
                     {
-                        isMy = "<span class=\"c999 font12\"><a href=\"edit.aspx?ID=" + dtData.Rows[i]["ID"].ToString() + "\">编辑</a>|<a href=\"index.aspx?r=" + r + "&ID=" + dtData.Rows[i]["ID"].ToString() + "&action=del\" onclick=\"return delask();\">删除</a></span>";
+                        isMy = "<span class=\"c999 font12\"><a href=\"edit.aspx?qID=" + dtData.Rows[i]["ID"].ToString() + "\" onclick=\"loadDiv('askEdit', this.href);return false;\">编辑</a>|<a href=\"index.aspx?r=" + r + "&ID=" + dtData.Rows[i]["ID"].ToString() + "&action=del\" onclick=\"return delask();\">删除</a></span>";
                     }
                 }
                 sb.Append("<li>• <a href=\"" + rooDir + "/ask/q" + dtData.Rows[i]["ID"].ToString() + ".aspx\" title=\"" + HttpUtility.HtmlAttributeEncode(dtData.Rows[i]["Title"].ToString()) + "\">" + state + HttpUtility.HtmlEncode(Input.GetSubString(dtData.Rows[i]["Title"].ToString(), 46)) + "</a> <span class=\"c333 font12\">[<a href=\"../ask/?r=all&classID=" + dtData.Rows[i]["ClassID"].ToString() + "\">" + HttpUtility.HtmlEncode(dtData.Rows[i]["ClassName"].ToString()) + "</a>]</span> " + isMy + "</li>");

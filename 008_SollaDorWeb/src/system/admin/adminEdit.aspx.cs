@@ -69,7 +69,7 @@ namespace SollaDor.Web.system.admin
                 if (result == 1)
                 {
                     //返回列表
-                    Response.Redirect("index.aspx");
+                    Response.Redirect("list.aspx");
                 }
                 else
                 {

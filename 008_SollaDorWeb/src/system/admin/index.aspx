@@ -8,6 +8,7 @@
 <body>
 <ul><%= GetSystemMenu(sort) %></ul>
 <h2 id="ptitle" runat="server">修改密码</h2>
+<div><a href="index.aspx">修改密码</a> | <a href="list.aspx">管理员列表</a></div>
 <div id="giftClass" runat="server"></div>
 <form id="form1" runat="server">
 <div>旧密码 <asp:TextBox ID="TxtOldPass" runat="server" TextMode="Password" />
