@@ -7,15 +7,9 @@ DATA="$ROOT/.data"
 cd "$ROOT"
 mkdir -p "$DATA/nginx"
 [ -f 008_SollaDorWeb/src/bin/SollaDor.Web.dll ] || ./build.sh
-if [ -x stubs/SqlServer/start.sh ]; then
-  stubs/SqlServer/start.sh
-  if [ ! -f "$DATA/schema.loaded" ] && ls 007_SollaDorSQLServer/db/*.sql >/dev/null 2>&1; then
-    # tables first, seed rows last
-    DB=007_SollaDorSQLServer/db
-    stubs/SqlServer/load.sh $(ls $DB/schema.sql; ls $DB/*.sql | grep -v -e /schema.sql -e /seed.sql; ls $DB/seed.sql)
-    touch "$DATA/schema.loaded"
-  fi
-fi
+# The schema, procedures and seed rows are loaded when the database is created (first start), before the stand-in starts.
+DB=007_SollaDorSQLServer/db
+stubs/SqlServer/start.sh $DB/schema.sql $(ls $DB/*.sql | grep -v -e /schema.sql -e /seed.sql) $DB/seed.sql
 start() {
   local name=$1; shift
   if [ -f "$DATA/$name.pid" ] && kill -0 "$(cat "$DATA/$name.pid")" 2>/dev/null; then return; fi

@@ -14,12 +14,6 @@ namespace SollaDor.Tests
     {
         static readonly string Web = AppDomain.CurrentDomain.BaseDirectory + "/../../../../008_SollaDorWeb/src/";
 
-        // System.Net reads its settings from the config once; after an HttpContext is made (Site.Context), that read fails.
-        static AlbumTests()
-        {
-            new Site().Get("/");
-        }
-
         [Fact]
         public void MemberCreatesAlbumAndLandsOnUpload()
         {
@@ -33,6 +27,7 @@ namespace SollaDor.Tests
             s.Post("/user/Album/AlbumAdd.aspx", new Dictionary<string, string> { { "title", "" }, { "desc", "x" }, { "attr", "0" }, { "groupid", "" } });
             Assert.Contains("相册的名称不能为空", s.Get("/user/Album/AlbumAdd.aspx"));
             Assert.Equal(1, Site.Scalar("select count(*) from NT_Album where UserID=@p0", uid));
+            Assert.Contains("name=\"groupid\" value=\"7\"", s.Get("/home/album/groupalbumnew.aspx?groupid=7"));
         }
 
         [Fact]
@@ -237,7 +232,7 @@ namespace SollaDor.Tests
             Assert.Equal(photo, Site.Scalar("select Portrait from NT_User where UserID=@p0", uid));
         }
 
-        // Calls UploadPhoto.asmx as a SOAP client does, with a blue picture of pixels values.
+        // Calls UploadPhoto.asmx as a SOAP client does, with a blue picture given as that many ARGB values.
         static string SavePicture(int width, int height, int pixels, int uid)
         {
             string[] data = new string[pixels];
@@ -315,8 +310,7 @@ namespace SollaDor.Tests
         static int Album(int uid, int groupId)
         {
             Site.Context();
-            int id = new SollaDor.Home.Album().Add(new AlbumInfo { UserID = uid, Title = Site.Unique("a"), Description = "", CreateTime = DateTime.Now, GroupID = groupId });
-            return id;
+            return new SollaDor.Home.Album().Add(new AlbumInfo { UserID = uid, Title = Site.Unique("a"), Description = "", CreateTime = DateTime.Now, GroupID = groupId });
         }
 
         // Adds a photo row (type 1 album photo, 0 head picture) and gives its id.
