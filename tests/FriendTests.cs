@@ -140,9 +140,7 @@ namespace SollaDor.Tests
             Member a = NewMember("ola"), b = NewMember("olb"), c = NewMember("olc");
             Befriend(a, b);
             Befriend(b, c);
-            Site.Context();
-            foreach (Member m in new[] { b, c })
-                new Home.OnlineUser().Add(new Model.OnlineUserInfo { UserID = m.ID, UserName = m.Name, LastIP = "10.9." + (m.ID % 250) + ".1", LastURL = "/", LastTime = DateTime.Now });
+            b.S.Get("/home/friend/online.aspx");
             string online = a.S.Get("/home/friend/online.aspx");
             Assert.Contains(b.Name, online);
             Assert.DoesNotContain(c.Name, online);

@@ -24,6 +24,7 @@ namespace SollaDor.UI.Page
         public UserPage()
         {
             this.Load += new EventHandler(UserPage_Load);
+            this.Unload += new EventHandler(UserPage_Unload);
         }
 
         protected int VisitedUserID = 0;
@@ -40,6 +41,21 @@ namespace SollaDor.UI.Page
                 }
 
             }
+        }
+
+        //记录在线用户（页面输出之后）
+        private void UserPage_Unload(object sender, EventArgs e)
+        {
+            if (UserID <= 0) return;
+            SollaDor.Home.OnlineUser online = new SollaDor.Home.OnlineUser();
+            OnlineUserInfo info = new OnlineUserInfo();
+            info.UserID = UserID;
+            info.UserName = UserName;
+            info.LastIP = Public.GetClientIP();
+            info.LastURL = Request.RawUrl;
+            info.LastTime = DateTime.Now;
+            if (online.CheckOnline(UserID, info.LastIP)) online.Update(info); else online.Add(info);
+            online.DeleteExpires();
         }
 
         //前台页面验证
