@@ -5,9 +5,12 @@ cd "$(dirname "$0")"
 ./install.sh
 ./build.sh
 if [ -x ./run.sh ]; then ./run.sh; trap ./stop.sh EXIT; fi
-RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# The runner runs in the tests' own folder, in one AppDomain, with the tests' settings (connection string) as its config.
+BIN=tests/bin/Debug/net48
+cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.* "$BIN/"
+cp "$BIN/SollaDor.Tests.dll.config" "$BIN/xunit.console.exe.config"
 set +e
-mono "$RUNNER" tests/bin/Debug/net48/SollaDor.Tests.dll -parallel none -noshadow | tee .test.log
+timeout 1800 mono "$BIN/xunit.console.exe" "$BIN/SollaDor.Tests.dll" -noappdomain -parallel none | tee .test.log
 rc=${PIPESTATUS[0]}
 set -e
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' .test.log |
