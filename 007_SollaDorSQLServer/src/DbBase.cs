@@ -12,6 +12,16 @@ namespace SollaDor.SQLServer
     /// </summary>
     public abstract class DbBase : ICommon, IDbLog
     {
+        protected static SqlParameter P(string name, SqlDbType type, object value)
+        {
+            return new SqlParameter(name, type) { Value = value };
+        }
+
+        protected static int Int(object o)
+        {
+            return o == null || o == DBNull.Value ? 0 : Convert.ToInt32(o);
+        }
+
         public int UserDyn(SqlTransaction trans, int ID, int appID, string dynType, int UserID, int bUserID, int cID, string Descript, string infoarr)
         {
             SqlParameter[] parm = {

@@ -17,16 +17,6 @@ namespace SollaDor.SQLServer
     {
         private const int FriendRequest = 1;
 
-        private static SqlParameter P(string name, SqlDbType type, object value)
-        {
-            return new SqlParameter(name, type) { Value = value };
-        }
-
-        private static int Int(object o)
-        {
-            return o == null || o == DBNull.Value ? 0 : Convert.ToInt32(o);
-        }
-
         public bool IsFriends(int userid, int friendid)
         {
             return Int(DbHelper.ExecuteScalar(CommandType.Text, "select count(*) from NT_Friend where UserID=@UserID and FriendID=@FriendID",

@@ -15,11 +15,6 @@ namespace SollaDor.SQLServer
     /// </summary>
     public class Mail : DbBase, IMail
     {
-        private static SqlParameter P(string name, SqlDbType type, object value)
-        {
-            return new SqlParameter(name, type) { Value = value };
-        }
-
         private static SqlParameter[] Params(Mailinfo Info)
         {
             return new SqlParameter[] {

@@ -13,11 +13,6 @@ namespace SollaDor.SQLServer
     /// </summary>
     public class Space : DbBase, ISpace
     {
-        private static SqlParameter P(string name, SqlDbType type, object value)
-        {
-            return new SqlParameter(name, type) { Value = value };
-        }
-
         /// <summary>
         /// One table per flag (Id is a user unless noted): 0 profile, 1 friends, 2 moods, 3 shares, 4 groups, 5 movies, 6 albums,
         /// 8 blogs, 9 jobs, 10 schools, 11 contact and interests, 12 guestbook, 13 notepad, 14 areas under Id, 15 academies of school Id,

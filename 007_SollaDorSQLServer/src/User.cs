@@ -15,16 +15,6 @@ namespace SollaDor.SQLServer
     /// </summary>
     public class User : DbBase, IUser
     {
-        private static SqlParameter P(string name, SqlDbType type, object value)
-        {
-            return new SqlParameter(name, type) { Value = value };
-        }
-
-        private static int Int(object o)
-        {
-            return o == null || o == DBNull.Value ? 0 : Convert.ToInt32(o);
-        }
-
         public bool IsExist(string UserEmail)
         {
             return Int(DbHelper.ExecuteScalar(CommandType.Text, "select count(UserID) from NT_User where Email=@Email", P("@Email", SqlDbType.NVarChar, UserEmail))) > 0;
