@@ -13,16 +13,9 @@ namespace SollaDor.Tests
         static readonly string Root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../");
         static readonly object settingsLock = new object();
 
-        static Dictionary<string, string> Fields(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         static Dictionary<string, string> RegFields(string email, string name)
         {
-            return Fields("Register", "Submit", "TxtEmail", email, "TxtName", name, "TxtPassword", "pass123", "Slctgender", "1", "SlctProvince", "1", "SlctCity", "7");
+            return Site.Fields("Register", "Submit", "TxtEmail", email, "TxtName", name, "TxtPassword", "pass123", "Slctgender", "1", "SlctProvince", "1", "SlctCity", "7");
         }
 
         // Body of the newest mail the SMTP sink holds for the address (the sink keeps each mail as a file).
@@ -51,10 +44,8 @@ namespace SollaDor.Tests
         // A member past the first-login profile step, logged in.
         static Site Inviter(string name, out int id)
         {
-            id = Site.NewUser(name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", id);
             Site s = new Site();
-            s.Login(name, "pass123");
+            id = s.LoginNewMember(name);
             return s;
         }
 
@@ -118,7 +109,7 @@ namespace SollaDor.Tests
             string inviter = Site.Unique("inv"), name = Site.Unique("invitee"), email = name + "@example.com";
             int inviterId;
             Site i = Inviter(inviter, out inviterId);
-            i.Post("/user/friend/invitefine.aspx", Fields("TxtEmails", email, "TxtExtraNote", "来吧", "ReVite", "0"));
+            i.Post("/user/friend/invitefine.aspx", Site.Fields("TxtEmails", email, "TxtExtraNote", "来吧", "ReVite", "0"));
             string link = Link(email), code = Regex.Match(link, "r=(\\w+)").Groups[1].Value;
             Assert.StartsWith(Site.Root + "/InviteReg.aspx?r=", link);
             Site s = new Site();
@@ -127,7 +118,7 @@ namespace SollaDor.Tests
             Assert.Contains("来吧", page);
             Assert.Contains("value=\"" + email + "\"", page);
 
-            s.PostBack("/InviteReg.aspx?r=" + code, Fields("TxtName", name, "TxtPassword", "pass123", "Slctgender", "0", "SlctProvince", "1", "SlctCity", "7"));
+            s.PostBack("/InviteReg.aspx?r=" + code, Site.Fields("TxtName", name, "TxtPassword", "pass123", "Slctgender", "0", "SlctProvince", "1", "SlctCity", "7"));
             Assert.Contains("/home/space/edit.aspx?f=1", s.Url);
             int id = Convert.ToInt32(User("UserID", email));
             Assert.Equal(inviterId, User("InviterID", email));
@@ -137,7 +128,7 @@ namespace SollaDor.Tests
             Assert.Equal(1, Site.Scalar("select Reply from NT_FriendInvite where Code=@p0", code));
             Assert.DoesNotContain("需要登录", s.Get("/home/"));
 
-            Assert.Contains("已注册过帐户", Uri.UnescapeDataString(new Site().PostBack("/InviteReg.aspx?r=" + code, Fields("TxtName", name, "TxtPassword", "x", "Slctgender", "0", "SlctProvince", "1"))));
+            Assert.Contains("已注册过帐户", Uri.UnescapeDataString(new Site().PostBack("/InviteReg.aspx?r=" + code, Site.Fields("TxtName", name, "TxtPassword", "x", "Slctgender", "0", "SlctProvince", "1"))));
             Assert.Contains("邀请码无效", new Site().Get("/InviteReg.aspx?r=nosuchcode"));
             Assert.Contains("参数不完整", new Site().Get("/InviteReg.aspx"));
         }
@@ -155,7 +146,7 @@ namespace SollaDor.Tests
             Assert.Contains("邀请你也来加入", page);
 
             Dictionary<string, string> f = Site.Hidden(page);
-            foreach (var kv in Fields("TxtEmail", email, "TxtName", name, "TxtPassword", "pass123", "Slctgender", "1", "SlctProvince", "1", "SlctCity", "7")) f[kv.Key] = kv.Value;
+            foreach (var kv in Site.Fields("TxtEmail", email, "TxtName", name, "TxtPassword", "pass123", "Slctgender", "1", "SlctProvince", "1", "SlctCity", "7")) f[kv.Key] = kv.Value;
             page = s.Post("/InviteReg.aspx", f);
             Assert.Contains("/EURegisterResult.aspx?email=", s.Url);
             Assert.Contains("验证你的 Email 地址", page);
@@ -177,16 +168,16 @@ namespace SollaDor.Tests
             string first = Link(email);
             Site s = new Site();
             Assert.Contains("value=\"" + email + "\"", s.Get("/EmailActive.aspx?r=" + User("UserID", email)));
-            Assert.Contains("一封邮件已经发送到您的电子邮件", s.PostBack("/EmailActive.aspx?email=" + Uri.EscapeDataString(email), Fields("Button1", "发送激活电子邮件")));
+            Assert.Contains("一封邮件已经发送到您的电子邮件", s.PostBack("/EmailActive.aspx?email=" + Uri.EscapeDataString(email), Site.Fields("Button1", "发送激活电子邮件")));
             string second = Link(email);
             Assert.NotEqual(first, second);
             Assert.Contains("验证码或者电子邮件不正确", new Site().Get(first));
             new Site().Get(second);
             Assert.Equal(5, User("State", email));
 
-            Assert.Contains("此帐号为激活状态", s.PostBack("/EmailActive.aspx", Fields("Email", email, "Button1", "x")));
-            Assert.Contains("电子邮件不存在", s.PostBack("/EmailActive.aspx", Fields("Email", "no" + email, "Button1", "x")));
-            Assert.Contains("电子邮件不能为空", s.PostBack("/EmailActive.aspx", Fields("Email", "", "Button1", "x")));
+            Assert.Contains("此帐号为激活状态", s.PostBack("/EmailActive.aspx", Site.Fields("Email", email, "Button1", "x")));
+            Assert.Contains("电子邮件不存在", s.PostBack("/EmailActive.aspx", Site.Fields("Email", "no" + email, "Button1", "x")));
+            Assert.Contains("电子邮件不能为空", s.PostBack("/EmailActive.aspx", Site.Fields("Email", "", "Button1", "x")));
         }
 
         [Fact]
@@ -196,7 +187,7 @@ namespace SollaDor.Tests
             Site.NewUser(name, "pass123");
             Site s = new Site();
             Assert.Contains("TxtVerify", s.Get("/getPassword.aspx"));
-            Dictionary<string, string> f = Fields("HidAction", "Submit", "TxtEmail", email, "TxtVerify", "0000");
+            Dictionary<string, string> f = Site.Fields("HidAction", "Submit", "TxtEmail", email, "TxtVerify", "0000");
             Assert.Contains("验证码不正确", s.Post("/getPassword.aspx", f));
             s.Get("/Image.aspx");
             f["TxtVerify"] = "x";
@@ -209,7 +200,7 @@ namespace SollaDor.Tests
             new SollaDor.Home.User().Retrieve(email);
             string link = "/ResetPassword.aspx?r=" + Site.Scalar("select Code from NT_RetrievePwd where Email=@p0", email) + "&e=" + Uri.EscapeDataString(email);
             Assert.Contains(email, s.Get(link));
-            s.Post(link, Fields("HidAction", "Submit", "TxtPassword", "newpass1"));
+            s.Post(link, Site.Fields("HidAction", "Submit", "TxtPassword", "newpass1"));
             Assert.DoesNotContain("需要登录", s.Get("/home/"));
             Assert.DoesNotContain("密码错误", new Site().Login(name, "newpass1"));
             Assert.Contains("密码错误", new Site().Login(name, "pass123"));

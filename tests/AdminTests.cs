@@ -48,13 +48,6 @@ namespace SollaDor.Tests
             return old;
         }
 
-        static Dictionary<string, string> Fields(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         static int NewAdmin(string name, string password)
         {
             Site.Scalar("insert into NT_Admin (LoginName, TrueName, Password, State, LoginTimes) values (@p0, @p0, @p1, 5, 0)", name, Input.MD5(password, false));
@@ -78,9 +71,9 @@ namespace SollaDor.Tests
         {
             Site s = new Site();
             Assert.Equal(EnumLoginState.passwordError, AdminLogin(s, "admin", "wrong"));
-            Assert.Contains("请输入用户名和密码", s.PostBack("/system/login.aspx", Fields("TxtName", "", "TxtPass", "", "IBtnLogin.x", "1", "IBtnLogin.y", "1")));
+            Assert.Contains("请输入用户名和密码", s.PostBack("/system/login.aspx", Site.Fields("TxtName", "", "TxtPass", "", "IBtnLogin.x", "1", "IBtnLogin.y", "1")));
 
-            Dictionary<string, string> f = Fields("TxtName", "admin", "TxtPass", "admin123", "IBtnLogin.x", "1", "IBtnLogin.y", "1");
+            Dictionary<string, string> f = Site.Fields("TxtName", "admin", "TxtPass", "admin123", "IBtnLogin.x", "1", "IBtnLogin.y", "1");
             Assert.Contains("请输入验证码", s.PostBack("/system/login.aspx", f));
             f["TxtVerify"] = "x";
             Assert.Contains("验证码超时", s.PostBack("/system/login.aspx", f));
@@ -96,13 +89,13 @@ namespace SollaDor.Tests
             int id = NewAdmin(name, "pass123");
             Site s = new Site();
             AdminLogin(s, name, "pass123");
-            Assert.Contains("旧密码错误", s.PostBack("/system/admin/index.aspx", Fields("TxtOldPass", "bad123", "TxtPassword", "newpass1", "TxtConfirm", "newpass1", "BtnSave", "保存")));
-            Assert.Contains("密码修改成功", s.PostBack("/system/admin/index.aspx", Fields("TxtOldPass", "pass123", "TxtPassword", "newpass1", "TxtConfirm", "newpass1", "BtnSave", "保存")));
+            Assert.Contains("旧密码错误", s.PostBack("/system/admin/index.aspx", Site.Fields("TxtOldPass", "bad123", "TxtPassword", "newpass1", "TxtConfirm", "newpass1", "BtnSave", "保存")));
+            Assert.Contains("密码修改成功", s.PostBack("/system/admin/index.aspx", Site.Fields("TxtOldPass", "pass123", "TxtPassword", "newpass1", "TxtConfirm", "newpass1", "BtnSave", "保存")));
             Assert.Equal(Input.MD5("newpass1", false), Site.Scalar("select Password from NT_Admin where AdminID=@p0", id));
 
             Site a = Admin();
             Assert.Contains(name, a.Get("/system/admin/adminEdit.aspx?ID=" + id));
-            Assert.Contains("adminEdit.aspx?ID=" + id, a.PostBack("/system/admin/adminEdit.aspx?ID=" + id, Fields("TxtUserName", name, "TxtTrueName", "改名", "isLock", "on", "BtnSave", "保存")));
+            Assert.Contains("adminEdit.aspx?ID=" + id, a.PostBack("/system/admin/adminEdit.aspx?ID=" + id, Site.Fields("TxtUserName", name, "TxtTrueName", "改名", "isLock", "on", "BtnSave", "保存")));
             Assert.Contains("/system/admin/list.aspx", a.Url);
             Assert.Equal("改名", Site.Scalar("select TrueName from NT_Admin where AdminID=@p0", id));
             Assert.Equal(EnumLoginState.LockUser, AdminLogin(new Site(), name, "newpass1"));
@@ -114,18 +107,18 @@ namespace SollaDor.Tests
             string name = Site.Unique("mem");
             int uid = Site.NewUser(name, "pass123");
             Site a = Admin();
-            Assert.Contains(name, a.PostBack("/system/user/index.aspx", Fields("Key", name, "Button1", "搜索")));
+            Assert.Contains(name, a.PostBack("/system/user/index.aspx", Site.Fields("Key", name, "Button1", "搜索")));
 
             a.Get("/system/user/index.aspx?Type=Recommended&flag=1&id=" + uid);
             Assert.Equal(1, Site.Scalar("select isRec from NT_User where UserID=@p0", uid));
 
-            string page = a.PostBack("/system/user/UserEdit.aspx?r=" + uid, Fields("txtName", name, "txtEmail", name + "@example.com", "txtPwd", "", "radState", "1",
+            string page = a.PostBack("/system/user/UserEdit.aspx?r=" + uid, Site.Fields("txtName", name, "txtEmail", name + "@example.com", "txtPwd", "", "radState", "1",
                 "DrpProvince", "1", "DrpCity", "7", "integral", "50", "inteyb", "3", "Click", "9", "Button1", "保存"));
             Assert.Contains("50", page);
             Assert.Equal(1, Site.Scalar("select State from NT_User where UserID=@p0", uid));
             Assert.Equal(50, Site.Scalar("select integral from NT_User where UserID=@p0", uid));
 
-            a.PostBack("/system/user/userBase.aspx?r=" + uid, Fields("gender", "0", "txtBrith", "1990-05-06", "birthPrivacy", "1", "zodiac", "2", "selVocation", "1",
+            a.PostBack("/system/user/userBase.aspx?r=" + uid, Site.Fields("gender", "0", "txtBrith", "1990-05-06", "birthPrivacy", "1", "zodiac", "2", "selVocation", "1",
                 "homeprovince", "1", "SelCity", "7", "txtQQ", "12345", "Button1", "保存"));
             Assert.Equal("12345", Site.Scalar("select QQ from NT_UserInfo where UserID=@p0", uid));
             Assert.Equal(0, Site.Scalar("select Sex from NT_UserInfo where UserID=@p0", uid));
@@ -159,18 +152,18 @@ namespace SollaDor.Tests
 
             Site a = Admin();
             Assert.Contains(title, a.Get("/system/album/index.aspx?key=" + title));
-            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p1.ToString(), "lockPhoto", "锁定"));
+            a.PostBack("/system/album/photo.aspx", Site.Fields("albumchkedid", p1.ToString(), "lockPhoto", "锁定"));
             Assert.Equal(true, Site.Scalar("select IsLock from NT_Photo where PhotoID=@p0", p1));
-            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p1.ToString(), "unlockPhoto", "解锁"));
+            a.PostBack("/system/album/photo.aspx", Site.Fields("albumchkedid", p1.ToString(), "unlockPhoto", "解锁"));
             Assert.Equal(false, Site.Scalar("select IsLock from NT_Photo where PhotoID=@p0", p1));
-            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p2.ToString(), "setCover", "设为封面"));
+            a.PostBack("/system/album/photo.aspx", Site.Fields("albumchkedid", p2.ToString(), "setCover", "设为封面"));
             Assert.Equal(true, Site.Scalar("select IsCover from NT_Photo where PhotoID=@p0", p2));
-            a.PostBack("/system/album/photo.aspx", Fields("albumchkedid", p1.ToString(), "delPhoto", "删除"));
+            a.PostBack("/system/album/photo.aspx", Site.Fields("albumchkedid", p1.ToString(), "delPhoto", "删除"));
             Assert.Equal(0, Site.Scalar("select count(*) from NT_Photo where PhotoID=@p0", p1));
 
-            a.PostBack("/system/album/index.aspx", Fields("delAlbum", "删除所选相册"));
+            a.PostBack("/system/album/index.aspx", Site.Fields("delAlbum", "删除所选相册"));
             Assert.Contains("DivErr=", a.Url);
-            a.PostBack("/system/album/index.aspx", Fields("albumchkedid", album.ToString(), "delAlbum", "删除所选相册"));
+            a.PostBack("/system/album/index.aspx", Site.Fields("albumchkedid", album.ToString(), "delAlbum", "删除所选相册"));
             Assert.Equal(0, Site.Scalar("select count(*) from NT_Album where AlbumID=@p0", album));
         }
 
@@ -181,40 +174,40 @@ namespace SollaDor.Tests
             Assert.Contains("是否开启会员注册设置", a.Get("/system/sys/SysKey.aspx?type=2"));
             try
             {
-                Assert.Contains("设置成功", a.PostBack("/system/sys/SysKey.aspx?type=2", Fields("radreg", "0", "Button1", "保存")));
+                Assert.Contains("设置成功", a.PostBack("/system/sys/SysKey.aspx?type=2", Site.Fields("radreg", "0", "Button1", "保存")));
                 Assert.Contains("管理员禁止注册", new Site().Get("/Register.aspx"));
             }
-            finally { a.PostBack("/system/sys/SysKey.aspx?type=2", Fields("radreg", "1", "Button1", "保存")); }
+            finally { a.PostBack("/system/sys/SysKey.aspx?type=2", Site.Fields("radreg", "1", "Button1", "保存")); }
             Assert.DoesNotContain("管理员禁止注册", new Site().Get("/Register.aspx"));
 
             string words = Site.Unique("w");
             string page = a.Get("/system/sys/SysKey.aspx?type=0");
             string old = System.Net.WebUtility.HtmlDecode(Regex.Match(page, "<textarea[^>]*id=\"txtKey\"[^>]*>([^<]*)</textarea>").Groups[1].Value).Trim();
-            try { Assert.Contains(words, a.PostBack("/system/sys/SysKey.aspx?type=0", Fields("txtKey", old + "|" + words, "Button1", "保存"))); }
-            finally { a.PostBack("/system/sys/SysKey.aspx?type=0", Fields("txtKey", old, "Button1", "保存")); }
+            try { Assert.Contains(words, a.PostBack("/system/sys/SysKey.aspx?type=0", Site.Fields("txtKey", old + "|" + words, "Button1", "保存"))); }
+            finally { a.PostBack("/system/sys/SysKey.aspx?type=0", Site.Fields("txtKey", old, "Button1", "保存")); }
 
             page = a.Get("/system/sys/Email.aspx");
             string letter = System.Net.WebUtility.HtmlDecode(Regex.Match(page, "<textarea[^>]*id=\"txtContent\"[^>]*>([\\s\\S]*?)</textarea>").Groups[1].Value);
             Assert.Contains("{Content}", letter);
-            try { Assert.Contains(words, a.PostBack("/system/sys/Email.aspx", Fields("txtContent", letter + words, "Button1", "保存"))); }
-            finally { a.PostBack("/system/sys/Email.aspx", Fields("txtContent", letter, "Button1", "保存")); }
+            try { Assert.Contains(words, a.PostBack("/system/sys/Email.aspx", Site.Fields("txtContent", letter + words, "Button1", "保存"))); }
+            finally { a.PostBack("/system/sys/Email.aspx", Site.Fields("txtContent", letter, "Button1", "保存")); }
         }
         [Fact]
         public void AD10_AdminAddsMovieSortsPostersAndDeletes()
         {
             Site a = Admin();
             string sortName = Site.Unique("k");
-            a.PostBack("/system/movie/class.aspx", Fields("ClassName", sortName, "Button1", "保存"));
+            a.PostBack("/system/movie/class.aspx", Site.Fields("ClassName", sortName, "Button1", "保存"));
             int sortID = Convert.ToInt32(Site.Scalar("select ID from NT_MovieSort where SortName=@p0", sortName));
             Assert.Contains(sortName, a.Get("/system/movie/add.aspx"));
 
             string title = Site.Unique("m");
-            a.PostBack("/system/movie/add.aspx", Fields("Title", title, "Director", "导演", "Billing", "主演", "YearOnShow", "2020", "MovieSort", sortID.ToString(),
+            a.PostBack("/system/movie/add.aspx", Site.Fields("Title", title, "Director", "导演", "Billing", "主演", "YearOnShow", "2020", "MovieSort", sortID.ToString(),
                 "zt_dy", "youku", "zt_url", "高清$http://v.example/1", "zt_dy1", "", "zt_url1", "", "Gut", "剧情", "Button1", "添加"));
             int movieID = Convert.ToInt32(Site.Scalar("select MovieID from NT_Movie where Title=@p0", title));
             Assert.Equal("uploads/Movie/default.jpg", Site.Scalar("select PosterFile from NT_Movie where MovieID=@p0", movieID));
             Assert.Contains(title, a.Get("/system/movie/index.aspx?c=" + sortID));
-            Assert.Contains(title, a.PostBack("/system/movie/index.aspx", Fields("Key", title, "Button1", "搜索")));
+            Assert.Contains(title, a.PostBack("/system/movie/index.aspx", Site.Fields("Key", title, "Button1", "搜索")));
 
             Site.Scalar("insert into NT_MoviePoster (MovieID, UserID, FileName, isLock) values (@p0, 0, 'uploads/movie/p.jpg', 1)", movieID);
             int poster = Convert.ToInt32(Site.Scalar("select ID from NT_MoviePoster where MovieID=@p0", movieID));
@@ -232,11 +225,6 @@ namespace SollaDor.Tests
             a.Get("/system/movie/class.aspx?Type=del&id=" + sortID);
             Assert.Equal(0, Site.Scalar("select count(*) from NT_MovieSort where ID=@p0", sortID));
         }
-        static int Id(string sql, params object[] values)
-        {
-            return Convert.ToInt32(Site.Scalar(sql, values));
-        }
-
         [Fact]
         public void AdminMenuEntriesOpen()
         {
@@ -254,21 +242,21 @@ namespace SollaDor.Tests
             int uid = Site.NewUser(Site.Unique("dev"), "pass123");
             string name = Site.Unique("app");
             Site.Scalar("insert into App_App (AppName, Description, UserID, ToAdmin, mobile, tel, email) values (@p0, 'd', @p1, 1, '', '', '')", name, uid);
-            int app = Id("select AppID from App_App where AppName=@p0", name);
+            int app = Site.ScalarInt("select AppID from App_App where AppName=@p0", name);
             Site.Scalar("insert into App_Developer (UserID, Enabled) values (@p0, 0)", uid);
-            int dev = Id("select ID from App_Developer where UserID=@p0", uid);
+            int dev = Site.ScalarInt("select ID from App_Developer where UserID=@p0", uid);
             Site a = Admin();
             Assert.Contains(name, a.Get("/system/app/index.aspx?key=" + name));
             Assert.Contains(name, a.Get("/system/app/appmore.aspx?id=" + app));
             a.Get("/system/app/index.aspx?type=lock&value=1&id=" + app);
-            Assert.Equal(1, Id("select IsLock from App_App where AppID=@p0", app));
+            Assert.Equal(1, Site.ScalarInt("select IsLock from App_App where AppID=@p0", app));
             a.Get("/system/app/index.aspx?type=lock&value=0&id=" + app);
-            Assert.Equal(0, Id("select IsLock from App_App where AppID=@p0", app));
+            Assert.Equal(0, Site.ScalarInt("select IsLock from App_App where AppID=@p0", app));
             Assert.Contains("已开通", a.Get("/system/app/devrequest.aspx?type=pass&value=1&id=" + dev));
             a.Get("/system/app/devrequest.aspx?type=del&id=" + dev);
-            Assert.Equal(0, Id("select count(*) from App_Developer where ID=@p0", dev));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from App_Developer where ID=@p0", dev));
             a.Get("/system/app/index.aspx?type=del&id=" + app);
-            Assert.Equal(0, Id("select count(*) from App_App where AppID=@p0", app));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from App_App where AppID=@p0", app));
         }
 
         [Fact]
@@ -276,13 +264,13 @@ namespace SollaDor.Tests
         {
             Site a = Admin();
             string top = Site.Unique("c"), sub = Site.Unique("c");
-            a.PostBack("/system/ask/index.aspx", Fields("ParentID", "0", "ClassName", top, "Button1", "添加"));
-            int topID = Id("select ID from NT_askClass where ClassName=@p0", top);
-            a.PostBack("/system/ask/index.aspx", Fields("ParentID", topID.ToString(), "ClassName", sub, "Button1", "添加"));
-            Assert.Equal(topID, Id("select ParentID from NT_askClass where ClassName=@p0", sub));
+            a.PostBack("/system/ask/index.aspx", Site.Fields("ParentID", "0", "ClassName", top, "Button1", "添加"));
+            int topID = Site.ScalarInt("select ID from NT_askClass where ClassName=@p0", top);
+            a.PostBack("/system/ask/index.aspx", Site.Fields("ParentID", topID.ToString(), "ClassName", sub, "Button1", "添加"));
+            Assert.Equal(topID, Site.ScalarInt("select ParentID from NT_askClass where ClassName=@p0", sub));
             Assert.Contains(sub, a.Get("/system/ask/index.aspx"));
             a.Get("/system/ask/index.aspx?Type=del&id=" + topID);
-            Assert.Equal(0, Id("select count(*) from NT_askClass where ID=@p0", topID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_askClass where ID=@p0", topID));
         }
 
         [Fact]
@@ -290,22 +278,22 @@ namespace SollaDor.Tests
         {
             Site a = Admin();
             string cls = Site.Unique("g");
-            a.PostBack("/system/gift/class.aspx", Fields("ClassName", cls, "Button1", "保存"));
-            int classID = Id("select ID from NT_GiftClass where CName=@p0", cls);
+            a.PostBack("/system/gift/class.aspx", Site.Fields("ClassName", cls, "Button1", "保存"));
+            int classID = Site.ScalarInt("select ID from NT_GiftClass where CName=@p0", cls);
             string gift = Site.Unique("g");
             Site.Scalar("insert into NT_Gift (GName, Picture, point, Content, ClassID) values (@p0, 'g.gif', 5, 'x', @p1)", gift, classID);
-            int giftID = Id("select ID from NT_Gift where GName=@p0", gift);
-            Assert.Contains("请选择图片", a.PostBack("/system/gift/add.aspx", Fields("gName", "new", "point", "1", "Content", "", "ClassID", classID.ToString(), "Button1", "保存")));
-            a.PostBack("/system/gift/add.aspx?ID=" + giftID, Fields("gName", gift + "x", "point", "9", "Button1", "保存"));
-            Assert.Equal(9, Id("select point from NT_Gift where ID=@p0", giftID));
+            int giftID = Site.ScalarInt("select ID from NT_Gift where GName=@p0", gift);
+            Assert.Contains("请选择图片", a.PostBack("/system/gift/add.aspx", Site.Fields("gName", "new", "point", "1", "Content", "", "ClassID", classID.ToString(), "Button1", "保存")));
+            a.PostBack("/system/gift/add.aspx?ID=" + giftID, Site.Fields("gName", gift + "x", "point", "9", "Button1", "保存"));
+            Assert.Equal(9, Site.ScalarInt("select point from NT_Gift where ID=@p0", giftID));
             Assert.Equal("g.gif", Site.Scalar("select Picture from NT_Gift where ID=@p0", giftID));
             Assert.Contains(gift + "x", a.Get("/system/gift/index.aspx?c=" + classID));
             a.Get("/system/gift/index.aspx?Type=Lock&value=1&id=" + giftID);
-            Assert.Equal(1, Id("select isLock from NT_Gift where ID=@p0", giftID));
+            Assert.Equal(1, Site.ScalarInt("select isLock from NT_Gift where ID=@p0", giftID));
             a.Get("/system/gift/index.aspx?Type=del&id=" + giftID);
-            Assert.Equal(0, Id("select count(*) from NT_Gift where ID=@p0", giftID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Gift where ID=@p0", giftID));
             a.Get("/system/gift/class.aspx?Type=del&id=" + classID);
-            Assert.Equal(0, Id("select count(*) from NT_GiftClass where ID=@p0", classID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_GiftClass where ID=@p0", classID));
         }
 
         [Fact]
@@ -314,13 +302,13 @@ namespace SollaDor.Tests
             int uid = Site.NewUser(Site.Unique("grp"), "pass123");
             string name = Site.Unique("G");
             Site.Scalar("insert into NT_UserGroup (GroupName, UserID, Members, Portrait) values (@p0, @p1, 1, 'template/images/grouppic.jpg')", name, uid);
-            int gid = Id("select GroupID from NT_UserGroup where GroupName=@p0", name);
+            int gid = Site.ScalarInt("select GroupID from NT_UserGroup where GroupName=@p0", name);
             Site a = Admin();
-            Assert.Contains(name, a.PostBack("/system/group/index.aspx", Fields("Key", name, "Button1", "搜索")));
+            Assert.Contains(name, a.PostBack("/system/group/index.aspx", Site.Fields("Key", name, "Button1", "搜索")));
             a.Get("/system/group/index.aspx?action=isRec&st=1&id=" + gid);
-            Assert.Equal(1, Id("select isRec from NT_UserGroup where GroupID=@p0", gid));
+            Assert.Equal(1, Site.ScalarInt("select isRec from NT_UserGroup where GroupID=@p0", gid));
             Assert.Contains("删除群组成功", a.Get("/system/group/index.aspx?action=del&id=" + gid));
-            Assert.Equal(0, Id("select count(*) from NT_UserGroup where GroupID=@p0", gid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_UserGroup where GroupID=@p0", gid));
         }
 
         [Fact]
@@ -328,11 +316,11 @@ namespace SollaDor.Tests
         {
             string title = Site.Unique("h");
             Site.Scalar("insert into NT_Help (SN, Title, Content) values ('1', @p0, 'x')", title);
-            int id = Id("select ID from NT_Help where Title=@p0", title);
+            int id = Site.ScalarInt("select ID from NT_Help where Title=@p0", title);
             Site a = Admin();
-            Assert.Contains(title, a.PostBack("/system/help/index.aspx", Fields("Key", title, "Button1", "搜索")));
+            Assert.Contains(title, a.PostBack("/system/help/index.aspx", Site.Fields("Key", title, "Button1", "搜索")));
             a.Get("/system/help/index.aspx?Type=del&id=" + id);
-            Assert.Equal(0, Id("select count(*) from NT_Help where ID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Help where ID=@p0", id));
         }
 
         [Fact]
@@ -341,11 +329,11 @@ namespace SollaDor.Tests
             int uid = Site.NewUser(Site.Unique("md"), "pass123");
             string text = Site.Unique("mood");
             Site.Scalar("insert into NT_Mood (UserID, Content) values (@p0, @p1)", uid, text);
-            int id = Id("select ID from NT_Mood where Content=@p0", text);
+            int id = Site.ScalarInt("select ID from NT_Mood where Content=@p0", text);
             Site a = Admin();
-            Assert.Contains(text, a.PostBack("/system/mood/index.aspx", Fields("Condtion", "2", "Key", text, "Order", "1", "BtnSearch", "搜索")));
+            Assert.Contains(text, a.PostBack("/system/mood/index.aspx", Site.Fields("Condtion", "2", "Key", text, "Order", "1", "BtnSearch", "搜索")));
             a.Get("/system/mood/index.aspx?isRec=1&id=" + id);
-            Assert.Equal(1, Id("select isRec from NT_Mood where ID=@p0", id));
+            Assert.Equal(1, Site.ScalarInt("select isRec from NT_Mood where ID=@p0", id));
         }
 
         [Fact]
@@ -353,18 +341,18 @@ namespace SollaDor.Tests
         {
             Site a = Admin();
             string cls = Site.Unique("n");
-            a.PostBack("/system/news/class.aspx", Fields("ClassName", cls, "Button1", "保存"));
-            int classID = Id("select ID from NT_Newsclass where className=@p0", cls);
+            a.PostBack("/system/news/class.aspx", Site.Fields("ClassName", cls, "Button1", "保存"));
+            int classID = Site.ScalarInt("select ID from NT_Newsclass where className=@p0", cls);
             string title = Site.Unique("t");
-            a.PostBack("/system/news/add.aspx", Fields("TxtTitle", title, "TxtClassID", classID.ToString(), "TxtContent", "正文", "TxtCreatTime", DateTime.Now.ToString(), "TxtClick", "0", "Button1", "保存"));
+            a.PostBack("/system/news/add.aspx", Site.Fields("TxtTitle", title, "TxtClassID", classID.ToString(), "TxtContent", "正文", "TxtCreatTime", DateTime.Now.ToString(), "TxtClick", "0", "Button1", "保存"));
             Assert.Equal(200, a.Status);
-            int id = Id("select ID from NT_News where Title=@p0", title);
-            Assert.Equal(classID, Id("select ClassID from NT_News where ID=@p0", id));
+            int id = Site.ScalarInt("select ID from NT_News where Title=@p0", title);
+            Assert.Equal(classID, Site.ScalarInt("select ClassID from NT_News where ID=@p0", id));
             Assert.Contains(title, a.Get("/system/news/add.aspx?r=" + id));
-            a.PostBack("/system/news/add.aspx?r=" + id, Fields("TxtTitle", title + "x", "TxtClassID", classID.ToString(), "Button1", "保存"));
+            a.PostBack("/system/news/add.aspx?r=" + id, Site.Fields("TxtTitle", title + "x", "TxtClassID", classID.ToString(), "Button1", "保存"));
             Assert.Equal(title + "x", Site.Scalar("select Title from NT_News where ID=@p0", id));
             a.Get("/system/news/class.aspx?Type=del&id=" + classID);
-            Assert.Equal(0, Id("select count(*) from NT_Newsclass where ID=@p0", classID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Newsclass where ID=@p0", classID));
         }
 
         [Fact]
@@ -373,13 +361,13 @@ namespace SollaDor.Tests
             Site a = Admin();
             string name = Site.Unique("r");
             a.Get("/system/sys/areaadd.aspx?Type=Add&ParentID=1&name=" + name);
-            int id = Id("select ID from NT_Dict_Area where Name=@p0", name);
-            Assert.Equal(1, Id("select ParentID from NT_Dict_Area where ID=@p0", id));
+            int id = Site.ScalarInt("select ID from NT_Dict_Area where Name=@p0", name);
+            Assert.Equal(1, Site.ScalarInt("select ParentID from NT_Dict_Area where ID=@p0", id));
             a.Get("/system/sys/Area.aspx?Type=Lock&value=0&id=" + id);
             Assert.Equal(true, Site.Scalar("select IsLock from NT_Dict_Area where ID=@p0", id));
             Assert.Contains("不能删除", a.Get("/system/sys/Area.aspx?Type=del&id=1"));
             a.Get("/system/sys/Area.aspx?Type=del&id=" + id);
-            Assert.Equal(0, Id("select count(*) from NT_Dict_Area where ID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Dict_Area where ID=@p0", id));
             Assert.Contains("/Area.aspx", a.Url);
         }
 
@@ -388,15 +376,15 @@ namespace SollaDor.Tests
         {
             Site a = Admin();
             string name = Site.Unique("v");
-            a.PostBack("/system/sys/VoAdd.aspx?Flag=0", Fields("txtVocationName", name, "Button1", "保存"));
-            int id = Id("select ID from NT_Dict_Vocation where Name=@p0", name);
-            Assert.Contains("已经存在", a.PostBack("/system/sys/VoAdd.aspx?Flag=0", Fields("txtVocationName", name, "Button1", "保存")));
-            a.PostBack("/system/sys/VoAdd.aspx?Flag=1&ID=" + id + "&Name=" + name, Fields("txtVocationName", name + "x", "Button1", "保存"));
+            a.PostBack("/system/sys/VoAdd.aspx?Flag=0", Site.Fields("txtVocationName", name, "Button1", "保存"));
+            int id = Site.ScalarInt("select ID from NT_Dict_Vocation where Name=@p0", name);
+            Assert.Contains("已经存在", a.PostBack("/system/sys/VoAdd.aspx?Flag=0", Site.Fields("txtVocationName", name, "Button1", "保存")));
+            a.PostBack("/system/sys/VoAdd.aspx?Flag=1&ID=" + id + "&Name=" + name, Site.Fields("txtVocationName", name + "x", "Button1", "保存"));
             Assert.Equal(name + "x", Site.Scalar("select Name from NT_Dict_Vocation where ID=@p0", id));
             a.Get("/system/sys/vo.aspx?Type=Lock&value=1&id=" + id);
             Assert.Equal(true, Site.Scalar("select IsLock from NT_Dict_Vocation where ID=@p0", id));
             a.Get("/system/sys/vo.aspx?Type=del&id=" + id);
-            Assert.Equal(0, Id("select count(*) from NT_Dict_Vocation where ID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Dict_Vocation where ID=@p0", id));
         }
 
         [Fact]
@@ -405,12 +393,12 @@ namespace SollaDor.Tests
             int uid = Site.NewUser(Site.Unique("gb"), "pass123");
             string text = Site.Unique("msg");
             Site.Scalar("insert into NT_Gbook (SendID, RecID, ParentID, Content) values (@p0, -1, 0, @p1)", uid, text);
-            int id = Id("select ID from NT_Gbook where Content=@p0", text);
+            int id = Site.ScalarInt("select ID from NT_Gbook where Content=@p0", text);
             Site a = Admin();
             Assert.Contains("gbookedit.aspx?id=" + id, a.Get("/system/sys/gbook.aspx"));
             Assert.Contains(text, a.Get("/system/sys/gbookedit.aspx?id=" + id));
-            a.PostBack("/system/sys/gbookedit.aspx?id=" + id, Fields("ReplyContent", "回复" + text, "Button1", "回复"));
-            Assert.Equal(uid, Id("select RecID from NT_Gbook where SendID=-1 and Content=@p0", "回复" + text));
+            a.PostBack("/system/sys/gbookedit.aspx?id=" + id, Site.Fields("ReplyContent", "回复" + text, "Button1", "回复"));
+            Assert.Equal(uid, Site.ScalarInt("select RecID from NT_Gbook where SendID=-1 and Content=@p0", "回复" + text));
             Assert.Contains("参数传递错误", a.Get("/system/sys/gbookedit.aspx"));
         }
 
@@ -419,14 +407,14 @@ namespace SollaDor.Tests
         {
             Site a = Admin();
             string name = Site.Unique("tp");
-            a.PostBack("/system/sys/spaceedit.aspx", Fields("TName", name, "TPath", "default", "IPoint", "0", "GPoint", "0", "UserNumber", "0", "Button1", "保存"));
-            int id = Id("select ID from NT_SpaceTemplate where TName=@p0", name);
-            a.PostBack("/system/sys/spaceedit.aspx?r=edit&id=" + id, Fields("TName", name, "TPath", "blue", "Button1", "保存"));
+            a.PostBack("/system/sys/spaceedit.aspx", Site.Fields("TName", name, "TPath", "default", "IPoint", "0", "GPoint", "0", "UserNumber", "0", "Button1", "保存"));
+            int id = Site.ScalarInt("select ID from NT_SpaceTemplate where TName=@p0", name);
+            a.PostBack("/system/sys/spaceedit.aspx?r=edit&id=" + id, Site.Fields("TName", name, "TPath", "blue", "Button1", "保存"));
             Assert.Equal("blue", Site.Scalar("select TPath from NT_SpaceTemplate where ID=@p0", id));
             a.Get("/system/sys/index.aspx?r=islock&id=" + id);
-            Assert.Equal(1, Id("select IsLock from NT_SpaceTemplate where ID=@p0", id));
+            Assert.Equal(1, Site.ScalarInt("select IsLock from NT_SpaceTemplate where ID=@p0", id));
             a.Get("/system/sys/index.aspx?r=del&id=" + id);
-            Assert.Equal(0, Id("select count(*) from NT_SpaceTemplate where ID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_SpaceTemplate where ID=@p0", id));
         }
     }
 }

@@ -28,10 +28,8 @@ namespace SollaDor.Tests
         static Site Member(out int uid)
         {
             string name = Site.Unique("app");
-            uid = Site.NewUser(name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", uid);
             Site s = new Site();
-            s.Login(name, "pass123");
+            uid = s.LoginNewMember(name);
             return s;
         }
 

@@ -19,9 +19,7 @@ namespace SollaDor.Tests
         static Member NewMember(string prefix)
         {
             Member m = new Member { Name = Site.Unique(prefix) };
-            m.ID = Site.NewUser(m.Name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", m.ID);
-            m.S.Login(m.Name, "pass123");
+            m.ID = m.S.LoginNewMember(m.Name);
             return m;
         }
 
@@ -41,11 +39,6 @@ namespace SollaDor.Tests
             Ajax(b, "Accept", "RID", RequestID(a, b));
         }
 
-        static int Count(string sql, params object[] values)
-        {
-            return Convert.ToInt32(Site.Scalar(sql, values));
-        }
-
         [Fact]
         public void FriendRequestIsListedAcceptedGreetedAndEnded()
         {
@@ -54,15 +47,15 @@ namespace SollaDor.Tests
             Assert.Contains(a.Name, b.S.Get("/home/friend/req.aspx"));
 
             Assert.Equal("1", Ajax(b, "Accept", "RID", RequestID(a, b)));
-            Assert.Equal(2, Count("select count(*) from NT_Friend where (UserID=@p0 and FriendID=@p1) or (UserID=@p1 and FriendID=@p0)", a.ID, b.ID));
+            Assert.Equal(2, Site.ScalarInt("select count(*) from NT_Friend where (UserID=@p0 and FriendID=@p1) or (UserID=@p1 and FriendID=@p0)", a.ID, b.ID));
             Assert.Contains(b.Name, a.S.Get("/home/friend/"));
             Assert.DoesNotContain(a.Name, b.S.Get("/home/friend/req.aspx"));
 
             Assert.Equal("1", Ajax(a, "Greet", "FriendID", b.ID));
-            Assert.Equal(1, Count("select count(*) from NT_Greet where UserID=@p0 and FriendID=@p1", a.ID, b.ID));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Greet where UserID=@p0 and FriendID=@p1", a.ID, b.ID));
 
             Assert.Equal("1", Ajax(a, "Delete", "FriendID", b.ID));
-            Assert.Equal(0, Count("select count(*) from NT_Friend where UserID in (@p0,@p1) and FriendID in (@p0,@p1)", a.ID, b.ID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Friend where UserID in (@p0,@p1) and FriendID in (@p0,@p1)", a.ID, b.ID));
         }
 
         [Fact]
@@ -73,14 +66,14 @@ namespace SollaDor.Tests
             Ajax(a, "ApplyFrd", "FriendID", a.ID);
             Ajax(a, "ApplyFrd", "FriendID", b.ID);
             Ajax(a, "ApplyFrd", "FriendID", b.ID);
-            Assert.Equal(0, Count("select count(*) from NT_Request where Sender=@p0 and Receiver=@p0", a.ID));
-            Assert.Equal(1, Count("select count(*) from NT_Request where Sender=@p0 and Receiver=@p1", a.ID, b.ID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Request where Sender=@p0 and Receiver=@p0", a.ID));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Request where Sender=@p0 and Receiver=@p1", a.ID, b.ID));
 
             // c can't answer a request sent to b; b refuses it: no friendship, no longer listed
             Ajax(c, "Accept", "RID", RequestID(a, b));
-            Assert.Equal(0, Count("select count(*) from NT_Friend where UserID=@p0", a.ID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Friend where UserID=@p0", a.ID));
             Ajax(b, "Refuse", "RID", RequestID(a, b));
-            Assert.Equal(0, Count("select count(*) from NT_Friend where UserID=@p0", a.ID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Friend where UserID=@p0", a.ID));
             Assert.Contains("你没有好友请求", b.S.Get("/home/friend/req.aspx"));
 
             Assert.Contains("请登录后查看", new Site().Get("/home/friend/"));
@@ -107,7 +100,7 @@ namespace SollaDor.Tests
             Befriend(a, b);
             Assert.Contains("分组名称至少两个字", a.S.PostBack("/home/friend/group.aspx?a=add", new Dictionary<string, string> { { "CName", "x" }, { "Button1", "添加分组" } }));
             Assert.Contains("分组已添加", a.S.PostBack("/home/friend/group.aspx?a=add", new Dictionary<string, string> { { "CName", "同学们" }, { "Button1", "添加分组" } }));
-            int cid = Count("select ID from NT_FriendClass where UserID=@p0", a.ID);
+            int cid = Site.ScalarInt("select ID from NT_FriendClass where UserID=@p0", a.ID);
 
             Assert.Contains("同学们", a.S.Get("/Inc/Ajax/friend/setclass.aspx?fid=" + b.ID));
             Assert.Equal("1", a.S.Get("/Inc/Ajax/friend/setclass.aspx?action=update&fid=" + b.ID + "&cid=" + cid));
@@ -118,9 +111,9 @@ namespace SollaDor.Tests
             Assert.Contains("老同学(1)", a.S.Get("/home/friend/"));
             Member other = NewMember("fgo");
             other.S.Get("/home/friend/group.aspx?a=del&id=" + cid);
-            Assert.Equal(1, Count("select count(*) from NT_FriendClass where ID=@p0", cid));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_FriendClass where ID=@p0", cid));
             a.S.Get("/home/friend/group.aspx?a=del&id=" + cid);
-            Assert.Equal(0, Count("select count(*) from NT_FriendClass where ID=@p0", cid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_FriendClass where ID=@p0", cid));
             Assert.Contains(b.Name, a.S.Get("/home/friend/?c=0"));
         }
 
@@ -157,7 +150,7 @@ namespace SollaDor.Tests
         public void PeopleByNetworkAndCityShowFriendState()
         {
             Member a = NewMember("nwa"), c = NewMember("nwc");
-            int city = Count("select min(ID) from NT_Dict_Area where ParentID=6");
+            int city = Site.ScalarInt("select min(ID) from NT_Dict_Area where ParentID=6");
             Site.Scalar("update NT_User set Province=6, City=@p0 where UserID in (@p1,@p2)", city, a.ID, c.ID);
             Assert.Contains("AddFriend(" + c.ID + ",", a.S.Get("/home/network/?r=6"));
             Ajax(a, "ApplyFrd", "FriendID", c.ID);
@@ -247,10 +240,10 @@ namespace SollaDor.Tests
             Assert.Contains("跟 " + b.Name + " 打个招呼", a.S.Get("/user/pokeCommonality.aspx?ID=" + b.ID + "&username=" + b.Name));
             Ajax(a, "Greet", "FriendID", b.ID);
             b.S.Get("/user/pokeCommonality.aspx?action=repoke&fid=" + a.ID + "&uid=" + b.ID);
-            Assert.Equal(1, Count("select count(*) from NT_Greet where UserID=@p0 and FriendID=@p1 and IsRead=0", b.ID, a.ID));
-            Assert.Equal(0, Count("select count(*) from NT_Greet where UserID=@p0 and FriendID=@p1", a.ID, b.ID));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Greet where UserID=@p0 and FriendID=@p1 and IsRead=0", b.ID, a.ID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Greet where UserID=@p0 and FriendID=@p1", a.ID, b.ID));
             a.S.Get("/user/pokeCommonality.aspx?action=clear&fid=" + b.ID + "&uid=" + a.ID);
-            Assert.Equal(0, Count("select count(*) from NT_Greet where UserID in (@p0,@p1)", a.ID, b.ID));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Greet where UserID in (@p0,@p1)", a.ID, b.ID));
         }
     }
 }

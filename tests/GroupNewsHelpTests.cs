@@ -9,10 +9,8 @@ namespace SollaDor.Tests
         static Site Member(out int id, out string name)
         {
             name = Site.Unique("grp");
-            id = Site.NewUser(name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", id);
             Site s = new Site();
-            s.Login(name, "pass123");
+            id = s.LoginNewMember(name);
             return s;
         }
 

@@ -11,10 +11,7 @@ namespace SollaDor.Tests
         static int Member(Site s, out string name)
         {
             name = Site.Unique("mb");
-            int id = Site.NewUser(name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", id);
-            s.Login(name, "pass123");
-            return id;
+            return s.LoginNewMember(name);
         }
 
         static int Letter(int from, int to, string title)
@@ -25,11 +22,6 @@ namespace SollaDor.Tests
         static int Post(int uid, string title)
         {
             return new Blog().Deliver(new BlogInfo { UserID = uid, Title = title, Content = "<p>" + title + " text</p>", Privacy = EnumPrivacy.Public }, false);
-        }
-
-        static int Count(string sql, params object[] values)
-        {
-            return Convert.ToInt32(Site.Scalar(sql, values));
         }
 
         [Fact]
@@ -44,16 +36,16 @@ namespace SollaDor.Tests
             string page = b.Get("/home/mail/mail.aspx?mid=" + mid);
             Assert.Contains(title + " body", page);
             Assert.Contains(an, page);
-            Assert.Equal(1, Count("select isRead from NT_Mail where ID=@p0", mid));
+            Assert.Equal(1, Site.ScalarInt("select isRead from NT_Mail where ID=@p0", mid));
 
             page = b.PostBack("/home/mail/mail.aspx?mid=" + mid, new Dictionary<string, string> { { "Txt_Content", "reply from b" }, { "Button1", "回复" } });
             Assert.Contains("回复成功", page);
             Assert.Contains("reply from b", page);
-            Assert.Equal(aid, Count("select Receiver from NT_Mail where TopicID=@p0 and Sender=@p1", mid, bid));
+            Assert.Equal(aid, Site.ScalarInt("select Receiver from NT_Mail where TopicID=@p0 and Sender=@p1", mid, bid));
 
             // the first sender answers on the same thread: the letter goes to the other side
             a.PostBack("/home/mail/mail.aspx?mid=" + mid, new Dictionary<string, string> { { "Txt_Content", "reply from a" }, { "Button1", "回复" } });
-            Assert.Equal(bid, Count("select Receiver from NT_Mail where TopicID=@p0 and Sender=@p1", mid, aid));
+            Assert.Equal(bid, Site.ScalarInt("select Receiver from NT_Mail where TopicID=@p0 and Sender=@p1", mid, aid));
         }
 
         [Fact]
@@ -65,7 +57,7 @@ namespace SollaDor.Tests
             int mid = Letter(Site.NewUser(Site.Unique("mb"), "pass123"), bid, Site.Unique("letter"));
             string page = b.PostBack("/home/mail/mail.aspx?mid=" + mid, new Dictionary<string, string> { { "Txt_Content", "  " }, { "Button1", "回复" } });
             Assert.Contains("请填写内容", page);
-            Assert.Equal(0, Count("select count(*) from NT_Mail where TopicID=@p0", mid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Mail where TopicID=@p0", mid));
         }
 
         [Fact]
@@ -78,12 +70,12 @@ namespace SollaDor.Tests
 
             Assert.Equal("0", c.Get("/Inc/Ajax/mail/Del.ashx?Type=InLett&ID=" + mid));
             Assert.Equal("0", b.Get("/Inc/Ajax/mail/Del.ashx?Type=Junk&ID=" + mid));
-            Assert.Equal(1, Count("select count(*) from NT_MailInbox where UserID=@p0 and LetterID=@p1", bid, mid));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_MailInbox where UserID=@p0 and LetterID=@p1", bid, mid));
 
             Assert.Equal("1", b.Get("/Inc/Ajax/mail/Del.ashx?Type=InLett&ID=" + mid));
-            Assert.Equal(0, Count("select count(*) from NT_MailInbox where UserID=@p0 and LetterID=@p1", bid, mid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_MailInbox where UserID=@p0 and LetterID=@p1", bid, mid));
             Assert.Equal("1", a.Get("/Inc/Ajax/mail/Del.ashx?Type=OutLett&ID=" + mid));
-            Assert.Equal(0, Count("select count(*) from NT_MailOutbox where UserID=@p0 and LetterID=@p1", aid, mid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_MailOutbox where UserID=@p0 and LetterID=@p1", aid, mid));
         }
 
         [Fact]
@@ -113,7 +105,7 @@ namespace SollaDor.Tests
             Assert.Contains("class=\"pstr bold\"", page);
             Assert.Contains("评论了你的日志 <a href=\"/home/blog/article.aspx?r=" + blog + "\">" + title + "</a>", page);
             Assert.Contains(bn, page);
-            Assert.Equal(0, Count("select count(*) from NT_Notice where Receiver=@p0 and IsRead=0", aid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Notice where Receiver=@p0 and IsRead=0", aid));
             Assert.DoesNotContain("pstr bold", a.Get("/home/mail/notice.aspx"));
         }
 
@@ -166,20 +158,20 @@ namespace SollaDor.Tests
             int blog = Post(aid, Site.Unique("post"));
             new Blog().CommentsBlog(blog, bid, "first");
             new Blog().CommentsBlog(blog, bid, "second");
-            int first = Count("select min(ID) from NT_BlogComment where BlogID=@p0", blog);
+            int first = Site.ScalarInt("select min(ID) from NT_BlogComment where BlogID=@p0", blog);
             string url = "/user/blog/article.aspx?r=" + blog;
 
             Assert.Contains("需要登录才能发表回复", guest.Post(url, new Dictionary<string, string> { { "Comment", "Submit" }, { "TxtComment", "anon" } }));
             Assert.Equal("0", c.Post(url, new Dictionary<string, string> { { "Option", "DelComment" }, { "ID", first.ToString() } }));
             Assert.Equal("1", b.Post(url, new Dictionary<string, string> { { "Option", "DelComment" }, { "ID", first.ToString() } }));
-            int second = Count("select min(ID) from NT_BlogComment where BlogID=@p0", blog);
+            int second = Site.ScalarInt("select min(ID) from NT_BlogComment where BlogID=@p0", blog);
             Assert.Equal("1", a.Post(url, new Dictionary<string, string> { { "Option", "DelComment" }, { "ID", second.ToString() } }));
-            Assert.Equal(0, Count("select Comments from NT_Blog where ID=@p0", blog));
+            Assert.Equal(0, Site.ScalarInt("select Comments from NT_Blog where ID=@p0", blog));
 
             c.Post(url, new Dictionary<string, string> { { "Option", "DelBlog" }, { "ID", blog.ToString() } });
-            Assert.Equal(1, Count("select count(*) from NT_Blog where ID=@p0", blog));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Blog where ID=@p0", blog));
             Assert.Equal("1", a.Post(url, new Dictionary<string, string> { { "Option", "DelBlog" }, { "ID", blog.ToString() } }));
-            Assert.Equal(0, Count("select count(*) from NT_Blog where ID=@p0", blog));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Blog where ID=@p0", blog));
         }
 
         [Fact]
@@ -191,7 +183,7 @@ namespace SollaDor.Tests
             Assert.Contains("MoodTXTContent", a.Get("/Inc/Ajax/moodnew.aspx"));
             string mood = Site.Unique("mood");
             Assert.Equal("success", a.Get("/Inc/Ajax/moodnew.aspx?r=save&content=" + mood));
-            Assert.Equal(aid, Count("select UserID from NT_Mood where Content=@p0", mood));
+            Assert.Equal(aid, Site.ScalarInt("select UserID from NT_Mood where Content=@p0", mood));
             Assert.Contains("请登录后进行操作", new Site().Get("/Inc/Ajax/moodnew.aspx?r=save&content=x"));
         }
 
@@ -221,16 +213,16 @@ namespace SollaDor.Tests
             string url = "/Inc/Ajax/MiniComment.aspx?mid=" + mid;
 
             b.Get(url + "&action=Save&content=hello");
-            int comment = Count("select ID from NT_MoodComment where MiniBlogID=@p0", mid);
+            int comment = Site.ScalarInt("select ID from NT_MoodComment where MiniBlogID=@p0", mid);
             string page = a.Get(url + "&action=show");
             Assert.Contains(bn + "</a> hello", page);
             Assert.DoesNotContain("delMiniComment", page);
             Assert.Contains("delMiniComment", b.Get(url + "&action=show"));
 
             a.Get(url + "&action=Del&uid=" + bid + "&bid=" + comment);
-            Assert.Equal(1, Count("select count(*) from NT_MoodComment where ID=@p0", comment));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_MoodComment where ID=@p0", comment));
             b.Get(url + "&action=Del&uid=" + bid + "&bid=" + comment);
-            Assert.Equal(0, Count("select count(*) from NT_MoodComment where ID=@p0", comment));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_MoodComment where ID=@p0", comment));
             Assert.Contains("请登录后进行操作", new Site().Get(url + "&action=show"));
         }
 
@@ -243,9 +235,9 @@ namespace SollaDor.Tests
             int mid = new Mood().SaveMini(aid, Site.Unique("mood"), "");
 
             Assert.Equal("Success", b.Get("/Inc/Ajax/CommentIndex.aspx?type=mini&id=" + mid + "&action=add&commentid=0&content=good"));
-            int comment = Count("select ID from NT_MoodComment where MiniBlogID=@p0", mid);
-            Assert.Equal(1, Count("select Comments from NT_Mood where ID=@p0", mid));
-            Assert.Equal(1, Count("select count(*) from NT_Notice where Receiver=@p0 and Correspond=@p1 and MsgType=9", aid, mid));
+            int comment = Site.ScalarInt("select ID from NT_MoodComment where MiniBlogID=@p0", mid);
+            Assert.Equal(1, Site.ScalarInt("select Comments from NT_Mood where ID=@p0", mid));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Notice where Receiver=@p0 and Correspond=@p1 and MsgType=9", aid, mid));
 
             string page = b.Get("/Inc/Ajax/CommentIndex.aspx?type=mini&id=" + mid + "&cid=1");
             Assert.Contains(bn + "</a> <span style=\"color:#666666;\">good", page);
@@ -253,11 +245,11 @@ namespace SollaDor.Tests
             Assert.DoesNotContain("deleteComment", a.Get("/Inc/Ajax/CommentIndex.aspx?type=mini&id=" + mid + "&cid=1"));
 
             a.Get("/Inc/Ajax/CommentIndex.aspx?type=mini&id=" + comment + "&action=del");
-            Assert.Equal(1, Count("select count(*) from NT_MoodComment where ID=@p0", comment));
-            Assert.Equal(1, Count("select Comments from NT_Mood where ID=@p0", mid));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_MoodComment where ID=@p0", comment));
+            Assert.Equal(1, Site.ScalarInt("select Comments from NT_Mood where ID=@p0", mid));
             b.Get("/Inc/Ajax/CommentIndex.aspx?type=mini&id=" + comment + "&action=del");
-            Assert.Equal(0, Count("select count(*) from NT_MoodComment where ID=@p0", comment));
-            Assert.Equal(0, Count("select Comments from NT_Mood where ID=@p0", mid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_MoodComment where ID=@p0", comment));
+            Assert.Equal(0, Site.ScalarInt("select Comments from NT_Mood where ID=@p0", mid));
         }
     }
 }

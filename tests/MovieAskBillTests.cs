@@ -12,10 +12,9 @@ namespace SollaDor.Tests
         static Site Member(out int id, out string name)
         {
             name = Site.Unique("mv");
-            id = Site.NewUser(name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2, integral=100 where UserID=@p0", id);
             Site s = new Site();
-            s.Login(name, "pass123");
+            id = s.LoginNewMember(name);
+            Site.Scalar("update NT_User set integral=100 where UserID=@p0", id);
             return s;
         }
 

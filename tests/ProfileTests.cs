@@ -15,18 +15,8 @@ namespace SollaDor.Tests
         static int Member(out Site s, out string name)
         {
             name = Site.Unique("p");
-            int uid = Site.NewUser(name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", uid);
             s = new Site();
-            s.Login(name, "pass123");
-            return uid;
-        }
-
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
+            return s.LoginNewMember(name);
         }
 
         // Posts a picture (or nothing) on the avatar upload page as its form does; gives the page it lands on.
@@ -71,8 +61,8 @@ namespace SollaDor.Tests
             Site s = new Site();
             Assert.Contains("第一次登陆", s.Login(name, "pass123"));
             Assert.EndsWith("/home/space/edit.aspx?f=1", s.Url);
-            Assert.StartsWith("11,", s.Post("/home/space/edit.aspx", F("Type", "City", "id", "2")));
-            Dictionary<string, string> form = F("Type", "Edit", "sex", "0", "birth", "1990-05-06", "birthPrivacy", "1", "zodiac", "3", "homeprovince", "2", "SelCity", "12", "vocation", "5", "Marriage", "1");
+            Assert.StartsWith("11,", s.Post("/home/space/edit.aspx", Site.Fields("Type", "City", "id", "2")));
+            Dictionary<string, string> form = Site.Fields("Type", "Edit", "sex", "0", "birth", "1990-05-06", "birthPrivacy", "1", "zodiac", "3", "homeprovince", "2", "SelCity", "12", "vocation", "5", "Marriage", "1");
             Assert.StartsWith("2", s.Post("/home/space/edit.aspx", form));
             Assert.Equal(12, Site.Scalar("select HomeCity from NT_UserInfo where UserID=@p0", uid));
             Assert.Equal(0, Site.Scalar("select Sex from NT_UserInfo where UserID=@p0", uid));
@@ -93,11 +83,11 @@ namespace SollaDor.Tests
             Site s, other; string name, oname;
             int uid = Member(out s, out name);
             int oid = Member(out other, out oname);
-            Assert.StartsWith("1,", s.Post("/home/space/edit_edu.aspx", F("Type", "Shool", "ShoolID", "1")));
-            other.Post("/home/space/edit_edu.aspx", F("Type", "Edit", "DegreeID", "3|", "SchoolID", "2|", "AcademyID", "0|", "MatriculationYear", "2001|", "ID", "0|", "DelID", "", "count", "1"));
+            Assert.StartsWith("1,", s.Post("/home/space/edit_edu.aspx", Site.Fields("Type", "Shool", "ShoolID", "1")));
+            other.Post("/home/space/edit_edu.aspx", Site.Fields("Type", "Edit", "DegreeID", "3|", "SchoolID", "2|", "AcademyID", "0|", "MatriculationYear", "2001|", "ID", "0|", "DelID", "", "count", "1"));
             object otherRow = Site.Scalar("select ID from NT_UserEducation where UserID=@p0", oid);
 
-            s.Post("/home/space/edit_edu.aspx", F("Type", "Edit", "DegreeID", "3|2|", "SchoolID", "1|8|", "AcademyID", "1|0|", "MatriculationYear", "2000|1996|", "ID", "0|0|", "DelID", otherRow + "|", "count", "2"));
+            s.Post("/home/space/edit_edu.aspx", Site.Fields("Type", "Edit", "DegreeID", "3|2|", "SchoolID", "1|8|", "AcademyID", "1|0|", "MatriculationYear", "2000|1996|", "ID", "0|0|", "DelID", otherRow + "|", "count", "2"));
             Assert.Equal(2, Site.Scalar("select count(*) from NT_UserEducation where UserID=@p0", uid));
             Assert.Equal(1, Site.Scalar("select count(*) from NT_UserEducation where ID=@p0", otherRow));
             Assert.Contains("value=\"北京大学\"", s.Get("/home/space/edit_edu.aspx"));
@@ -108,7 +98,7 @@ namespace SollaDor.Tests
         {
             Site s; string name;
             int uid = Member(out s, out name);
-            s.Post("/home/space/edit_work.aspx", F("Type", "Edit", "DelID", "", "count", "1", "companyName", "Acme|", "companyDesc", "dev|", "CheckValue", "1|", "FromYear", "2010|", "FromMonth", "3|", "ToYear", "2026|", "ToMonth", "1|", "ID", "0|"));
+            s.Post("/home/space/edit_work.aspx", Site.Fields("Type", "Edit", "DelID", "", "count", "1", "companyName", "Acme|", "companyDesc", "dev|", "CheckValue", "1|", "FromYear", "2010|", "FromMonth", "3|", "ToYear", "2026|", "ToMonth", "1|", "ID", "0|"));
             Assert.Equal("Acme", Site.Scalar("select Company from NT_UserCareer where UserID=@p0", uid));
             string page = s.Get("/home/space/edit_work.aspx");
             Assert.Contains("value=\"Acme\"", page);
@@ -120,7 +110,7 @@ namespace SollaDor.Tests
         {
             Site s; string name;
             int uid = Member(out s, out name);
-            s.Post("/home/space/edit_like.aspx?Type=Edit&Favourite=chess&FavMusics=jazz&FavMovies=&FavCartoons=&FavGames=&FavSports=&FavBooks=&FavAdages=&AppreciateMen=&Presetation=hi", F());
+            s.Post("/home/space/edit_like.aspx?Type=Edit&Favourite=chess&FavMusics=jazz&FavMovies=&FavCartoons=&FavGames=&FavSports=&FavBooks=&FavAdages=&AppreciateMen=&Presetation=hi", Site.Fields());
             Assert.Equal("chess", Site.Scalar("select Favourite from NT_UserInfo where UserID=@p0", uid));
             Assert.Contains(">jazz</textarea>", s.Get("/home/space/edit_like.aspx"));
         }
@@ -132,13 +122,13 @@ namespace SollaDor.Tests
             int uid = Member(out s, out name);
             int oid = Member(out other, out oname);
             string msn = name + "@msn.example";
-            Assert.StartsWith("1", s.Post("/home/ibase/msn.aspx", F("Type", "MSN", "Value", msn)));
+            Assert.StartsWith("1", s.Post("/home/ibase/msn.aspx", Site.Fields("Type", "MSN", "Value", msn)));
             Assert.Contains("value=\"" + msn + "\"", s.Get("/home/ibase/msn.aspx"));
-            Assert.StartsWith("2", other.Post("/home/ibase/msn.aspx", F("Type", "MSN", "Value", msn)));
+            Assert.StartsWith("2", other.Post("/home/ibase/msn.aspx", Site.Fields("Type", "MSN", "Value", msn)));
             Assert.Equal(1, Site.Scalar("select count(*) from NT_UserInfo where MSN=@p0", msn));
             string mobile = "139" + uid.ToString().PadLeft(8, '0');
-            Assert.StartsWith("1", s.Post("/Inc/Ajax/ibase/seting.ashx?Type=Mobile&Value=" + mobile, F()));
-            Assert.StartsWith("2", other.Post("/Inc/Ajax/ibase/seting.ashx?Type=Mobile&Value=" + mobile, F()));
+            Assert.StartsWith("1", s.Post("/Inc/Ajax/ibase/seting.ashx?Type=Mobile&Value=" + mobile, Site.Fields()));
+            Assert.StartsWith("2", other.Post("/Inc/Ajax/ibase/seting.ashx?Type=Mobile&Value=" + mobile, Site.Fields()));
             Assert.Equal(mobile, Site.Scalar("select Mobile from NT_UserInfo where UserID=@p0", uid));
         }
 
@@ -147,7 +137,7 @@ namespace SollaDor.Tests
         {
             Site s; string name;
             int uid = Member(out s, out name);
-            s.Post("/home/ibase/email.aspx", F("Type", "Save", "ItemId", "1|2|", "Announce", "1|0|"));
+            s.Post("/home/ibase/email.aspx", Site.Fields("Type", "Save", "ItemId", "1|2|", "Announce", "1|0|"));
             Assert.Equal(2, Site.Scalar("select count(*) from NT_EmailNotify where UserID=@p0", uid));
             string page = s.Get("/home/ibase/email.aspx");
             Assert.Contains("id=\"radYes0\" type=\"radio\" name=\"item0\" checked=\"checked\"", page);
@@ -159,7 +149,7 @@ namespace SollaDor.Tests
         {
             Site s; string name;
             int uid = Member(out s, out name);
-            s.Post("/home/ibase/network.aspx", F("Type", "Edit", "homeprovince", "2", "SelCity", "12"));
+            s.Post("/home/ibase/network.aspx", Site.Fields("Type", "Edit", "homeprovince", "2", "SelCity", "12"));
             Assert.Equal(12, Site.Scalar("select City from NT_User where UserID=@p0", uid));
             Assert.Contains("<option selected=\"selected\" value=\"12\">", s.Get("/home/ibase/network.aspx"));
         }
@@ -169,8 +159,8 @@ namespace SollaDor.Tests
         {
             Site s; string name;
             Member(out s, out name);
-            Assert.Contains("设置成功", s.Post("/home/privacy/index.aspx?a=profile", F("PrivacySpace", "2", "PrivacyFavourite", "0", "PrivacyEducate", "0", "PrivacyLasso", "0", "PrivacyFriends", "3", "PrivacyLeaveWord", "0", "PrivacyMiniBlog", "0", "PrivacyShare", "0", "PrivacyMovies", "0", "PrivacyGroup", "0")));
-            s.Post("/home/privacy/index.aspx?a=profile", F("a", "minifeed", "minifeedProfile_space", "0", "minifeedFriend", "1", "minifeedWall", "1", "minifeedPhotoComment", "1", "minifeedGroup_leave", "1", "minifeedGroupPost", "1", "minifeedBlogComment", "1", "minifeedMovie", "1", "minifeedPhotoTag", "1", "minifeedShareComment", "1"));
+            Assert.Contains("设置成功", s.Post("/home/privacy/index.aspx?a=profile", Site.Fields("PrivacySpace", "2", "PrivacyFavourite", "0", "PrivacyEducate", "0", "PrivacyLasso", "0", "PrivacyFriends", "3", "PrivacyLeaveWord", "0", "PrivacyMiniBlog", "0", "PrivacyShare", "0", "PrivacyMovies", "0", "PrivacyGroup", "0")));
+            s.Post("/home/privacy/index.aspx?a=profile", Site.Fields("a", "minifeed", "minifeedProfile_space", "0", "minifeedFriend", "1", "minifeedWall", "1", "minifeedPhotoComment", "1", "minifeedGroup_leave", "1", "minifeedGroupPost", "1", "minifeedBlogComment", "1", "minifeedMovie", "1", "minifeedPhotoTag", "1", "minifeedShareComment", "1"));
             string page = s.Get("/home/privacy/index.aspx");
             Assert.Contains("<option value=\"2\" selected>仅好友</option>", page.Substring(page.IndexOf("PrivacySpace"), 300));
             Assert.Contains("name=\"minifeedProfile_space\" value=\"0\" checked", page);
@@ -217,13 +207,13 @@ namespace SollaDor.Tests
             int uid = Member(out owner, out name);
             Member(out visitor, out vname);
             Upload(visitor, true);
-            owner.Post("/home/space/edit.aspx", F("Type", "Edit", "sex", "0", "birth", "1990-05-06", "birthPrivacy", "0", "zodiac", "3", "homeprovince", "2", "SelCity", "12", "vocation", "5", "Marriage", "1"));
+            owner.Post("/home/space/edit.aspx", Site.Fields("Type", "Edit", "sex", "0", "birth", "1990-05-06", "birthPrivacy", "0", "zodiac", "3", "homeprovince", "2", "SelCity", "12", "vocation", "5", "Marriage", "1"));
             string space = visitor.Get("/user/?r=" + uid);
             Assert.Contains(name + "的空间", space);
             Assert.Contains("双子座", space);
             Assert.Contains("/template/space/default/style.css", space);
 
-            owner.Post("/home/privacy/index.aspx?a=profile", F("PrivacySpace", "2", "PrivacyFavourite", "0", "PrivacyEducate", "0", "PrivacyLasso", "0", "PrivacyFriends", "0", "PrivacyLeaveWord", "0", "PrivacyMiniBlog", "0", "PrivacyShare", "0", "PrivacyMovies", "0", "PrivacyGroup", "0"));
+            owner.Post("/home/privacy/index.aspx?a=profile", Site.Fields("PrivacySpace", "2", "PrivacyFavourite", "0", "PrivacyEducate", "0", "PrivacyLasso", "0", "PrivacyFriends", "0", "PrivacyLeaveWord", "0", "PrivacyMiniBlog", "0", "PrivacyShare", "0", "PrivacyMovies", "0", "PrivacyGroup", "0"));
             string limited = visitor.Get("/user/?r=" + uid);
             Assert.Contains("/user/search.aspx", visitor.Url);
             Assert.Contains("无法完全查看", limited);

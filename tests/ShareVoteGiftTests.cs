@@ -10,10 +10,8 @@ namespace SollaDor.Tests
         static Site Member(out int uid)
         {
             string name = Site.Unique("sv");
-            uid = Site.NewUser(name, "pass123");
-            Site.Scalar("update NT_User set LoginTimes=2 where UserID=@p0", uid);
             Site s = new Site();
-            s.Login(name, "pass123");
+            uid = s.LoginNewMember(name);
             return s;
         }
 
@@ -26,11 +24,6 @@ namespace SollaDor.Tests
         {
             Assert.Equal("SaveSharesuccess", s.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=1&ShareUrl=example.com/" + title + "&stitle=" + title + "&scontent=desc&shareID=0"));
             return Convert.ToInt32(Site.Scalar("select max(ID) from NT_Share where Title=@p0", title));
-        }
-
-        static int Count(string sql, params object[] values)
-        {
-            return Convert.ToInt32(Site.Scalar(sql, values));
         }
 
         static string Q(string v)
@@ -50,9 +43,9 @@ namespace SollaDor.Tests
             Assert.Contains(title, new Site().Get("/home/share/?r=all"));
 
             Assert.DoesNotContain("成功！", sb.Get("/home/share/index.aspx?action=del&Id=" + id));
-            Assert.Equal(1, Count("select count(*) from NT_Share where ID=@p0", id));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Share where ID=@p0", id));
             Assert.Equal("成功！", sa.Get("/home/share/index.aspx?action=del&Id=" + id));
-            Assert.Equal(0, Count("select count(*) from NT_Share where ID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Share where ID=@p0", id));
         }
 
         [Fact]
@@ -62,7 +55,7 @@ namespace SollaDor.Tests
             Site sa = Member(out a);
             string title = Site.Unique("s2");
             Assert.Equal("SaveSharesuccess", sa.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=2&stitle=" + title + "&scontent=pic&shareID=5"));
-            Assert.Equal(5, Count("select CaseID from NT_Share where Title=@p0 and ShareType=2 and UserID=@p1", title, a));
+            Assert.Equal(5, Site.ScalarInt("select CaseID from NT_Share where Title=@p0 and ShareType=2 and UserID=@p1", title, a));
             Share(sa, title);
             Assert.Equal("http://example.com/" + title, Site.Scalar("select URL from NT_Share where Title=@p0 and ShareType=1", title));
 
@@ -83,7 +76,7 @@ namespace SollaDor.Tests
             Assert.Equal("http://example.org/y", Site.Scalar("select URL from NT_Share where Title=@p0 and UserID=@p1", title, a));
 
             Assert.Contains("找不到用户", sa.Get("/home/share/PostShareComment.aspx?postaction=add&shareurl=x.org&Title=" + title + "x&tcontent=c&postType=0&Hid_UserID="));
-            Assert.Equal(0, Count("select count(*) from NT_Share where Title=@p0", title + "x"));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Share where Title=@p0", title + "x"));
         }
 
         [Fact]
@@ -98,11 +91,11 @@ namespace SollaDor.Tests
             Assert.Contains(text, sa.Get("/home/share/showCommentForm.aspx?Id=" + id + "&sh=1"));
             Assert.Contains("共1个评论", sa.Get("/home/share/"));
 
-            int cid = Count("select ID from NT_ShareComment where ShareID=@p0", id);
+            int cid = Site.ScalarInt("select ID from NT_ShareComment where ShareID=@p0", id);
             sa.Get("/home/share/showCommentForm.aspx?Id=" + cid + "&action=Del");
-            Assert.Equal(1, Count("select count(*) from NT_ShareComment where ID=@p0", cid));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_ShareComment where ID=@p0", cid));
             Assert.Equal("删除成功", sb.Get("/home/share/showCommentForm.aspx?Id=" + cid + "&action=Del"));
-            Assert.Equal(0, Count("select count(*) from NT_ShareComment where ID=@p0", cid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_ShareComment where ID=@p0", cid));
         }
 
         [Fact]
@@ -125,7 +118,7 @@ namespace SollaDor.Tests
             Dictionary<string, string> f = new Dictionary<string, string> { { "Title", title }, { "Intro", "intro" }, { "Option_1", "red" }, { "Option_2", "blue" }, { "Mode", "0" }, { "Button1", "x" } };
             for (int i = 0; i + 1 < extra.Length; i += 2) f[extra[i]] = extra[i + 1];
             s.PostBack("/home/vote/add.aspx", f);
-            return Count("select coalesce(max(ID),0) from NT_Vote where Title=@p0", title);
+            return Site.ScalarInt("select coalesce(max(ID),0) from NT_Vote where Title=@p0", title);
         }
 
         [Fact]
@@ -139,7 +132,7 @@ namespace SollaDor.Tests
             string page = sa.Get("/home/vote/vote.aspx?r=" + id);
             Assert.Contains(title, page);
             Assert.Contains("blue", page);
-            Assert.Equal(2, Count("select count(*) from NT_VoteOption where VoteID=@p0", id));
+            Assert.Equal(2, Site.ScalarInt("select count(*) from NT_VoteOption where VoteID=@p0", id));
         }
 
         [Fact]
@@ -156,10 +149,10 @@ namespace SollaDor.Tests
             Assert.Contains("结束时间不能为空", sa.PostBack("/home/vote/add.aspx", f));
             f["EndTime"] = DateTime.Now.AddDays(-3).ToString("yyyy-MM-dd");
             Assert.Contains("结束时间不能小于今天", sa.PostBack("/home/vote/add.aspx", f));
-            Assert.Equal(0, Count("select count(*) from NT_Vote where Title=@p0", title));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Vote where Title=@p0", title));
             f["EndTime"] = DateTime.Now.AddDays(10).ToString("yyyy-MM-dd");
             sa.PostBack("/home/vote/add.aspx", f);
-            Assert.Equal(1, Count("select count(*) from NT_Vote where Title=@p0", title));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Vote where Title=@p0", title));
         }
 
         [Fact]
@@ -168,14 +161,14 @@ namespace SollaDor.Tests
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
             int id = NewVote(sa, Site.Unique("v2"));
-            int opt = Count("select min(ID) from NT_VoteOption where VoteID=@p0", id);
+            int opt = Site.ScalarInt("select min(ID) from NT_VoteOption where VoteID=@p0", id);
             Assert.Equal("1|投票成功 。", sb.Get("/Inc/Ajax/vote/vote.aspx?t=tovote&id=" + id + "&option=" + opt + "&comm="));
             Assert.Equal("0|已经投过了，不能再投票了。", sb.Get("/Inc/Ajax/vote/vote.aspx?t=tovote&id=" + id + "&option=" + opt + "&comm="));
-            Assert.Equal(1, Count("select Cnt from NT_VoteOption where ID=@p0", opt));
+            Assert.Equal(1, Site.ScalarInt("select Cnt from NT_VoteOption where ID=@p0", opt));
             Assert.Equal("good", sb.Get("/Inc/Ajax/vote/vote.aspx?t=savecomm&id=" + id + "&comm=good"));
             Assert.Equal("good", sb.Get("/Inc/Ajax/vote/vote.aspx?t=getcomm&id=" + id));
             Assert.Contains("不感兴趣", sb.Get("/Inc/Ajax/vote/vote.aspx?t=disvote&id=" + id));
-            Assert.Equal(1, Count("select count(*) from NT_DisVote where VoteID=@p0 and UserID=@p1", id, b));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_DisVote where VoteID=@p0 and UserID=@p1", id, b));
 
             int old = NewVote(sa, Site.Unique("v2old"));
             Site.Scalar("update NT_Vote set EndTime=@p0 where ID=@p1", DateTime.Now.AddDays(-5), old);
@@ -189,19 +182,19 @@ namespace SollaDor.Tests
             Site sa = Member(out a), sb = Member(out b);
             int id = NewVote(sa, Site.Unique("v2r"));
             sb.Get("/Inc/Ajax/vote/vote.aspx?t=savecomm&id=" + id + "&comm=hi");
-            int pid = Count("select ID from NT_ToVote where VoteID=@p0", id);
+            int pid = Site.ScalarInt("select ID from NT_ToVote where VoteID=@p0", id);
             Assert.Contains("thanks", sa.Get("/Inc/Ajax/vote/vote.aspx?t=goreply&id=" + id + "&pid=" + pid + "&uid=" + b + "&comm=thanks"));
             Assert.Contains("thanks", sb.Get("/Inc/Ajax/vote/vote.aspx?t=replylist&id=" + id + "&pid=" + pid));
-            int rid = Count("select ID from NT_VoteComm where PID=@p0", pid);
+            int rid = Site.ScalarInt("select ID from NT_VoteComm where PID=@p0", pid);
             sb.Get("/Inc/Ajax/vote/vote.aspx?t=delreply&id=" + rid);
-            Assert.Equal(1, Count("select count(*) from NT_VoteComm where ID=@p0", rid));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_VoteComm where ID=@p0", rid));
             sa.Get("/Inc/Ajax/vote/vote.aspx?t=delreply&id=" + rid);
-            Assert.Equal(0, Count("select count(*) from NT_VoteComm where ID=@p0", rid));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_VoteComm where ID=@p0", rid));
 
             sb.Get("/Inc/Ajax/vote/vote.aspx?t=delvote&id=" + id);
-            Assert.Equal(1, Count("select count(*) from NT_Vote where ID=@p0", id));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Vote where ID=@p0", id));
             sa.Get("/Inc/Ajax/vote/vote.aspx?t=delvote&id=" + id);
-            Assert.Equal(0, Count("select count(*) from NT_Vote where ID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Vote where ID=@p0", id));
         }
 
         [Fact]
@@ -217,7 +210,7 @@ namespace SollaDor.Tests
 
             string admin = Site.Unique("g1admin");
             Assert.Contains(admin, sa.PostBack("/home/gbook/index.aspx?r=-1", new Dictionary<string, string> { { "TXTContent", admin }, { "Button1", "给管理员留言" } }));
-            Assert.Equal(-1, Count("select RecID from NT_Gbook where Content=@p0 and SendID=@p1", admin, a));
+            Assert.Equal(-1, Site.ScalarInt("select RecID from NT_Gbook where Content=@p0 and SendID=@p1", admin, a));
         }
 
         [Fact]
@@ -236,7 +229,7 @@ namespace SollaDor.Tests
             int a, b, c;
             Site sa = Member(out a), sb = Member(out b), sc = Member(out c);
             sa.PostBack("/home/gbook/index.aspx?r=" + b, new Dictionary<string, string> { { "TXTContent", "first" }, { "Button1", "留言" } });
-            int id = Count("select max(ID) from NT_Gbook where SendID=@p0", a);
+            int id = Site.ScalarInt("select max(ID) from NT_Gbook where SendID=@p0", a);
             Assert.Equal("succ", sb.Get("/Inc/Ajax/index/gbook.aspx?a=save&recid=" + a + "&pid=" + id + "&content=answer"));
             Assert.Contains("自己不能给自己发送留言", sb.Get("/Inc/Ajax/index/gbook.aspx?a=save&recid=" + b + "&pid=" + id + "&content=x"));
             Assert.Contains("answer", sb.Get("/Inc/Ajax/index/gbook.aspx?pid=" + id + "&sendid=" + a + "&recid=" + b));
@@ -244,7 +237,7 @@ namespace SollaDor.Tests
 
             Assert.Equal("error", sc.Get("/Inc/Ajax/index/gbook.aspx?a=del&id=" + id));
             Assert.Equal("succ", sb.Get("/Inc/Ajax/index/gbook.aspx?a=del&id=" + id));
-            Assert.Equal(0, Count("select count(*) from NT_Gbook where ID=@p0 or ParentID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Gbook where ID=@p0 or ParentID=@p0", id));
         }
 
         [Fact]
@@ -254,17 +247,17 @@ namespace SollaDor.Tests
             Site sa = Member(out a), sb = Member(out b);
             string text = Site.Unique("g3");
             sa.Post("/Inc/Ajax/LeaveWord.aspx", new Dictionary<string, string> { { "Type", "Msg" }, { "r", b.ToString() }, { "Content", text }, { "IsFriend", "2" } });
-            int id = Count("select ID from NT_Gbook where Content=@p0 and SendID=@p1 and RecID=@p2", text, a, b);
+            int id = Site.ScalarInt("select ID from NT_Gbook where Content=@p0 and SendID=@p1 and RecID=@p2", text, a, b);
             Assert.Equal("1", sa.Post("/Inc/Ajax/LeaveWord.aspx", new Dictionary<string, string> { { "Type", "Msg" }, { "r", b.ToString() }, { "Content", text + "x" }, { "IsFriend", "1" } }));
-            Assert.Equal(0, Count("select count(*) from NT_Gbook where Content=@p0", text + "x"));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Gbook where Content=@p0", text + "x"));
 
             sb.Post("/Inc/Ajax/LeaveWord.aspx", new Dictionary<string, string> { { "Type", "DelMsg" }, { "ID", id.ToString() } });
-            Assert.Equal(0, Count("select count(*) from NT_Gbook where ID=@p0", id));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Gbook where ID=@p0", id));
         }
 
         static int GiftID(string picture)
         {
-            return Count("select ID from NT_Gift where Picture=@p0", picture);
+            return Site.ScalarInt("select ID from NT_Gift where Picture=@p0", picture);
         }
 
         [Fact]
@@ -293,14 +286,14 @@ namespace SollaDor.Tests
             int rose = GiftID("rose.gif");
             Site.Scalar("update NT_User set integral=12 where UserID=@p0", a);
             Assert.Equal("succ", sa.Get("/Inc/Ajax/gift/save.aspx?rID=" + b + "&gid=" + rose + "&gtype=0&content=" + Q("for you")));
-            Assert.Equal(2, Count("select integral from NT_User where UserID=@p0", a));
-            Assert.Equal(1, Count("select count(*) from NT_GiftUser where UserID=@p0 and SendUserID=@p1 and gID=@p2", b, a, rose));
+            Assert.Equal(2, Site.ScalarInt("select integral from NT_User where UserID=@p0", a));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_GiftUser where UserID=@p0 and SendUserID=@p1 and gID=@p2", b, a, rose));
 
             Assert.Contains("积分不足", sa.Get("/Inc/Ajax/gift/save.aspx?rID=" + b + "&gid=" + rose + "&gtype=0"));
             Assert.Contains("不能自己赠送给自己", sa.Get("/Inc/Ajax/gift/save.aspx?rID=" + a + "&gid=" + rose + "&gtype=0"));
             Assert.Contains("请选择好友", sa.Get("/Inc/Ajax/gift/save.aspx?rID=x&gid=" + rose + "&gtype=0"));
             Assert.Contains("礼物选择不正确", sa.Get("/Inc/Ajax/gift/save.aspx?rID=" + b + "&gid=x&gtype=0"));
-            Assert.Equal(1, Count("select count(*) from NT_GiftUser where SendUserID=@p0", a));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_GiftUser where SendUserID=@p0", a));
         }
 
         [Fact]
@@ -311,7 +304,7 @@ namespace SollaDor.Tests
             int smile = GiftID("smile.gif");
             string note = Site.Unique("note");
             sa.Get("/Inc/Ajax/gift/save.aspx?rID=" + b + "&gid=" + smile + "&gtype=0&content=" + note);
-            int id = Count("select ID from NT_GiftUser where SendUserID=@p0", a);
+            int id = Site.ScalarInt("select ID from NT_GiftUser where SendUserID=@p0", a);
             Assert.Contains(note, sb.Get("/Inc/Ajax/gift/getinfo.aspx?r=" + id + "&t=1"));
             string info = sb.Get("/Inc/Ajax/gift/getinfo.aspx?r=" + smile);
             Assert.Contains("笑脸", info);
@@ -331,10 +324,10 @@ namespace SollaDor.Tests
             Assert.Contains("赠送给", sa.Get("/home/gift/box.aspx?r=out"));
             Assert.Contains("共1个礼物", sc.Get("/home/gift/box.aspx?r=" + b));
 
-            int id = Count("select min(ID) from NT_GiftUser where UserID=@p0", b);
+            int id = Site.ScalarInt("select min(ID) from NT_GiftUser where UserID=@p0", b);
             Assert.DoesNotContain("msg_succ", sa.Get("/home/gift/box.aspx?r=in&type=del&id=" + id));
             Assert.Contains("删除成功", sb.Get("/home/gift/box.aspx?r=in&type=del&id=" + id));
-            Assert.Equal(1, Count("select isDel from NT_GiftUser where ID=@p0", id));
+            Assert.Equal(1, Site.ScalarInt("select isDel from NT_GiftUser where ID=@p0", id));
             Assert.Contains("共1个礼物", sb.Get("/home/gift/box.aspx?r=in"));
         }
     }

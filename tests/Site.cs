@@ -100,6 +100,24 @@ namespace SollaDor.Tests
         }
 
         /// <summary>
+        /// A form from name, value, name, value...
+        /// </summary>
+        public static Dictionary<string, string> Fields(params string[] kv)
+        {
+            Dictionary<string, string> d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        /// <summary>
+        /// Scalar as an int (0 for no row).
+        /// </summary>
+        public static int ScalarInt(string sql, params object[] values)
+        {
+            return Convert.ToInt32(Scalar(sql, values));
+        }
+
+        /// <summary>
         /// First column of the first row of a query on the site's database, values as @p0, @p1...
         /// </summary>
         public static object Scalar(string sql, params object[] values)
@@ -124,6 +142,18 @@ namespace SollaDor.Tests
                 new SollaDor.Model.UserBasicInfo { Sex = 1 });
             Scalar("update NT_User set State=5 where Email=@p0", email);
             return Convert.ToInt32(Scalar("select UserID from NT_User where Email=@p0", email));
+        }
+
+        /// <summary>
+        /// Makes a member past the first-login profile step (two logins on record, password pass123) and logs
+        /// this browser in as it; gives its id.
+        /// </summary>
+        public int LoginNewMember(string name)
+        {
+            int id = NewUser(name, "pass123");
+            Scalar("update NT_User set LoginTimes=2 where UserID=@p0", id);
+            Login(name, "pass123");
+            return id;
         }
 
         /// <summary>
