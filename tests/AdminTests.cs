@@ -202,9 +202,7 @@ namespace SollaDor.Tests
             Assert.Contains(sortName, a.Get("/system/movie/add.aspx"));
 
             string title = Site.Unique("m");
-            a.PostBack("/system/movie/add.aspx", Site.Fields("Title", title, "Director", "导演", "Billing", "主演", "YearOnShow", "2020", "MovieSort", sortID.ToString(),
-                "zt_dy", "youku", "zt_url", "高清$http://v.example/1", "zt_dy1", "", "zt_url1", "", "Gut", "剧情", "Button1", "添加"));
-            int movieID = Convert.ToInt32(Site.Scalar("select MovieID from NT_Movie where Title=@p0", title));
+            int movieID = Movie(a, title, sortID);
             Assert.Equal("uploads/Movie/default.jpg", Site.Scalar("select PosterFile from NT_Movie where MovieID=@p0", movieID));
             Assert.Contains(title, a.Get("/system/movie/index.aspx?c=" + sortID));
             Assert.Contains(title, a.PostBack("/system/movie/index.aspx", Site.Fields("Key", title, "Button1", "搜索")));
@@ -222,8 +220,21 @@ namespace SollaDor.Tests
 
             a.Get("/system/movie/index.aspx?action=del&id=" + movieID);
             Assert.Equal(0, Site.Scalar("select count(*) from NT_Movie where MovieID=@p0", movieID));
+            // deleting a movie without a poster, then the class with its movies, keeps the shared default poster
+            a.Get("/system/movie/index.aspx?action=del&id=" + Movie(a, Site.Unique("m"), sortID));
+            int last = Movie(a, Site.Unique("m"), sortID);
             a.Get("/system/movie/class.aspx?Type=del&id=" + sortID);
             Assert.Equal(0, Site.Scalar("select count(*) from NT_MovieSort where ID=@p0", sortID));
+            Assert.Equal(0, Site.Scalar("select count(*) from NT_Movie where MovieID=@p0", last));
+            Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../008_SollaDorWeb/src/uploads/Movie/default.jpg")));
+        }
+
+        // Adds a movie without a poster in the class on the admin's add page; gives its id.
+        static int Movie(Site a, string title, int sortID)
+        {
+            a.PostBack("/system/movie/add.aspx", Site.Fields("Title", title, "Director", "导演", "Billing", "主演", "YearOnShow", "2020", "MovieSort", sortID.ToString(),
+                "zt_dy", "youku", "zt_url", "高清$http://v.example/1", "zt_dy1", "", "zt_url1", "", "Gut", "剧情", "Button1", "添加"));
+            return Convert.ToInt32(Site.Scalar("select MovieID from NT_Movie where Title=@p0", title));
         }
         [Fact]
         public void AdminMenuEntriesOpen()
@@ -363,6 +374,8 @@ namespace SollaDor.Tests
             a.Get("/system/sys/areaadd.aspx?Type=Add&ParentID=1&name=" + name);
             int id = Site.ScalarInt("select ID from NT_Dict_Area where Name=@p0", name);
             Assert.Equal(1, Site.ScalarInt("select ParentID from NT_Dict_Area where ID=@p0", id));
+            Assert.Contains("地区名称已经存在", a.Get("/system/sys/areaadd.aspx?Type=Add&ParentID=1&name=" + name));
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Dict_Area where Name=@p0", name));
             a.Get("/system/sys/Area.aspx?Type=Lock&value=0&id=" + id);
             Assert.Equal(true, Site.Scalar("select IsLock from NT_Dict_Area where ID=@p0", id));
             Assert.Contains("不能删除", a.Get("/system/sys/Area.aspx?Type=del&id=1"));

@@ -137,17 +137,25 @@ namespace SollaDor.Tests
             Site s = Member(out int uid);
             int album = Album(uid, 0);
             int photo = Photo(uid, album, 1);
-            string friend = Site.Unique("f");
+            string friend = Site.Unique("f"), second = Site.Unique("f");
             Lasso(photo, uid, Site.NewUser(friend, "pass123"));
+            Lasso(photo, uid, Site.NewUser(second, "pass123"));
             string file = (string)Site.Scalar("select FilePath from NT_Photo where PhotoID=@p0", photo);
             string page = new Site().Get("/home/album/AlbumView.aspx?r[1]=" + album);
             Assert.Contains("/uploads/photo/2/" + file, page);
             Assert.Contains("相册中有", page);
             Assert.Contains(friend, page);
+            Assert.Contains(second, page);
 
+            // a member of the same network sees a network album, a friend a friends-only one
             Site other = Member(out int oid);
+            Site.Scalar("update NT_Album set Privacy=1 where AlbumID=@p0", album);
+            Assert.Contains("/uploads/photo/2/" + file, other.Get("/home/album/AlbumView.aspx?r[1]=" + album));
             Site.Scalar("update NT_Album set Privacy=2 where AlbumID=@p0", album);
             Assert.Contains("设置为好友才可见", other.Get("/home/album/AlbumView.aspx?r[1]=" + album));
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1)", uid, oid);
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1)", oid, uid);
+            Assert.Contains("/uploads/photo/2/" + file, other.Get("/home/album/AlbumView.aspx?r[1]=" + album));
             Site.Scalar("update NT_Album set Privacy=3 where AlbumID=@p0", album);
             Assert.Contains("相册主人设置了照片仅为自己查看", other.Get("/home/album/AlbumView.aspx?r[1]=" + album));
             Assert.Contains("/uploads/photo/2/" + file, s.Get("/home/album/AlbumView.aspx?r[1]=" + album));

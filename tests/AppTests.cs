@@ -142,11 +142,14 @@ namespace SollaDor.Tests
             Assert.Equal("1", Api("ApiUser", "SetField", "QQ,12345", uid.ToString()));
             Assert.Equal("12345", Api("ApiUser", "GetProperty", "QQ", uid.ToString()));
             Assert.Equal("0", Api("ApiUser", "SetField", "Email,x@y.z", uid.ToString()));
+            Assert.Equal("", Api("ApiUser", "GetHeadImg", "", uid.ToString()));
 
             Assert.Equal(friend.ToString(), Api("Friend", "Get", uid.ToString()));
             Assert.Equal("1", Api("Friend", "AreFriends", uid + "," + friend));
             Assert.Equal("0", Api("Friend", "AreFriends", friend + "," + uid));
             Assert.Equal(friend.ToString(), Api("Friend", "GetAppUsers", uid.ToString()));
+            Assert.Equal("", Api("Friend", "Get", friend.ToString()));
+            Assert.Equal("", Api("Friend", "GetAppUsers", friend.ToString()));
         }
 
         [Fact]
@@ -164,6 +167,11 @@ namespace SollaDor.Tests
             string page = s.Get(src);
             Assert.StartsWith("1<br />2<br />1", page);
             Assert.Equal(1, Site.Scalar("select count(*) from App_Activity where UserID=@p0 and AppID=2 and Content='testcontent'", uid));
+
+            // a member without friends counts none
+            Site lone = Member(out uid);
+            Ajax(lone, "/app/ajax/ajax.aspx", "AddApp", "2");
+            Assert.StartsWith("1<br />0<br />", lone.Get(Regex.Match(lone.Get("/app/frame/?id=2"), "src=\"(http://127.0.0.1:8081/[^\"]+)\"").Groups[1].Value));
         }
     }
 }

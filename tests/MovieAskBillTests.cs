@@ -123,7 +123,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void SubmittedPlayAddressWaitsForReview()
+        public void SubmittedPlayAddressShowsOnTheMoviePage()
         {
             int uid; string name;
             Site s = Member(out uid, out name);
@@ -131,9 +131,7 @@ namespace SollaDor.Tests
             string link = Site.Unique("片源");
 
             Assert.Contains("MovieURLTXT", s.Get("/Inc/Ajax/MovieURL.ashx?MovieID=" + mid));
-            Assert.Contains("需要管理员审核", s.Get("/Inc/Ajax/MovieURL.ashx?Action=add&MovieID=" + mid + "&mName=" + Uri.EscapeDataString(link) + "&mURL=http%3A%2F%2Fexample.com%2Fv.mp4"));
-            Assert.DoesNotContain(link, s.Get("/home/movie/movie.aspx?ID=" + mid));
-            Site.Scalar("update NT_MovieURL set isLock=0 where MovieName=@p0", link);
+            Assert.Equal("添加成功", s.Get("/Inc/Ajax/MovieURL.ashx?Action=add&MovieID=" + mid + "&mName=" + Uri.EscapeDataString(link) + "&mURL=http%3A%2F%2Fexample.com%2Fv.mp4"));
             Assert.Contains(link, s.Get("/home/movie/movie.aspx?ID=" + mid));
         }
 

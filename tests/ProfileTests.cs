@@ -103,6 +103,7 @@ namespace SollaDor.Tests
             string page = s.Get("/home/space/edit_work.aspx");
             Assert.Contains("value=\"Acme\"", page);
             Assert.Contains("id=\"Check_0\" type=\"checkbox\" checked=\"checked\"", page);
+            Assert.Contains(">Acme</a>", s.Get("/user/index.aspx?r=" + uid));
         }
 
         [Fact]
@@ -113,6 +114,7 @@ namespace SollaDor.Tests
             s.Post("/home/space/edit_like.aspx?Type=Edit&Favourite=chess&FavMusics=jazz&FavMovies=&FavCartoons=&FavGames=&FavSports=&FavBooks=&FavAdages=&AppreciateMen=&Presetation=hi", Site.Fields());
             Assert.Equal("chess", Site.Scalar("select Favourite from NT_UserInfo where UserID=@p0", uid));
             Assert.Contains(">jazz</textarea>", s.Get("/home/space/edit_like.aspx"));
+            Assert.Contains("chess", new Site().Get("/user/index.aspx?r=" + uid));
         }
 
         [Fact]

@@ -58,6 +58,11 @@ namespace SollaDor.Tests
             Assert.Equal(5, Site.ScalarInt("select CaseID from NT_Share where Title=@p0 and ShareType=2 and UserID=@p1", title, a));
             Share(sa, title);
             Assert.Equal("http://example.com/" + title, Site.Scalar("select URL from NT_Share where Title=@p0 and ShareType=1", title));
+            // a shared member is stored as a member, and its link opens the member's space
+            Assert.Equal("SaveSharesuccess", sa.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=6&stitle=" + title + "u&scontent=m&shareID=" + a));
+            Assert.Equal(6, Site.ScalarInt("select ShareType from NT_Share where Title=@p0", title + "u"));
+            sa.Get("/home/share/links.aspx?Id=" + a + "&type=6");
+            Assert.Equal(Site.Root + "/user/?r=" + a, sa.Url);
 
             Assert.Contains("/home/share/links.aspx?Id=5&type=2", sa.Get("/user/share/ShareCommonality.aspx?Id=5&type=2&title=" + title));
             Assert.Contains("错误参数", sa.Get("/user/share/ShareCommonality.aspx?Id=5"));

@@ -9,9 +9,18 @@ namespace SollaDor.Tests
         [Fact]
         public void GuestLandingPageShowsLoginAndMemberCount()
         {
-            string page = new Site().Get("/");
+            Site.Context();
+            int owner = Site.NewUser(Site.Unique("land"), "pass123");
+            string title = Site.Unique("a");
+            int album = new SollaDor.Home.Album().Add(new SollaDor.Model.AlbumInfo { UserID = owner, Title = title, Description = "", CreateTime = System.DateTime.Now });
+            Site s = new Site();
+            string page = s.Get("/");
             Assert.Contains("TxtLogEmail", page);
             Assert.Contains("个会员", page);
+            // the new album's title links to the album
+            string link = System.Text.RegularExpressions.Regex.Match(page, "<span><a href=\"([^\"]*r\\[1\\]=" + album + ")\">").Groups[1].Value;
+            Assert.Contains(title, s.Get("/" + link));
+            Assert.Equal(200, s.Status);
         }
 
         [Fact]

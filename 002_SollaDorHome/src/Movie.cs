@@ -135,7 +135,9 @@ namespace SollaDor.Home
                     {
                         // The stored PosterFile is relative, so it is appended to the server root
                         // path to form the full file path.
-                        SollaDor.Common.Public.DelFile(PostPath + dtMoviePost.Rows[i]["PosterFile"].ToString());
+                        // The shared default poster of movies added without one stays.
+                        if (!dtMoviePost.Rows[i]["PosterFile"].ToString().EndsWith("/default.jpg"))
+                            SollaDor.Common.Public.DelFile(PostPath + dtMoviePost.Rows[i]["PosterFile"].ToString());
                     }
                     // The tables are cleared and disposed here only when non-null; if the delete
                     // did not affect exactly one row, they are never disposed.
@@ -200,7 +202,8 @@ namespace SollaDor.Home
             {
                 // Paths here are built with a "~/" prefix, unlike the root-path prefix used in
                 // DelMovieSort and EditMovie.
-                SollaDor.Common.Public.DelFile("~/" + mInfo.PosterFile);
+                if (!mInfo.PosterFile.EndsWith("/default.jpg"))
+                    SollaDor.Common.Public.DelFile("~/" + mInfo.PosterFile);
                 if (mpList != null)
                 {
                     for (int i = 0; i < mpList.Rows.Count; i++)

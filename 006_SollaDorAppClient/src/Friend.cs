@@ -7,9 +7,9 @@ namespace SollaDor.AppClient
         public static int[] Get(int UserID)
         {
             AppRequest req = new AppRequest("Friend", "Get", UserID.ToString());
-            string[] str = req.Result.Split(',');
+            string[] str = req.Result.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int i = 0;
-            int[] FriendList = new int[1];
+            int[] FriendList = new int[0];
             foreach (string fid in str)
             {
                 i++;

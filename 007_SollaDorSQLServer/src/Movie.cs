@@ -175,8 +175,6 @@ namespace SollaDor.SQLServer
 		/// <returns>Movie kind ID all poster path</returns>
 		public DataTable getMoviePostFileForSort(int SortID)
 		{
-			// Movies are picked through link rows (SortID), while getMovieUpFileForSort filters on
-			// ID.
 			string cmdText="Select PosterFile From NT_Movie Where MovieID In(Select MovieID From NT_MovieSort Where SortID="+SortID+")";
 			return DbHelper.ExecuteTable(CommandType.Text,cmdText);
 		}
@@ -188,7 +186,7 @@ namespace SollaDor.SQLServer
 		/// <returns>Movie kind poster path</returns>
 		public DataTable getMovieUpFileForSort(int SortID)
 		{
-			string cmdText="Select FileName From NT_MoviePoster Where MovieID In(Select MovieID From NT_MovieSort Where ID="+SortID+")";
+			string cmdText="Select FileName From NT_MoviePoster Where MovieID In(Select MovieID From NT_MovieSort Where SortID="+SortID+")";
 			return DbHelper.ExecuteTable(CommandType.Text,cmdText);
 		}
 
@@ -208,11 +206,11 @@ namespace SollaDor.SQLServer
 			{
 				string cmdText="Delete From NT_MovieSort Where ID="+ID;
 				int flag=DbHelper.ExecuteNonQuery(trans,CommandType.Text,cmdText);
-				cmdText="Delete From NT_Movie Where MovieID In(Select MovieID From NT_MovieSort Where ID="+ID+")";
+				cmdText="Delete From NT_Movie Where MovieID In(Select MovieID From NT_MovieSort Where SortID="+ID+")";
 				DbHelper.ExecuteNonQuery(trans,CommandType.Text,cmdText);
-				cmdText="Delete From NT_MovieComment Where MovieID In(Select MovieID From NT_MovieSort Where ID="+ID+")";
+				cmdText="Delete From NT_MovieComment Where MovieID In(Select MovieID From NT_MovieSort Where SortID="+ID+")";
 				DbHelper.ExecuteNonQuery(trans,CommandType.Text,cmdText);
-				cmdText="Delete From NT_MoviePoster Where MovieID In(Select MovieID From NT_MovieSort Where ID="+ID+")";
+				cmdText="Delete From NT_MoviePoster Where MovieID In(Select MovieID From NT_MovieSort Where SortID="+ID+")";
 				DbHelper.ExecuteNonQuery(trans,CommandType.Text,cmdText);
 				// Commit.
 				trans.Commit();

@@ -614,7 +614,7 @@ namespace SollaDor.SQLServer
             return DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_UserEducation set IsLock=@Value where ID=@ID", P("@Value", SqlDbType.Int, value), P("@ID", SqlDbType.Int, ID));
         }
 
-        /// <summary>flag 1: set IsLock (value 0 lock, 1 unlock) and return 1; flag 2: delete and return 2.</summary>
+        /// <summary>flag 1: set IsLock (value 0 lock, 1 unlock); else delete (3 when members use it). 1 when done.</summary>
         public int LockDelArea(int ID, int value, int flag)
         {
             if (flag == 1)
@@ -624,15 +624,16 @@ namespace SollaDor.SQLServer
             }
             if (Int(DbHelper.ExecuteScalar(CommandType.Text, "select count(*) from NT_User where Province=@ID or City=@ID", P("@ID", SqlDbType.Int, ID))) > 0) return 3;
             DbHelper.ExecuteNonQuery(CommandType.Text, "delete from NT_Dict_Area where ID=@ID or ParentID=@ID", P("@ID", SqlDbType.Int, ID));
-            return 2;
+            return 1;
         }
 
-        /// <summary>flag 0: add an area under ParentID; else rename area ID.</summary>
+        /// <summary>flag 0: add an area under ParentID; else rename area ID. 1 done, 2 the name exists under ParentID, 0 failed.</summary>
         public int UpdateAddArea(int ID, int ParentID, string name, int flag)
         {
-            if (flag == 0)
-                return DbHelper.ExecuteNonQuery(CommandType.Text, "insert into NT_Dict_Area (ParentID,Name,IsLock) values (@ParentID,@Name,0)", P("@ParentID", SqlDbType.Int, ParentID), P("@Name", SqlDbType.NVarChar, name));
-            return DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_Dict_Area set Name=@Name where ID=@ID", P("@Name", SqlDbType.NVarChar, name), P("@ID", SqlDbType.Int, ID));
+            SqlParameter[] parm = { P("@ID", SqlDbType.Int, ID), P("@ParentID", SqlDbType.Int, ParentID), P("@Name", SqlDbType.NVarChar, name) };
+            if (Int(DbHelper.ExecuteScalar(CommandType.Text, "select count(*) from NT_Dict_Area where ParentID=@ParentID and Name=@Name and ID<>@ID", parm)) > 0) return 2;
+            string sql = flag == 0 ? "insert into NT_Dict_Area (ParentID,Name,IsLock) values (@ParentID,@Name,0)" : "update NT_Dict_Area set Name=@Name where ID=@ID";
+            return DbHelper.ExecuteNonQuery(CommandType.Text, sql, parm) > 0 ? 1 : 0;
         }
 
         /// <summary>Number of areas under ParentID.</summary>

@@ -197,7 +197,7 @@ namespace SollaDor.Web
                 {
                     reString += "<img alt=\"" + dt.Rows[i]["Title"] + ",有" + dt.Rows[i]["ImagesCount"] + "张照片\" src=\"" + GetSmallPic(albumBll.CoverPath((int)dt.Rows[i]["AlbumID"]), 1) + "\" align=\"absmiddle\" /></a>\n";
                 }
-                reString += "<span><a href=\"home/albumAlbumview.aspx?r[0]=" + dt.Rows[i]["UserID"] + "&r[1]=" + dt.Rows[i]["AlbumID"] + "\">"
+                reString += "<span><a href=\"home/album/AlbumView.aspx?r[0]=" + dt.Rows[i]["UserID"] + "&r[1]=" + dt.Rows[i]["AlbumID"] + "\">"
                 + SollaDor.Common.Input.GetSubString(dt.Rows[i]["Title"].ToString(), 14) + "</a></span>\n";
                 reString += "</li>\n";
             }

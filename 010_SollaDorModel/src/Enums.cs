@@ -88,9 +88,9 @@ namespace SollaDor.Model
         ShareAlbum = 3,
         ShareBlog = 4, 日志 = ShareBlog,
         ShareVideo = 5, 视频 = ShareVideo,
-        ShareUser = 6,
+        ShareUser = 6, 群组话题 = ShareUser,
         ShareNews = 7, 状态 = ShareNews,
-        ShareOther = 8, 群组话题 = ShareOther, 群组 = ShareOther, 表情包 = ShareOther,
+        ShareOther = 8, 群组 = ShareOther, 表情包 = ShareOther,
         ShareMusic = 9, 音乐 = ShareMusic
     }
 

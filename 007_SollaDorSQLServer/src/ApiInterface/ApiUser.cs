@@ -139,7 +139,7 @@ namespace SollaDor.SQLServer.ApiInterface
         {            
             SqlParameter userParm = new SqlParameter("@UserID", UserID);
             string sql = "select Portrait from NT_User where UserID=@UserID";
-            var PhotoID = Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, sql, userParm));
+            var PhotoID = Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, sql, userParm) as int?);
             // Only photos uploaded by the user with PhotoType 0 are considered. If several match,
             // ExecuteScalar returns the first row's path.
             sql = "select FilePath from Nt_Photo where UploadUser=@UserID and PhotoType=0";

@@ -13,7 +13,7 @@ namespace SollaDor.SQLServer.ApiInterface
 
         public int[] Get(int UserID)
         {
-            int[] result = new int[1];
+            int[] result = new int[0];
             SqlParameter UserID1 = new SqlParameter("@UserID", UserID);
             string sql = "Select FriendID From Nt_Friend where UserID=@UserID";
             using (IDataReader IDR = DbHelper.ExecuteReader(CommandType.Text, sql, UserID1))
@@ -42,7 +42,7 @@ namespace SollaDor.SQLServer.ApiInterface
 
         public int[] GetAppUsers(int UserID,int AppID)
         {
-            int[] result = new int[1];
+            int[] result = new int[0];
             SqlParameter[] parm = new SqlParameter[] { 
                 new SqlParameter("@UserID",UserID),
                 new SqlParameter("@AppID",AppID)

@@ -40,7 +40,7 @@ namespace SollaDor.Web.system.sys
                 else if (Type == "del") //删除地区
                 {
                     temp = us.LockDelArea(int.Parse(Request.QueryString["id"]), 0,0);
-                    if (temp == 2)
+                    if (temp == 1)
                     {
                         Response.Redirect("Area.aspx");
                     }

@@ -78,7 +78,7 @@ namespace SollaDor.Web.user.Album
             }
             else if (r[0] != GetUserID().ToString())//如果不是自己的相册就判断权限
             {
-                if ( !base.PrivacyAvailable(AbInf.Privacy, AbInf.UserID) )
+                if ( !base.PrivacyAvailable(AbInf.Privacy, GetUserID(), AbInf.UserID) )
                 //不符合权限的显示
                 {
                     string strMsg = string.Empty, strLink = string.Empty;
@@ -287,7 +287,7 @@ namespace SollaDor.Web.user.Album
             List<PhotoLassoInfo> lstPhotoinfo = new List<PhotoLassoInfo>();
             for (int i = 0; i < infolist.Count; i++)
             {
-                if (existUserIDinList(lstPhotoinfo, infolist[i].UserID))
+                if (existUserIDinList(lstPhotoinfo, infolist[i].FriendID))
                 {
                 }
                 else
@@ -299,7 +299,7 @@ namespace SollaDor.Web.user.Album
         {
             for (int i = 0; i < infolist.Count; i++)
             {
-                if (userid == infolist[i].UserID)
+                if (userid == infolist[i].FriendID)
                 {
                     return true;
                 }
