@@ -13,7 +13,7 @@
 <div><img src="<%= Photo %>" alt="" /></div>
 <div><%= Network %></div>
 <div>访问：<%= Click %> 积分：<%= integral %></div>
-<ul><%= dongz %><% if (!isAddFriend && GetUserID() > 0) { %><li><a href="javascript:;" onclick="AddFrd(<%= uID %>,'<%= HttpUtility.JavaScriptStringEncode(userName) %>','<%= Photo1 %>','addok(<%= uID %>)');">加为好友</a></li><% } %></ul>
+<ul><%= dongz %><% if (!isAddFriend && GetUserID() > 0) { %><li><a href="javascript:;" onclick="AddFrd(<%= uID %>,'<%= HttpUtility.JavaScriptStringEncode(userName) %>','<%= Photo1 %>','addok(<%= uID %>)');" id="add_as_friend">加为好友</a></li><% } %></ul>
 <div>只有对方的好友才能查看完整空间。</div>
 <div><h3>个人信息</h3><%= gGetUserInfo %></div>
 <div><h3>心情</h3><%= LastMini %><%= MiniList %></div>

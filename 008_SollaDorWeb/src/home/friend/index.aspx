@@ -8,11 +8,7 @@
 <script type="text/javascript">
 function getFValue(s) { location.href = "<%= rooDir %>/home/friend/?c=" + s.value; }
 function showEdit(id, h) { document.getElementById("edit_" + id).style.display = h ? "none" : ""; }
-function aedit(id, name) {
-  var n = prompt("分组名称", name); if (!n) return;
-  var x = new XMLHttpRequest(); x.open("GET", "<%= rooDir %>/Inc/Ajax/friend/changeclass.aspx?a=save&id=" + id + "&cname=" + encodeURIComponent(n), false); x.send();
-  location.reload();
-}
+function aedit(id, name) { loadDiv("li_list_" + id, "<%= rooDir %>/Inc/Ajax/friend/changeclass.aspx?a=show&id=" + id + "&cname=" + encodeURIComponent(name)); }
 </script>
 </head>
 <body>

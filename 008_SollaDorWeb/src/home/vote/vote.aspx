@@ -23,6 +23,17 @@
 <% } %>
 <div>评论：<input type="text" name="comm" /> <input type="submit" value="投票" /></div>
 </form>
+<% string ajax = rooDir + "/Inc/Ajax/vote/vote.aspx?id=" + id; %>
+<div><a href="javascript:;" onclick="loadDiv('votemsg', '<%= ajax %>&amp;t=disvote')">不感兴趣</a><% if (v.UserID == UserID) { %> | <a href="javascript:;" onclick="Confirm(this, '确定删除投票吗？', '删除', function () { ajaxPost('<%= ajax %>&amp;t=delvote', '', function () { location.href = RootDir + '/home/'; }); })">删除投票</a><% } %></div>
+<div id="votemsg" style="display:none"></div>
+<div>我的评论：<span id="mycomm"></span> <input type="text" id="commtext" /> <input type="button" value="评论" onclick="loadDiv('mycomm', '<%= ajax %>&amp;t=savecomm&amp;comm=' + encodeURIComponent($('commtext').value))" /></div>
+<script type="text/javascript">loadDiv('mycomm', '<%= ajax %>&t=getcomm');</script>
+<%-- OtherVote leaves out the friends of member 0 and member 0: no one, so every voter --%>
+<% foreach (System.Data.DataRow r in new Vote().OtherVote(0, id).Rows) { string pid = r["ID"].ToString(); %>
+<div><a href="<%= rooDir %>/user/?r=<%= r["UserID"] %>"><%= HttpUtility.HtmlEncode(r["UserName"]) %></a>：<%= HttpUtility.HtmlEncode(new ToVote().Info(id, Convert.ToInt32(r["UserID"])).Content) %>
+<div id="reply_<%= pid %>"></div><script type="text/javascript">loadDiv('reply_<%= pid %>', '<%= ajax %>&t=replylist&pid=<%= pid %>');</script>
+<input type="text" id="replytext_<%= pid %>" /> <input type="button" value="回复" onclick="loadDiv('reply_<%= pid %>', '<%= ajax %>&amp;t=goreply&amp;pid=<%= pid %>&amp;uid=<%= r["UserID"] %>&amp;comm=' + encodeURIComponent($('replytext_<%= pid %>').value))" /></div>
+<% } %>
 </div>
 <%= GetHtmlFoot() %>
 </body>

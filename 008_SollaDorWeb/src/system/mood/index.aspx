@@ -4,6 +4,7 @@
 <head>
 <meta charset="utf-8" />
 <title>心情</title>
+<script type="text/javascript" src="<%= rooDir %>/js/public.js"></script>
 </head>
 <body>
 <ul><%= GetSystemMenu(sort) %></ul>
@@ -18,7 +19,7 @@
 <tr><th>ID</th><th>会员</th><th>内容</th><th>时间</th><th>评论</th><th>状态</th><th>推荐</th></tr>
 <asp:Repeater ID="RptData" runat="server"><ItemTemplate>
 <tr><td><%# Eval("ID") %></td><td><%# HttpUtility.HtmlEncode(Eval("UserName").ToString()) %></td><td><%# HttpUtility.HtmlEncode(Eval("Content").ToString()) %></td><td><%# Eval("PostTime") %></td>
-<td><%# Eval("Comments") %></td><td><%# ShowLock(Eval("IsLock")) %></td><td><%# ShowRec(Eval("isRec"), Eval("ID")) %></td></tr>
+<td><%# Eval("Comments") %></td><td><%# ShowLock(Eval("IsLock")) %> <%# ShowLock(Eval("IsLock"), Eval("ID")) %></td><td><%# ShowRec(Eval("isRec"), Eval("ID")) %></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
 <div id="DivPage" runat="server"></div>

@@ -44,6 +44,11 @@ namespace SollaDor.Web.system.mood
                     // change, and the list reloads with default filters.
                     Response.Redirect("index.aspx");
                 }
+                else if (Request.QueryString["isLock"] != null)
+                {
+                    mib.ChangeLock(0, Convert.ToInt32(Request.QueryString["ID"]), Request.QueryString["isLock"] == "1");
+                    Response.Redirect("index.aspx");
+                }
                 else
                 {
                     // With no query values, the first load filters by condition 2, sorts by order

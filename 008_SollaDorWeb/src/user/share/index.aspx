@@ -27,12 +27,14 @@
 [<%# GetUserShareSingleType(Eval("ShareType")) %>] <a href="links.aspx?Id=<%# GetLinkCaseID(Eval("ID"), Eval("CaseID"), Eval("ShareType")) %>&amp;type=<%# Eval("ShareType") %>&amp;userid=<%# Eval("UserID") %>"><%# HttpUtility.HtmlEncode(Eval("Title")) %></a> <%# GetURL(Eval("ID"), Eval("CaseID"), Eval("UserID"), Eval("ShareType")) %>
 <%# GetSharePicStyle(Eval("ID"), Eval("ShareType"), Eval("UserID"), Eval("CaseID")) %>
 <div><%# GetShareDesc(Eval("ID"), Eval("ShareType"), Eval("Description"), Eval("URL"), Eval("CaseID")) %></div>
-<div><%# GetSharePostTime(Eval("PostTime")) %> <%# GetShareCommentCount(Eval("UserID"), Eval("ID")) %> <%# GetOperType(Eval("ID"), Eval("UserID")) %></div>
+<div><%# GetSharePostTime(Eval("PostTime")) %> <%# GetShareCommentCount(Eval("UserID"), Eval("ID")) %> <a href="javascript:showCommentContent('<%# Eval("ID") %>');"<%= checkstr %>>评论</a> <%# GetOperType(Eval("ID"), Eval("UserID")) %></div>
+<div id="sharecomment_<%# Eval("ID") %>" style="display:none"></div><div id="shareform_<%# Eval("ID") %>" style="display:none"></div>
 </div>
 </ItemTemplate>
 </asp:Repeater>
 <div id="DivPage" runat="server"></div>
 </form>
+<div id="sharediv" style="display:none"></div>
 </div>
 <%= GetHtmlFoot() %>
 </body>
