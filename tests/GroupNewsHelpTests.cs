@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SollaDor.Tests
@@ -131,11 +132,19 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void NewsTickerShowsSystemNews()
+        public void MemberOpensNewsItemFromTheTickerAndAShare()
         {
-            string title = Site.Unique("系统新闻");
-            Site.Scalar("insert into NT_News (Title,Content,UserID,ClassID,CreatTime,IsLock,click,IsSys,IP,shareNum,Pic) values (@p0,'',0,1,getdate(),0,0,1,'127.0.0.1',0,'')", title);
-            Assert.Contains(title, new Site().Get("/Inc/Ajax/index/news.aspx"));
+            string title = Site.Unique("热文");
+            Site.Scalar("insert into NT_News (Title,Content,UserID,ClassID,CreatTime,IsLock,click,IsSys,IP,shareNum,Pic) values (@p0,'<p>热文正文</p>',0,1,getdate(),0,0,1,'127.0.0.1',0,'')", title);
+            int id = Site.ScalarInt("select ID from NT_News where Title=@p0", title);
+            Site s = new Site();
+            s.LoginNewMember(Site.Unique("nw"));
+            string ticker = Regex.Match(s.Get("/home/"), "<iframe src=\"([^\"]+)\"").Groups[1].Value;
+            string page = s.Get(Regex.Match(s.Get(ticker), "href=\"([^\"]+)\"").Groups[1].Value);
+            Assert.Contains("<h2>" + title + "</h2>", page);
+            Assert.Contains("<p>热文正文</p>", page);
+            Assert.Contains(title, s.Get("/LinkTo.aspx?Id=" + id + "&type=7&userid=0"));
+            Assert.Equal(2, Site.ScalarInt("select click from NT_News where ID=@p0", id));
         }
 
         [Fact]

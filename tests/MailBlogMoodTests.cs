@@ -49,6 +49,28 @@ namespace SollaDor.Tests
         }
 
         [Fact]
+        public void M1_WriteMailFoundInBoxAndAnswered()
+        {
+            Site a = new Site(), b = new Site();
+            string an, bn;
+            int aid = Member(a, out an), bid = Member(b, out bn);
+            string title = Site.Unique("letter");
+            Assert.Contains("请填写内容", a.Post("/home/mail/to.aspx?userid=" + bid, Site.Fields("Txt_Title", title, "Txt_Content", " ")));
+            Assert.Contains("hello b", a.Post("/home/mail/to.aspx?userid=" + bid, Site.Fields("Txt_Title", title, "Txt_Content", "hello b")));
+            int mid = Site.ScalarInt("select ID from NT_Mail where Title=@p0", title);
+            Assert.EndsWith("/home/mail/mail.aspx?mid=" + mid, a.Url);
+
+            string box = b.Get("/home/mail/");
+            Assert.Contains("<a href=\"mail.aspx?mid=" + mid + "\">" + title + "</a> <span>hello b</span> (1)", box);
+            Assert.Contains("Type=InLett", box);
+            b.PostBack("/home/mail/mail.aspx?mid=" + mid, Site.Fields("Txt_Content", "hello a", "Button1", "回复"));
+            Assert.Contains(bn + "</a> <a href=\"mail.aspx?mid=" + mid + "\">" + title + "</a> <span>hello a</span> (1)", a.Get("/home/mail/"));
+            box = a.Get("/home/mail/?r=out");
+            Assert.Contains("<span>hello b</span>", box);
+            Assert.Contains("Type=OutLett", box);
+        }
+
+        [Fact]
         public void M1_EmptyReplyIsRefused()
         {
             Site b = new Site();
@@ -150,6 +172,29 @@ namespace SollaDor.Tests
         }
 
         [Fact]
+        public void B1_WritePostFoundInLists()
+        {
+            Site a = new Site(), b = new Site();
+            string an, bn;
+            int aid = Member(a, out an), bid = Member(b, out bn);
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1);insert into NT_Friend(UserID,FriendID) values(@p1,@p0)", aid, bid);
+            string title = Site.Unique("post"), secret = Site.Unique("secret");
+            Assert.Contains("a &lt;b&gt;<br />b", a.Post("/home/blog/?r=my", Site.Fields("TxtTitle", title, "TxtContent", "a <b>\nb", "Privacy", "0")));
+            int blog = Site.ScalarInt("select ID from NT_Blog where Title=@p0", title);
+            Assert.EndsWith("/blog/b" + blog + ".aspx", a.Url);
+            a.Post("/home/blog/?r=my", Site.Fields("TxtTitle", secret, "TxtContent", "s", "Privacy", "3"));
+
+            string mine = a.Get("/home/blog/?r=my");
+            Assert.Contains("/blog/b" + blog + ".aspx\">" + title + "</a>", mine);
+            Assert.Contains(secret, mine);
+            foreach (string list in new[] { b.Get("/home/blog/"), b.Get("/home/blog?r=" + aid) })
+            {
+                Assert.Contains("/blog/b" + blog + ".aspx\">" + title + "</a>", list);
+                Assert.DoesNotContain(secret, list);
+            }
+        }
+
+        [Fact]
         public void B1_DeleteCommentsAndPostOnlyWhenAllowed()
         {
             Site a = new Site(), b = new Site(), c = new Site(), guest = new Site();
@@ -224,6 +269,28 @@ namespace SollaDor.Tests
             b.Get(url + "&action=Del&uid=" + bid + "&bid=" + comment);
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_MoodComment where ID=@p0", comment));
             Assert.Contains("请登录后进行操作", new Site().Get(url + "&action=show"));
+        }
+
+        [Fact]
+        public void MO3_MoodPageFromItsLinkHostsTheCommentWidget()
+        {
+            Site a = new Site(), b = new Site();
+            string an, bn;
+            int aid = Member(a, out an), bid = Member(b, out bn);
+            string mood = Site.Unique("mood");
+            a.Get("/Inc/Ajax/moodnew.aspx?r=save&content=" + mood);
+            int mid = Site.ScalarInt("select ID from NT_Mood where Content=@p0", mood);
+            Assert.Contains("/home/mood/?mid=" + mid + "#re_" + mid, b.Get("/user/?r=" + aid));
+
+            foreach (string page in new[] { b.Get("/home/mood/?mid=" + mid), b.Get("/home/mood?r=" + aid) })
+            {
+                Assert.Contains(mood, page);
+                Assert.Contains("<div id=\"re_" + mid + "\"></div>", page);
+                Assert.Contains("/Inc/Ajax/MiniComment.aspx?action=show&mid=" + mid, page);
+            }
+            Site.Scalar("update NT_UserSetting set PrivMiniBlog=3 where UserID=@p0", aid);
+            Assert.DoesNotContain(mood, b.Get("/home/mood/?mid=" + mid));
+            Assert.Contains(mood, a.Get("/home/mood/?mid=" + mid));
         }
 
         [Fact]

@@ -229,13 +229,28 @@ namespace SollaDor.Tests
             Site s; string name;
             int uid = Member(out s, out name);
             Upload(s, true);
-            Assert.Contains("更换了头像", s.Get("/home/"));
+            Assert.Contains("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid));
             Assert.DoesNotContain("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid + "&a=logs"));
             Assert.Contains("确定要屏蔽此用户的动态", s.Get("/Inc/Ajax/index/dynSet.aspx?a=clear&uid=7"));
             s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=7");
             s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=9");
             Assert.Contains("<cleardyn>7,9,</cleardyn>", s.Get("/user/config/xml/" + uid + ".xml"));
-            Assert.Contains("更换了头像", s.Get("/home/"));
+            Assert.Contains("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid));
+        }
+
+        [Fact]
+        public void HomeShowsFriendsActivityExceptHiddenOnes()
+        {
+            Site a, b, c; string an, bn, cn;
+            int aid = Member(out a, out an), bid = Member(out b, out bn), cid = Member(out c, out cn);
+            Site.Scalar("insert into NT_Friend (UserID,FriendID) values (@p0,@p1); insert into NT_Friend (UserID,FriendID) values (@p0,@p2)", aid, bid, cid);
+            Upload(b, true);
+            Upload(c, true);
+            Assert.Contains(cn, a.Get("/home/"));
+            a.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=" + cid);
+            string home = a.Get("/home/");
+            Assert.Contains(bn, home);
+            Assert.DoesNotContain(cn, home);
         }
 
         [Fact]

@@ -81,6 +81,8 @@ namespace SollaDor.SQLServer
             { "leaveword_record_aspx", new[] { GbookCols, GbookFrom + "((a.SendID=@SendID and a.RecID=@Receiver) or (a.SendID=@Receiver and a.RecID=@SendID))", "a.ID", "order by a.ID desc" } },
             { "Notice_aspx", new[] { "a.ID,a.Sender,a.Receiver,a.Content,a.Correspond,a.MsgType,a.IsRead,a.PostTime,b.UserName", "NT_Notice a left join NT_User b on a.Sender=b.UserID where a.Receiver=@Receiver and a.IsDel=0", "a.ID", "order by a.ID desc" } },
             { "Mailinfo_aspx", new[] { "a.ID,a.Sender,a.Receiver,a.Title,a.Content,a.PostTime,a.isRead,b.UserName", "NT_Mail a left join NT_User b on a.Sender=b.UserID where (a.ID=@TopicID or a.TopicID=@TopicID)", "a.ID", "order by a.ID" } },
+            { "MailInbox_aspx", new[] { "a.ID,a.Title,a.PostTime,b.UserID,b.UserName", "NT_MailInbox x inner join NT_Mail a on x.LetterID=a.ID left join NT_User b on b.UserID=(case when a.Sender=@UserID then a.Receiver else a.Sender end) where x.UserID=@UserID", "x.ID", "order by x.ID desc" } },
+            { "MailOutbox_aspx", new[] { "a.ID,a.Title,a.PostTime,b.UserID,b.UserName", "NT_MailOutbox x inner join NT_Mail a on x.LetterID=a.ID left join NT_User b on b.UserID=(case when a.Sender=@UserID then a.Receiver else a.Sender end) where x.UserID=@UserID", "x.ID", "order by x.ID desc" } },
 
             { "GroupDiscuss_aspx", new[] { TopicCols, "NT_GroupDiscuss a inner join NT_User b on a.UserID=b.UserID where a.GroupID=@GroupID and a.BelongTopic=0 and a.State<>3", "a.ID", "order by a.TopNum desc,a.ID desc" } },
             { "DyanGroup_aspx", new[] { TopicCols + ",g.GroupName", "NT_GroupDiscuss a inner join NT_User b on a.UserID=b.UserID inner join NT_UserGroup g on a.GroupID=g.GroupID where a.BelongTopic=0 and a.State<>3 and a.GroupID in (select GroupID from NT_GroupMember where UserID=@UserID and Grade<3)", "a.ID", "order by a.ID desc" } },
@@ -90,6 +92,7 @@ namespace SollaDor.SQLServer
 
             { "BlogList_Index_Rec_aspx", new[] { "a.ID,a.UserID,a.Title,a.PostTime,a.Comments,a.Reads,b.UserName", "NT_Blog a inner join NT_User b on a.UserID=b.UserID where a.isRec=1 and a.IsLock=0" + PublicOnly, "a.ID", "order by a.ID desc" } },
             { "BlogList_Index_Hot_aspx", new[] { "a.ID,a.UserID,a.Title,a.Content,a.PostTime,a.Comments,a.Reads,b.UserName", "NT_Blog a inner join NT_User b on a.UserID=b.UserID where a.IsLock=0" + PublicOnly, "a.ID", "order by a.Reads desc,a.ID desc" } },
+            { "BlogList_Friend_aspx", new[] { "a.ID,a.UserID,a.Title,a.PostTime,a.Comments,a.Reads,b.UserName", "NT_Blog a inner join NT_User b on a.UserID=b.UserID where a.IsLock=0 and a.Privacy<>" + (int)EnumPrivacy.OnlyMySelf + " and a.UserID in " + Friends, "a.ID", "order by a.ID desc" } },
             { "mood_all_ram", new[] { "a.ID,a.UserID,a.Content,a.PostTime,b.UserName,(select count(*) from NT_MoodComment c where c.MiniBlogID=a.ID) as cc", "NT_Mood a inner join NT_User b on a.UserID=b.UserID where a.IsLock=0", "a.ID", "order by a.ID desc" } },
             { "News_ALL_aspx", new[] { "ID,Title,Content,Pic,ClassID,CreatTime,click", "NT_News where IsLock=0", "ID", "order by ID desc" } },
 

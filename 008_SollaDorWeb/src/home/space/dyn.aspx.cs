@@ -45,7 +45,10 @@ namespace SollaDor.Web.home.space
             }
 
             IList<SollaDor.Model.UserLogInfo> LList =null; 
-            LList= uHome.DynlistID(uID, Num, seaType); 
+            if (Input.IsInteger(Request.QueryString["r"]))
+                LList= uHome.DynlistID(uID, Num, seaType); 
+            else
+                LList= uHome.DynList(uID, seaType);
 
             string str = string.Empty;
             string StrOut = string.Empty;
