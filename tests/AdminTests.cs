@@ -33,7 +33,7 @@ namespace SollaDor.Tests
             return state;
         }
 
-        static Site Admin()
+        internal static Site Admin()
         {
             Site s = new Site();
             AdminLogin(s, "admin", "admin123");
@@ -332,6 +332,24 @@ namespace SollaDor.Tests
             Assert.Contains(title, a.PostBack("/system/help/index.aspx", Site.Fields("Key", title, "Button1", "搜索")));
             a.Get("/system/help/index.aspx?Type=del&id=" + id);
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Help where ID=@p0", id));
+        }
+
+        [Fact]
+        public void AD8_AdminWritesAndEditsHelp()
+        {
+            string title = Site.Unique("帮助"), title2 = Site.Unique("帮助");
+            Site a = Admin(), u = new Site();
+            Assert.Contains("add.aspx", a.Get("/system/help/index.aspx"));
+            a.PostBack("/system/help/add.aspx", Site.Fields("TxtSN", "hl1", "TxtTitle", title, "TxtContent", "<p>正文一</p>", "Button1", "保存"));
+            int id = Site.ScalarInt("select ID from NT_Help where Title=@p0", title);
+            Assert.Contains("index.aspx?r=" + id, u.Get("/help/index.aspx?key=" + Uri.EscapeDataString(title)));
+            Assert.Contains("<p>正文一</p>", u.Get("/help/index.aspx?r=" + id));
+
+            Assert.Contains("add.aspx?id=" + id, a.PostBack("/system/help/index.aspx", Site.Fields("Key", title, "Button1", "搜索")));
+            Assert.Contains("value=\"" + title + "\"", a.Get("/system/help/add.aspx?id=" + id));
+            a.PostBack("/system/help/add.aspx?id=" + id, Site.Fields("TxtSN", "hl1", "TxtTitle", title2, "TxtContent", "<p>正文二</p>", "Button1", "保存"));
+            Assert.Contains("<p>正文二</p>", u.Get("/help/index.aspx?r=" + id));
+            Assert.Contains(title2, u.Get("/help/index.aspx?key=" + Uri.EscapeDataString(title2)));
         }
 
         [Fact]

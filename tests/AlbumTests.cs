@@ -224,6 +224,26 @@ namespace SollaDor.Tests
         }
 
         [Fact]
+        public void MemberTagsFriendOnPhotoAndDeletesTheTag()
+        {
+            Site s = Member(out int uid);
+            Site friend = Member(out int fid);
+            Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1);insert into NT_Friend(UserID,FriendID) values(@p1,@p0)", uid, fid);
+            int photo = Photo(uid, Album(uid, 0), 1);
+            string view = s.Get("/home/album/PhotoView.aspx?r[0]=" + photo);
+            Assert.Contains("<option value=\"" + fid + "\">", view);
+            string action = System.Text.RegularExpressions.Regex.Match(view, "action=\"([^\"]*PhotoOperator.aspx[^\"]*)\"").Groups[1].Value;
+            string page = s.Post(action, new Dictionary<string, string> { { "FriendID", fid.ToString() } });
+            Assert.Contains("照片中有", page);
+            Assert.Contains("Photoview.aspx?r[0]=" + photo + "\"", friend.Get("/home/album/quan.aspx?r=" + fid));
+
+            string del = System.Text.RegularExpressions.Regex.Match(page, "rev=\"plsodelete\" rel=\"\\.\\./\\.\\.([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("照片中有", Member(out int oid).Get(del));
+            Assert.DoesNotContain("照片中有", s.Get(del));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_PhotoLasso where PhotoID=@p0", photo));
+        }
+
+        [Fact]
         public void WebcamPictureBecomesHeadPicture()
         {
             Member(out int uid);

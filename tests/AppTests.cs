@@ -89,6 +89,33 @@ namespace SollaDor.Tests
         }
 
         [Fact]
+        public void MemberBecomesDeveloperCreatesAppWhoseKeyTheApiTakesAndDeletesIt()
+        {
+            string name = Site.Unique("dev");
+            Site s = new Site();
+            int uid = s.LoginNewMember(name);
+            s.Post("/dev/", Site.Fields("request", "申请成为开发者"));
+            int dev = Site.ScalarInt("select ID from App_Developer where UserID=@p0", uid);
+            Site a = AdminTests.Admin();
+            string app = Site.Unique("myapp");
+            Dictionary<string, string> create = Site.Fields("AppName", app, "Description", "d", "Url", "http://127.0.0.1:8081/_Default.aspx", "Type", "1", "create", "创建应用");
+            // until the admin passes the request, the member can't create apps
+            a.Get("/system/app/devrequest.aspx?type=pass&value=0&id=" + dev);
+            Assert.Contains("审核中", s.Post("/dev/", create));
+            Assert.Equal(0, Site.ScalarInt("select count(*) from App_App where UserID=@p0", uid));
+            Assert.Contains(name, a.Get("/system/app/devrequest.aspx?type=pass&value=1&id=" + dev));
+
+            string page = s.Post("/dev/", create);
+            string key = Regex.Match(page, app + "</td><td>[^<]*</td><td>([0-9A-F]+)</td>").Groups[1].Value;
+            int id = Site.ScalarInt("select AppID from App_App where AppName=@p0 and UserID=@p1", app, uid);
+            Api("Activity", "Add", uid + ",made {0},it", key: key);
+            Assert.Equal(1, Site.ScalarInt("select count(*) from App_Activity where UserID=@p0 and AppID=@p1", uid, id));
+
+            Assert.Equal("1", Ajax(s, "/dev/ajax/ajax.aspx", "deleteApp", uid + "|" + id));
+            Assert.DoesNotContain(app, s.Get("/dev/"));
+        }
+
+        [Fact]
         public void ActivityApiAddsListsGetsAndDeletes()
         {
             int uid = Site.NewUser(Site.Unique("act"), "pass123");

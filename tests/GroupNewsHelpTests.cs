@@ -98,17 +98,29 @@ namespace SollaDor.Tests
             Site other = Member(out otherId, out otherName);
             int gid = CreateGroup(owner, Site.Unique("群"));
             foreach (int u in new[] { inviteeId, otherId })
-                Site.Scalar("insert into NT_GroupInvite (GroupID,UserID,JoinUserID,Response,InviteFlag,Postscript,PostTime,PostIP) values (@p0,@p1,@p2,0,0,'',getdate(),'127.0.0.1')", gid, ownerId, u);
+                Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1);insert into NT_Friend(UserID,FriendID) values(@p1,@p0)", ownerId, u);
+            string manage = "/home/group/Creat_member.aspx?GroupID=" + gid + "&a=1";
 
-            Assert.Contains("成功", invitee.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=AcceptGroup&groupid=" + gid));
-            Assert.Equal(1, Site.Scalar("select Response from NT_GroupInvite where GroupID=@p0 and JoinUserID=@p1", gid, inviteeId));
-            Assert.Contains("忽略", other.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=IgnoreGroup&groupid=" + gid));
+            // the owner picks friends from the list the page loads and invites them
+            Assert.Contains(inviteeId + "," + inviteeName, owner.Get("/Inc/Ajax/GetFriendsForGroup.aspx?GroupID=" + gid));
+            Assert.Contains("已邀请：" + otherName, owner.Post(manage, Site.Fields("FriendID", inviteeId + "," + otherId)));
+            Assert.Contains("您没有访问权限", other.Get(manage));
+
+            // each sees the invitation on their groups page and follows its accept or ignore link
+            string accept = Regex.Match(invitee.Get("/home/group/"), "/Inc/Ajax/DelGroupMemAjax.ascx\\?Type=AcceptGroup&groupid=" + gid).Value;
+            Assert.Contains("成功", invitee.Get(accept));
+            Assert.Contains("忽略", other.Get(Regex.Match(other.Get("/home/group/"), "/Inc/Ajax/DelGroupMemAjax.ascx\\?Type=IgnoreGroup&groupid=" + gid).Value));
             Assert.Equal(0, Site.Scalar("select count(*) from NT_GroupMember where GroupID=@p0 and UserID=@p1", gid, otherId));
+            Assert.DoesNotContain("AcceptGroup", invitee.Get("/home/group/"));
 
+            // the owner makes the new member an admin (another member cannot undo it), then removes them
+            Assert.Contains("memOp('SetGroupAdmin', " + inviteeId + ")", owner.Get(manage));
             owner.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=SetGroupAdmin&groupid=" + gid + "&userid=" + inviteeId);
-            Assert.Equal(1, Site.Scalar("select Grade from NT_GroupMember where GroupID=@p0 and UserID=@p1", gid, inviteeId));
+            Assert.Contains("memOp('DelGroupAdmin', " + inviteeId + ")", owner.Get(manage));
             other.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=DelGroupAdmin&groupid=" + gid + "&userid=" + inviteeId);
             Assert.Equal(1, Site.Scalar("select Grade from NT_GroupMember where GroupID=@p0 and UserID=@p1", gid, inviteeId));
+            owner.Get("/Inc/Ajax/DelGroupMemAjax.ascx?Type=DelGroupMem&groupid=" + gid + "&userid=" + inviteeId);
+            Assert.DoesNotContain(inviteeName, owner.Get(manage));
             int did = PostTopic(owner, gid, Site.Unique("话题"));
             string ajax = "/Inc/Ajax/DelGroupMemAjax.ascx?groupid=" + did + "&userid=" + ownerId + "&Type=";
 

@@ -133,6 +133,7 @@ namespace SollaDor.SQLServer
             { "manageTypeAppList_aspx", new[] { AppCols, AppFrom + " where a.[Type]=@ctype", "a.AppID", "order by a.AppID desc" } },
             { "manageSearchAppList_aspx", new[] { AppCols, AppFrom + " where a.AppName like '%'+@likekey+'%'", "a.AppID", "order by a.AppID desc" } },
             { "devRequest_aspx", new[] { "a.ID,a.UserID,a.CreationTime,a.Enabled,b.UserName,b.Email", "App_Developer a left join NT_User b on a.UserID=b.UserID", "a.ID", "order by a.ID desc" } },
+            { "devAppList_aspx", new[] { "a.AppID,a.AppName,a.Description,a.Url,a.CreationTime", "App_App a where a.UserID=@UserID", "a.AppID", "order by a.AppID desc" } },
             { "managePhotoList_aspx", new[] { PhotoCols, PhotoFrom, "a.PhotoID", PhotoOrder } },
             { "managePhotoList_key_aspx", new[] { PhotoCols, PhotoFrom + " where a.Description like @key or b.UserName like @key", "a.PhotoID", PhotoOrder } },
             { "manageAlbumList_aspx", new[] { AlbumCols, AlbumFrom, "a.AlbumID", AlbumOrder } },

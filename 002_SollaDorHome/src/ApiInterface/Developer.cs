@@ -1,4 +1,5 @@
 using SollaDor.Factory.ApiInterface;
+using SollaDor.Model.ApiInterface;
 
 namespace SollaDor.ApiInterface
 {
@@ -27,6 +28,36 @@ namespace SollaDor.ApiInterface
         public static int DeleteApp(int userid, int appid)
         {
             return dal.DeleteApp(userid, appid);
+        }
+
+        public static int RequestDeveloper(int UserID, out int isDev)
+        {
+            return dal.RequestDeveloper(UserID, out isDev);
+        }
+
+        public static bool IsDeveloper(int UserID)
+        {
+            return dal.IsDeveloper(UserID);
+        }
+
+        public static bool IsEnabled(int UserID)
+        {
+            return dal.IsEnabled(UserID);
+        }
+
+        public static int CreateApp(AppInfo info)
+        {
+            return dal.CreateApp(info);
+        }
+
+        public static int ResetAppKey(int AppID)
+        {
+            return dal.ResetAppKey(AppID);
+        }
+
+        public static string GetAppKey(int AppID)
+        {
+            return dal.GetAppKey(AppID);
         }
     }
 }

@@ -5,6 +5,9 @@
 <meta charset="utf-8" />
 <title>照片</title>
 <script type="text/javascript" src="<%= rooDir %>/js/public.js"></script>
+<script type="text/javascript">
+document.onclick = function (e) { var a = e.target; if (a.getAttribute && a.getAttribute('rev') == 'plsodelete') location.href = a.getAttribute('rel'); };
+</script>
 </head>
 <body>
 <%= GetHtmlHead() %>
@@ -27,6 +30,10 @@
 <div id="photodesc"><%= HttpUtility.HtmlEncode(Phi.Description) %></div>
 <div id="quanview" runat="server"></div>
 <input type="hidden" id="photoquan" value="<%= HttpUtility.HtmlAttributeEncode(photoQuanvalue) %>" />
+<form method="post" action="<%= rooDir %>/Inc/Ajax/album/PhotoOperator.aspx?action=plsoAdd&r=<%= Phi.PhotoID %>">
+圈出好友：<select name="FriendID"><% foreach (var f in new SollaDor.Home.Friend().GetFriends(UserID, "")) { %><option value="<%= f.Key %>"><%= HttpUtility.HtmlEncode(f.Value) %></option><% } %></select>
+<input type="submit" value="圈人" />
+</form>
 </div>
 <div id="photoabout" runat="server">
 <div>浏览<%= Phi.Views %>次，评论<%= Phi.Comments %>条，上传于<%= Phi.PostTime %></div>

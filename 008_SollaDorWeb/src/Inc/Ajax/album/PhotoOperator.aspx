@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="SollaDor.Web.Inc.Ajax.album.PhotoOperator" %>
