@@ -33,6 +33,15 @@ namespace SollaDor.Tests
             return s;
         }
 
+        // AppClient reads an answer of 101-106 as an error code, so a member whose id is one of them
+        // can't run an app (the decrypted user id comes back as that number); the app's users here have other ids.
+        static Site AppMember(out int uid)
+        {
+            Site s;
+            do s = Member(out uid); while (uid >= 101 && uid <= 106);
+            return s;
+        }
+
         static string Ajax(Site s, string path, string action, string param)
         {
             return s.Post(path, new Dictionary<string, string> { { "action", action }, { "param", param } });
@@ -183,7 +192,7 @@ namespace SollaDor.Tests
         public void TestAppRunsInTheFrameThroughAppClient()
         {
             int uid;
-            Site s = Member(out uid);
+            Site s = AppMember(out uid);
             int f1 = Site.NewUser(Site.Unique("tf"), "pass123"), f2 = Site.NewUser(Site.Unique("tf"), "pass123");
             Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1)", uid, f1);
             Site.Scalar("insert into NT_Friend(UserID,FriendID) values(@p0,@p1)", uid, f2);
@@ -196,7 +205,7 @@ namespace SollaDor.Tests
             Assert.Equal(1, Site.Scalar("select count(*) from App_Activity where UserID=@p0 and AppID=2 and Content='testcontent'", uid));
 
             // a member without friends counts none
-            Site lone = Member(out uid);
+            Site lone = AppMember(out uid);
             Ajax(lone, "/app/ajax/ajax.aspx", "AddApp", "2");
             Assert.StartsWith("1<br />0<br />", lone.Get(Regex.Match(lone.Get("/app/frame/?id=2"), "src=\"(http://127.0.0.1:8081/[^\"]+)\"").Groups[1].Value));
         }
