@@ -97,18 +97,12 @@ namespace SollaDor.Tests
             return string.Join("|", (IEnumerable<object>)d.ExecuteScript("return window.alerts;"));
         }
 
-        static int Share(Site s, string title)
-        {
-            s.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=1&ShareUrl=example.com&stitle=" + title + "&scontent=desc&shareID=0");
-            return Site.ScalarInt("select max(ID) from NT_Share where Title=@p0", title);
-        }
-
         [Fact]
         public void S1_OwnerDeletesAShareFromTheList()
         {
             int a;
             Site sa = Member(out a);
-            int id = Share(sa, Site.Unique("s1"));
+            int id = ShareVoteGiftTests.Share(sa, Site.Unique("s1"));
             Open(sa, "/home/share/");
             Click("//div[@id='share_" + id + "']//span[@class='delete']/a");
             Until(() => !d.FindElement(By.Id("share_" + id)).Displayed);
@@ -121,7 +115,7 @@ namespace SollaDor.Tests
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
             string title = Site.Unique("s2");
-            int id = Share(sa, title);
+            int id = ShareVoteGiftTests.Share(sa, title);
             Open(sb, "/home/share/?r=" + a);
             Click("//div[@id='share_" + id + "']//span[@class='share']/a");
             d.SwitchTo().Frame(Find("//div[@id='sharediv']/iframe"));
@@ -136,7 +130,7 @@ namespace SollaDor.Tests
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
-            int id = Share(sa, Site.Unique("s4"));
+            int id = ShareVoteGiftTests.Share(sa, Site.Unique("s4"));
             string text = Site.Unique("c");
             Open(sb, "/home/share/?r=" + a);
             Click("//div[@id='share_" + id + "']//a[.='评论']");

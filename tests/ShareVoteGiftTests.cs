@@ -20,7 +20,7 @@ namespace SollaDor.Tests
             return (string)Site.Scalar("select UserName from NT_User where UserID=@p0", uid);
         }
 
-        static int Share(Site s, string title)
+        internal static int Share(Site s, string title)
         {
             Assert.Equal("SaveSharesuccess", s.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=1&ShareUrl=example.com/" + title + "&stitle=" + title + "&scontent=desc&shareID=0"));
             return Convert.ToInt32(Site.Scalar("select max(ID) from NT_Share where Title=@p0", title));
