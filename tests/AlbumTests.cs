@@ -244,6 +244,16 @@ namespace SollaDor.Tests
         }
 
         [Fact]
+        public void MemberWithoutFriendsTagsNoOne()
+        {
+            Site s = Member(out int uid);
+            int photo = Photo(uid, Album(uid, 0), 1);
+            string action = System.Text.RegularExpressions.Regex.Match(s.Get("/home/album/PhotoView.aspx?r[0]=" + photo), "action=\"([^\"]*PhotoOperator.aspx[^\"]*)\"").Groups[1].Value;
+            s.Post(action, new Dictionary<string, string>());
+            Assert.Equal(0, Site.ScalarInt("select count(*) from NT_PhotoLasso where PhotoID=@p0", photo));
+        }
+
+        [Fact]
         public void WebcamPictureBecomesHeadPicture()
         {
             Member(out int uid);

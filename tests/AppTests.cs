@@ -125,6 +125,29 @@ namespace SollaDor.Tests
         }
 
         [Fact]
+        public void AP5_DeveloperSubmitsOwnAppAndTheAdminUnlocksIt()
+        {
+            int uid, other;
+            Site s = Member(out uid), o = Member(out other);
+            Site.Scalar("insert into App_Developer (UserID, Enabled) values (@p0, 1)", uid);
+            string app = Site.Unique("sub");
+            int id = Convert.ToInt32(Site.Scalar("insert into App_App(AppName,Description,UserID,Url,IsLock) values(@p0,'d',@p1,'x.aspx',1);select @@Identity", app, uid));
+            Assert.Contains("editabout.aspx?id=" + id, s.Get("/dev/"));
+            Dictionary<string, string> form = Site.Fields("AppName", app, "Description", "d", "Url", "y.aspx", "Type", "1", "Mobile", "13800000000", "Tel", "010-1", "Email", "dev@example.com", "toadmin", "提交审核");
+            o.PostBack("/dev/editabout.aspx?id=" + id, form);
+            Assert.Equal("x.aspx", Site.Scalar("select Url from App_App where AppID=@p0", id));
+            Assert.Contains("已提交审核", s.PostBack("/dev/editabout.aspx?id=" + id, form));
+            Assert.Equal("y.aspx|13800000000|1", Site.Scalar("select Url + '|' + Mobile + '|' + cast(ToAdmin as varchar) from App_App where AppID=@p0", id));
+
+            Site a = AdminTests.Admin();
+            string list = a.Get("/system/app/index.aspx?key=" + app);
+            Assert.Contains("已提交", list);
+            Assert.Contains("javascript:Lock('" + id + "',0)", list);
+            a.Get("/system/app/index.aspx?type=lock&id=" + id + "&value=0");
+            Assert.Equal(0, Site.ScalarInt("select IsLock from App_App where AppID=@p0", id));
+        }
+
+        [Fact]
         public void ActivityApiAddsListsGetsAndDeletes()
         {
             int uid = Site.NewUser(Site.Unique("act"), "pass123");

@@ -57,11 +57,13 @@ namespace SollaDor.Tests
             Go(path);
         }
 
-        // Loads a page; its confirm() and prompt() take the offered answer, alert() texts are kept in window.alerts.
+        // Loads a page; its confirm() and prompt() take the offered answer, alert() texts are kept in window.alerts,
+        // script errors from then on in window.errors.
         void Go(string path)
         {
             d.Navigate().GoToUrl(Site.Root + path);
-            d.ExecuteScript("window.alerts = []; window.alert = function (t) { alerts.push(t); }; window.confirm = function () { return true; }; window.prompt = function (q, v) { return v; };");
+            d.ExecuteScript("window.alerts = []; window.alert = function (t) { alerts.push(t); }; window.confirm = function () { return true; }; window.prompt = function (q, v) { return v; };"
+                + "window.errors = []; window.onerror = function (m) { errors.push(m); };");
         }
 
         // Waits for done, asking again when a script replaced an element meanwhile.
@@ -97,6 +99,18 @@ namespace SollaDor.Tests
             return string.Join("|", (IEnumerable<object>)d.ExecuteScript("return window.alerts;"));
         }
 
+        string Errors()
+        {
+            return string.Join("|", (IEnumerable<object>)d.ExecuteScript("return window.errors;"));
+        }
+
+        [Fact]
+        public void AnswersNameTheirEncoding()
+        {
+            Open(Member(out int a), "/Inc/Ajax/gift/save.aspx?rID=x");
+            Assert.Equal("请选择好友，不允许自己输入！", d.FindElement(By.TagName("body")).Text);
+        }
+
         [Fact]
         public void S1_OwnerDeletesAShareFromTheList()
         {
@@ -110,19 +124,21 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void S2_MemberSharesAnotherMembersShare()
+        public void S2_MemberSharesAnotherMembersShareOfASpace()
         {
-            int a, b;
-            Site sa = Member(out a), sb = Member(out b);
+            int a, b, c;
+            Member(out a);
+            Site sb = Member(out b), sc = Member(out c);
             string title = Site.Unique("s2");
-            int id = ShareVoteGiftTests.Share(sa, title);
-            Open(sb, "/home/share/?r=" + a);
+            sb.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=6&stitle=" + title + "&scontent=space&shareID=" + a);
+            int id = Site.ScalarInt("select ID from NT_Share where UserID=@p0 and Title=@p1", b, title);
+            Open(sc, "/home/share/?r=all");
             Click("//div[@id='share_" + id + "']//span[@class='share']/a");
             d.SwitchTo().Frame(Find("//div[@id='sharediv']/iframe"));
             Click("//input[@type='submit']");
             Until(() => d.PageSource.Contains("SaveSharesuccess"));
             d.SwitchTo().DefaultContent();
-            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Share where UserID=@p0 and Title=@p1", b, title));
+            Assert.Equal(a, Site.ScalarInt("select CaseID from NT_Share where UserID=@p0 and Title=@p1", c, title));
         }
 
         [Fact]
@@ -173,6 +189,53 @@ namespace SollaDor.Tests
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Vote where ID=@p0", id));
         }
         [Fact]
+        public void V2_MembersVoteOnTheVotePageAndSeeTheCounts()
+        {
+            int a, b, c;
+            Site sa = Member(out a), sb = Member(out b), sc = Member(out c);
+            string title = Site.Unique("v2");
+            sa.PostBack("/home/vote/add.aspx", Site.Fields("Title", title, "Intro", "i", "Option_1", "red", "Option_2", "blue", "Mode", "0", "Button1", "x"));
+            int id = Site.ScalarInt("select ID from NT_Vote where Title=@p0", title);
+            Open(sb, "/home/vote/vote.aspx?r=" + id);
+            Find("//input[@name='comm']").SendKeys("no option");
+            Click("//input[@value='投票']");
+            Until(() => Text("votemsg") == "投票成功 。");
+            Open(sc, "/home/vote/vote.aspx?r=" + id);
+            Click("//label[.='red']/input");
+            Click("//input[@value='投票']");
+            Until(() => Text("voteopts").Contains("red (1)"));
+            Assert.EndsWith("/home/vote/vote.aspx?r=" + id, d.Url);
+        }
+
+        [Fact]
+        public void GI2_MemberSendsAGiftOnTheGiftPage()
+        {
+            int a, b;
+            Site sa = Member(out a), sb = Member(out b);
+            Site.Scalar("insert into NT_Friend (UserID,FriendID,ClassID,PostTime) values (@p0,@p1,0,getdate())", a, b);
+            Open(sa, "/home/gift/?r=" + b + "&uName=friend");
+            Click("//input[@value='赠送']");
+            Until(() => Text("giftmsg") == "礼物选择不正确！");
+            Click("//input[@name='gid' and @value='" + Site.ScalarInt("select ID from NT_Gift where Picture='smile.gif'") + "']");
+            Click("//input[@value='赠送']");
+            Until(() => Text("giftmsg") == "礼物已送出。");
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_GiftUser where SendUserID=@p0 and UserID=@p1", a, b));
+        }
+
+        [Fact]
+        public void G3_MemberWritesOnAnotherMembersWall()
+        {
+            int a, b;
+            Site sa = Member(out a), sb = Member(out b);
+            string text = Site.Unique("g3");
+            Open(sb, "/user/?r=" + a);
+            Find("//textarea[@id='bookcontent']").SendKeys(text);
+            Click("//input[@value='留言']");
+            Find("//li[starts-with(@id, 'book_li_')][contains(., '" + text + "')]");
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Gbook where SendID=@p0 and RecID=@p1 and Content=@p2", b, a, text));
+        }
+
+        [Fact]
         public void G2_OwnerRepliesToAndDeletesAGuestbookMessage()
         {
             int a, b;
@@ -184,8 +247,7 @@ namespace SollaDor.Tests
             Click("//li[@id='book_li_" + id + "']//a[.='发消息']");
             Until(() => d.Url.EndsWith("/home/mail/to.aspx?userid=" + b));
             Go("/user/?r=" + a);
-            // No link of the first commit's pages opens a message's replies: open them as such a link would.
-            d.ExecuteScript("replaybook(arguments[0], arguments[1], arguments[2]);", id, b, a);
+            Click("//li[@id='book_li_" + id + "']//a[.='查看回复']");
             Find("//textarea[@id='repcontent_" + id + "']").SendKeys("answer");
             Click("//div[@id='bookform_" + id + "']//input[@type='button']");
             Until(() => Text("repay_book_" + id).Contains("answer"));
@@ -208,6 +270,34 @@ namespace SollaDor.Tests
             Until(() => Text("gift_idwindow_" + id).Contains(note));
             Click("//div[@id='gift_idwindow_" + id + "']//a[.='关闭']");
             Until(() => !d.FindElement(By.Id("gift_idwindow_" + id)).Displayed);
+        }
+
+        [Fact]
+        public void MO1_MemberPostsAMoodOnTheMoodPage()
+        {
+            int a;
+            Site sa = Member(out a);
+            string text = Site.Unique("mo1");
+            Open(sa, "/home/mood/");
+            Find("//input[@id='MoodTXTContent']").SendKeys(text);
+            Click("//input[@value='发布']");
+            Find("//div[@class='mood'][contains(., '" + text + "')]");
+            Assert.Equal(1, Site.ScalarInt("select count(*) from NT_Mood where UserID=@p0 and Content=@p1", a, text));
+        }
+
+        [Fact]
+        public void MoodLinksOfTheFeedAndTheMoodEditorOpenTheMood()
+        {
+            int a;
+            Site sa = Member(out a);
+            sa.Get("/Inc/Ajax/mood/edit.aspx?a=edit&content=mo");
+            int mid = Site.ScalarInt("select max(ID) from NT_Mood where UserID=@p0", a);
+            Open(sa, "/user/?r=" + a);
+            Click("//a[.='详情']");
+            Until(() => d.Url.EndsWith("/home/mood/?mid=" + mid + "#re_" + mid));
+            Go("/home/space/dyn.aspx?r=" + a);
+            Click("//div[@id='myNewMood']//a[.='回复(0)']");
+            Until(() => d.Url.EndsWith("/home/mood/?mid=" + mid + "#re_" + mid));
         }
 
         [Fact]
@@ -283,6 +373,31 @@ namespace SollaDor.Tests
         }
 
         [Fact]
+        public void F3_MemberAnswersRequestsGreetsAndEndsAFriendshipOnTheFriendPages()
+        {
+            int a, b, c;
+            Site sa = Member(out a), sb = Member(out b), sc = Member(out c);
+            sb.Post("/Inc/Ajax/friend.aspx", Site.Fields("Option", "ApplyFrd", "FriendID", a.ToString()));
+            sc.Post("/Inc/Ajax/friend.aspx", Site.Fields("Option", "ApplyFrd", "FriendID", a.ToString()));
+            string pair = "select count(*) from NT_Friend where UserID in (@p0,@p1) and FriendID in (@p0,@p1)";
+            Open(sa, "/home/friend/req.aspx");
+            foreach (int from in new[] { b, c })
+            {
+                object rid = Site.Scalar("select max(ID) from NT_Request where Sender=@p0 and Receiver=@p1", from, a);
+                Click("//div[@id='req_" + rid + "']//button[.='" + (from == b ? "接受" : "拒绝") + "']");
+                Until(() => !d.FindElement(By.Id("req_" + rid)).Displayed);
+            }
+            Assert.Equal(2, Site.ScalarInt(pair, a, b));
+            Assert.Equal(0, Site.ScalarInt(pair, a, c));
+            Go("/home/friend/");
+            Click("//div[@id='friend_" + b + "']//button[.='打招呼']");
+            Until(() => Alerts().Contains("打招呼"));
+            Click("//div[@id='friend_" + b + "']//button[.='解除好友']");
+            Until(() => Site.ScalarInt(pair, a, b) == 0);
+            Assert.EndsWith("/home/friend/", d.Url);
+        }
+
+        [Fact]
         public void F4_MemberRenamesAFriendGroup()
         {
             int a;
@@ -293,11 +408,13 @@ namespace SollaDor.Tests
             new Actions(d).MoveToElement(Find("//li[@id='li_list_" + cid + "']")).Perform();
             Click("//span[@id='edit_" + cid + "']");
             IWebElement name = Find("//input[@id='input_Name_" + cid + "']");
+            new Actions(d).MoveToElement(name).MoveByOffset(0, 40).MoveToElement(name).Perform();
             name.Clear();
             name.SendKeys("老同学");
             Click("//input[@value='ok']");
             Until(() => Text("li_list_" + cid).Contains("老同学"));
             Assert.Equal("老同学", Site.Scalar("select CName from NT_FriendClass where ID=@p0", cid));
+            Assert.Equal("", Errors());
         }
 
         [Fact]

@@ -190,7 +190,7 @@ namespace SollaDor.SQLServer
                 if (!string.IsNullOrEmpty(str2))
                 {
                     content = content.Replace("{Content}", string.Concat(new object[] {
-                        Common.Public.CheckSma(str2), "<br /><a href=\"mood/?mid=", table.Rows[0]["ID"].ToString(), "#re_", table.Rows[0]["ID"].ToString(), "\">详情</a> <a href=\"javascript:void(0);\" onclick=\"showCommentJS('",info.cID,"','mini_ID_",info.cID,"','1');//showdynMoodComment('", info.ID, "','", info.cID, "',0);\">回复(",table.Rows[0]["ReplayNum"].ToString(),")</a><div style=\"display:none;\" id=\"mini_ID_",info.cID,"\">loading...</div>"
+                        Common.Public.CheckSma(str2), "<br /><a href=\"", this.rootDir, "/home/mood/?mid=", table.Rows[0]["ID"].ToString(), "#re_", table.Rows[0]["ID"].ToString(), "\">详情</a> <a href=\"javascript:void(0);\" onclick=\"showCommentJS('",info.cID,"','mini_ID_",info.cID,"','1');//showdynMoodComment('", info.ID, "','", info.cID, "',0);\">回复(",table.Rows[0]["ReplayNum"].ToString(),")</a><div style=\"display:none;\" id=\"mini_ID_",info.cID,"\">loading...</div>"
                     }));
                 }
             }

@@ -50,6 +50,16 @@ namespace SollaDor.ApiInterface
             return dal.CreateApp(info);
         }
 
+        public static int EditApp(AppInfo info)
+        {
+            return dal.EditApp(info);
+        }
+
+        public static int EditAppAdmin(AppInfo info)
+        {
+            return dal.EditAppAdmin(info);
+        }
+
         public static int ResetAppKey(int AppID)
         {
             return dal.ResetAppKey(AppID);

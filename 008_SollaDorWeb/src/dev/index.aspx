@@ -27,7 +27,7 @@
 <tr><th>ID</th><th>应用</th><th>地址</th><th>密钥</th><th></th></tr>
 <asp:Repeater ID="rpt" runat="server"><ItemTemplate>
 <tr><td><%# Eval("AppID") %></td><td><%# HttpUtility.HtmlEncode(Eval("AppName").ToString()) %></td><td><%# HttpUtility.HtmlEncode(Eval("Url").ToString()) %></td><td><%# Key(Eval("AppID")) %></td>
-<td><a href="javascript:void(0)" onclick="if (confirm('删除该应用？')) ajaxPost('ajax/ajax.aspx', 'action=deleteApp&amp;param=<%# UserID %>|<%# Eval("AppID") %>', function () { location.reload(); })">删除</a></td></tr>
+<td><a href="editabout.aspx?id=<%# Eval("AppID") %>">编辑</a> <a href="javascript:void(0)" onclick="if (confirm('删除该应用？')) ajaxPost('ajax/ajax.aspx', 'action=deleteApp&amp;param=<%# UserID %>|<%# Eval("AppID") %>', function () { location.reload(); })">删除</a></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
 <div id="DivPage" runat="server"></div>

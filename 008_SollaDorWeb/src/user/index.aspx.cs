@@ -1424,6 +1424,7 @@ namespace SollaDor.Web.user
                     }
                     MsgInfo = MsgInfo + "  <a href=\"../user/" + SollaDor.Common.Public.URLWrite("", "r", data.Rows[iNum]["SendID"].ToString()) + "\">" + data.Rows[iNum]["UserName"].ToString()
                         + "</a><span class=\"tshow\">(" + data.Rows[iNum]["Name"].ToString() + ")</span>  " + ReContent + " " + mail + " " + Del +
+                        (GetUserID() == 0 ? "" : " <a href=\"javascript:void(0);\" onclick=\"replaybook('" + data.Rows[iNum]["ID"] + "','" + data.Rows[iNum]["SendID"] + "','" + data.Rows[iNum]["RecID"] + "')\">查看回复</a>") +
                         " <a href=\"../home/gbook?s="+data.Rows[iNum]["SendID"].ToString() + "&r=" + data.Rows[iNum]["RecID"].ToString() + "&a=record\">对话录</a> <span class=\"tshow\">" + SollaDor.Common.Public.getTimeEXPINSpan(System.DateTime.Parse(data.Rows[iNum]["PostTime"].ToString())) + "</span>";
                     MsgInfo = MsgInfo + "</div>";
                     MsgInfo = MsgInfo + "<div class=\"nl content s97\" style=\"padding:6px;\">";

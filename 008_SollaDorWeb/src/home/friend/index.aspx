@@ -7,7 +7,7 @@
 <script type="text/javascript" src="<%= rooDir %>/js/public.js"></script>
 <script type="text/javascript">
 function getFValue(s) { location.href = "<%= rooDir %>/home/friend/?c=" + s.value; }
-function showEdit(id, h) { document.getElementById("edit_" + id).style.display = h ? "none" : ""; }
+function showEdit(id, h) { var e = document.getElementById("edit_" + id); if (e) e.style.display = h ? "none" : ""; }
 function aedit(id, name) { loadDiv("li_list_" + id, "<%= rooDir %>/Inc/Ajax/friend/changeclass.aspx?a=show&id=" + id + "&cname=" + encodeURIComponent(name)); }
 </script>
 </head>
@@ -30,7 +30,7 @@ function aedit(id, name) { loadDiv("li_list_" + id, "<%= rooDir %>/Inc/Ajax/frie
 <a href="<%# GetSpaceLink(Eval("UserID")) %>"><img src="<%# GetHeadImage(Eval("UserID")) %>" alt="" /></a>
 <a href="<%# GetSpaceLink(Eval("UserID")) %>"><%# HttpUtility.HtmlEncode(Eval("UserName")) %></a> <%# HttpUtility.HtmlEncode(Eval("ProvinceName")) %>
 <%# ShowFDegree(Eval("FDegree")) %>
-<form method="post" action="<%= rooDir %>/Inc/Ajax/friend.aspx"><input type="hidden" name="FriendID" value="<%# Eval("UserID") %>" /><button type="submit" name="Option" value="Greet">打招呼</button> <button type="submit" name="Option" value="Delete">解除好友</button> <a href="<%= rooDir %>/Inc/Ajax/friend/setclass.aspx?fid=<%# Eval("UserID") %>">分组</a></form>
+<div><button type="button" onclick="Greet(<%# Eval("UserID") %>, '<%# HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Eval("UserName").ToString())) %>', '')">打招呼</button> <button type="button" onclick="DelFriend(<%# Eval("UserID") %>)">解除好友</button> <a href="<%= rooDir %>/Inc/Ajax/friend/setclass.aspx?fid=<%# Eval("UserID") %>">分组</a></div>
 <div class="mood"><%# ShowLastMiniBlog(Eval("LastMiniBlog"), Eval("LastMiniBlogTime")) %></div>
 </div>
 </ItemTemplate>

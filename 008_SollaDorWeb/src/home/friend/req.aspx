@@ -5,6 +5,9 @@
 <meta charset="utf-8" />
 <title>好友请求</title>
 <script type="text/javascript" src="<%= rooDir %>/js/public.js"></script>
+<script type="text/javascript">
+function AnswerRequest(rid, option) { ajaxPost(RootDir + '/Inc/Ajax/friend.aspx', 'Option=' + option + '&RID=' + rid + '&ClassID=0', function (t) { if (t == '1') cleardiv($('req_' + rid)); else alert('操作失败'); }); }
+</script>
 </head>
 <body>
 <%= GetHtmlHead() %>
@@ -18,7 +21,7 @@
 <a href="<%# GetSpaceLink(Eval("UserID")) %>"><img src="<%# GetHeadPic(Eval("UserID")) %>" alt="" /></a>
 <a href="<%# GetSpaceLink(Eval("UserID")) %>"><%# HttpUtility.HtmlEncode(Eval("UserName")) %></a> <span class="time"><%# Eval("PostTime") %></span>
 <%# getSchool(Eval("UserID")) %><%# getDesc(Eval("UserID")) %>
-<form method="post" action="<%= rooDir %>/Inc/Ajax/friend.aspx"><input type="hidden" name="RID" value="<%# Eval("ID") %>" /><input type="hidden" name="ClassID" value="0" /><button type="submit" name="Option" value="Accept">接受</button> <button type="submit" name="Option" value="Refuse">拒绝</button></form>
+<div><button type="button" onclick="AnswerRequest(<%# Eval("ID") %>, 'Accept')">接受</button> <button type="button" onclick="AnswerRequest(<%# Eval("ID") %>, 'Refuse')">拒绝</button></div>
 </div>
 </ItemTemplate>
 </asp:Repeater>

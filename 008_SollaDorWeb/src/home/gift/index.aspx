@@ -10,7 +10,9 @@
 function ShowGiftList(p, c, n) { location.search = '?r=' + document.getElementById('Hid_UserID').value + '&uName=' + encodeURIComponent(document.getElementById('giftUserID').value) + '&c=' + c + '&n=' + (n || ''); }
 function sendGift() {
     var f = document.getElementById('form1'), g = f.gid.value, t = f.gtype.value;
-    location.href = '<%= rooDir %>/Inc/Ajax/gift/save.aspx?rID=' + document.getElementById('Hid_UserID').value + '&gid=' + g + '&gtype=' + t + '&content=' + encodeURIComponent(document.getElementById('gContent').value);
+    ajaxPost('<%= rooDir %>/Inc/Ajax/gift/save.aspx?rID=' + document.getElementById('Hid_UserID').value + '&gid=' + g + '&gtype=' + t + '&content=' + encodeURIComponent(document.getElementById('gContent').value), '', function (r) {
+        var m = document.getElementById('giftmsg'); m.innerHTML = r == 'succ' ? '礼物已送出。' : r; m.style.display = '';
+    });
 }
 </script>
 </head>
@@ -33,6 +35,7 @@ function sendGift() {
 <label><input type="radio" name="gtype" value="2" />匿名</label></div>
 <div>附言：<asp:TextBox ID="gContent" runat="server" TextMode="MultiLine" Rows="3" Columns="40" /></div>
 <div><input type="button" value="赠送" onclick="sendGift()" /></div>
+<div id="giftmsg" style="display:none"></div>
 </form>
 </div>
 <%= GetHtmlFoot() %>

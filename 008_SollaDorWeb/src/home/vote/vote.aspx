@@ -16,14 +16,25 @@
 <h2 id="ptitle" runat="server">投票</h2>
 <h3><%= HttpUtility.HtmlEncode(v.Title) %></h3>
 <p><%= HttpUtility.HtmlEncode(v.Intro) %></p>
-<form method="get" action="<%= rooDir %>/Inc/Ajax/vote/vote.aspx">
-<input type="hidden" name="t" value="tovote" /><input type="hidden" name="id" value="<%= id %>" />
+<% string ajax = rooDir + "/Inc/Ajax/vote/vote.aspx?id=" + id; %>
+<form id="voteform" onsubmit="ToVote(this); return false;">
+<div id="voteopts">
 <% foreach (VoteOptionInfo o in new VoteOption().OptionList(id)) { %>
 <div><label><input type="<%= v.Mode == 1 ? "checkbox" : "radio" %>" name="option" value="<%= o.ID %>" /><%= HttpUtility.HtmlEncode(o.OptionName) %></label> (<%= o.Cnt %>)</div>
 <% } %>
+</div>
 <div>评论：<input type="text" name="comm" /> <input type="submit" value="投票" /></div>
 </form>
-<% string ajax = rooDir + "/Inc/Ajax/vote/vote.aspx?id=" + id; %>
+<script type="text/javascript">
+// Sends the ticked option ids ("3,7") and the comment, shows the answer's text after "|" and the new counts.
+function ToVote(f) {
+    var ids = [], c = f.querySelectorAll('input[name=option]:checked'); for (var i = 0; i < c.length; i++) ids.push(c[i].value);
+    ajaxPost('<%= ajax %>&t=tovote&option=' + ids.join(',') + '&comm=' + encodeURIComponent(f.comm.value), '', function (t) {
+        $('votemsg').innerHTML = t.substr(t.indexOf('|') + 1); $('votemsg').style.display = '';
+        ajaxPost(location.href, '', function (h) { var d = document.createElement('div'); d.innerHTML = h; $('voteopts').innerHTML = d.querySelector('#voteopts').innerHTML; });
+    });
+}
+</script>
 <div><a href="javascript:;" onclick="loadDiv('votemsg', '<%= ajax %>&amp;t=disvote')">不感兴趣</a><% if (v.UserID == UserID) { %> | <a href="javascript:;" onclick="Confirm(this, '确定删除投票吗？', '删除', function () { ajaxPost('<%= ajax %>&amp;t=delvote', '', function () { location.href = RootDir + '/home/'; }); })">删除投票</a><% } %></div>
 <div id="votemsg" style="display:none"></div>
 <div>我的评论：<span id="mycomm"></span> <input type="text" id="commtext" /> <input type="button" value="评论" onclick="loadDiv('mycomm', '<%= ajax %>&amp;t=savecomm&amp;comm=' + encodeURIComponent($('commtext').value))" /></div>

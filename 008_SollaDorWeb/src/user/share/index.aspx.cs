@@ -321,7 +321,7 @@ namespace SollaDor.Web.user.share
             if (GetUserID().ToString() != userid.ToString())
             {
                 return "<span  class=\"share\"><a href=\"javascript:;\" onclick=\"javascript:ShowShareDiv('" + (int)shareinfo.ShareType
-               + "','" + shareinfo.ID + "','" + shareinfo.Title + "','"
+               + "','" + GetLinkCaseID(shareinfo.ID, shareinfo.CaseID, (int)shareinfo.ShareType) + "','" + shareinfo.Title + "','"
                + shareinfo.Url + "','" + shareinfo.Description + "','" + shareinfo.UserID + "');\" >分享</a></span>";
             }
             else

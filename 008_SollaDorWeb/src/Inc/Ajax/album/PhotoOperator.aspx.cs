@@ -20,7 +20,7 @@ namespace SollaDor.Web.Inc.Ajax.album
                     info.PhotoID = r;
                     info.UserID = UserID;
                     info.FriendID = Convert.ToInt32(Request.Form["FriendID"]);
-                    lasso.Add(info);
+                    if (info.FriendID > 0) lasso.Add(info);
                     break;
                 case "plsoDel":
                     int photoID = lasso.Info(r).PhotoID;

@@ -23,7 +23,7 @@ namespace SollaDor.Web.inc.Ajax.mood
                     IDataReader user = ns.GetMoodInfo(UserID); ;
                     if (user.Read())
                     {
-                        content = user["Content"].ToString() + "<span class=\"time\">" + Public.getTimeEXSpan(DateTime.Parse(user["PostTime"].ToString())) + "</span> <a href=\"mood/?mid=" + user["ID"].ToString() + "#re_" + user["ID"].ToString() + "\">回复(" + user["ReplayNum"].ToString() + ")</a> ";
+                        content = user["Content"].ToString() + "<span class=\"time\">" + Public.getTimeEXSpan(DateTime.Parse(user["PostTime"].ToString())) + "</span> <a href=\"" + rooDir + "/home/mood/?mid=" + user["ID"].ToString() + "#re_" + user["ID"].ToString() + "\">回复(" + user["ReplayNum"].ToString() + ")</a> ";
                     }
                     if (content != string.Empty)
                     {
@@ -49,7 +49,7 @@ namespace SollaDor.Web.inc.Ajax.mood
                     else
                     {
                         string strFrom = string.Empty;
-                        strFrom = strFrom + "<a href=\"javascript:void(0);\"  id=\"face\" onclick=\"showface(this.id,'editMood_index',1);\"><img src=\"../template/images/face/c.gif\" title=\"选择表情\"  align=\"absmiddle\" /></a> <input value=\"\" id=\"editMood_index\" maxlength=\"100\" name=\"editMood_index\" class=\"f-text s50\" type=\"text\" />";
+                        strFrom = strFrom + "<a href=\"javascript:void(0);\"  id=\"face\" onclick=\"showface(this.id,'editMood_index',1);\"><img src=\"" + rooDir + "/template/images/face/c.gif\" title=\"选择表情\"  align=\"absmiddle\" /></a> <input value=\"\" id=\"editMood_index\" maxlength=\"100\" name=\"editMood_index\" class=\"f-text s50\" type=\"text\" />";
                         strFrom = strFrom + " <input type=\"button\" value=\"发布\" onclick=\"editMoodNewPost();\" class=\"f-button\" /> <input type=\"button\" value=\"取消\"  onclick=\"editreset();\"  class=\"f-reset\" />";
                         base.Response.Write(strFrom);
                         base.Response.End();
@@ -73,7 +73,7 @@ namespace SollaDor.Web.inc.Ajax.mood
                     IDataReader moodInfo = user.GetMoodInfo(UserID);
                     if (moodInfo.Read())
                     {
-                        content = moodInfo["Content"].ToString() + " <span class=\"time\">" + Public.getTimeEXSpan(DateTime.Parse(moodInfo["PostTime"].ToString())) + "</span> <a href=\"mood/?mid=" + moodInfo["ID"].ToString() + "#re_" + moodInfo["ID"].ToString() + "\">回复(" + moodInfo["ReplayNum"].ToString() + ")</a> ";
+                        content = moodInfo["Content"].ToString() + " <span class=\"time\">" + Public.getTimeEXSpan(DateTime.Parse(moodInfo["PostTime"].ToString())) + "</span> <a href=\"" + rooDir + "/home/mood/?mid=" + moodInfo["ID"].ToString() + "#re_" + moodInfo["ID"].ToString() + "\">回复(" + moodInfo["ReplayNum"].ToString() + ")</a> ";
                     }
                     if (content != string.Empty)
                     {
