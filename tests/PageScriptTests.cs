@@ -159,14 +159,20 @@ namespace SollaDor.Tests
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_ShareComment where ShareID=@p0", id));
         }
 
+        // A single-choice vote (red, blue) made by s on the add page; gives its id.
+        static int Vote(Site s)
+        {
+            string title = Site.Unique("v2");
+            s.PostBack("/home/vote/add.aspx", Site.Fields("Title", title, "Intro", "i", "Option_1", "red", "Option_2", "blue", "Mode", "0", "Button1", "x"));
+            return Site.ScalarInt("select ID from NT_Vote where Title=@p0", title);
+        }
+
         [Fact]
         public void V2_VotePageOffersNotInterestedCommentsRepliesAndDelete()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
-            string title = Site.Unique("v2");
-            sa.PostBack("/home/vote/add.aspx", Site.Fields("Title", title, "Intro", "i", "Option_1", "red", "Option_2", "blue", "Mode", "0", "Button1", "x"));
-            int id = Site.ScalarInt("select ID from NT_Vote where Title=@p0", title);
+            int id = Vote(sa);
             Open(sb, "/home/vote/vote.aspx?r=" + id);
             Click("//a[.='不感兴趣']");
             Until(() => Text("votemsg").Contains("不感兴趣"));
@@ -188,14 +194,13 @@ namespace SollaDor.Tests
             Until(() => d.Url.EndsWith("/home/"));
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Vote where ID=@p0", id));
         }
+
         [Fact]
         public void V2_MembersVoteOnTheVotePageAndSeeTheCounts()
         {
             int a, b, c;
             Site sa = Member(out a), sb = Member(out b), sc = Member(out c);
-            string title = Site.Unique("v2");
-            sa.PostBack("/home/vote/add.aspx", Site.Fields("Title", title, "Intro", "i", "Option_1", "red", "Option_2", "blue", "Mode", "0", "Button1", "x"));
-            int id = Site.ScalarInt("select ID from NT_Vote where Title=@p0", title);
+            int id = Vote(sa);
             Open(sb, "/home/vote/vote.aspx?r=" + id);
             Find("//input[@name='comm']").SendKeys("no option");
             Click("//input[@value='投票']");
