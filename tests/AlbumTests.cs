@@ -270,6 +270,19 @@ namespace SollaDor.Tests
             Assert.Equal(photo, Site.Scalar("select Portrait from NT_User where UserID=@p0", uid));
         }
 
+        [Fact]
+        public void AdminPhotoListShowsWebcamPicture()
+        {
+            Member(out int uid);
+            SavePicture(60, 50, 60 * 50, uid);
+            string file = (string)Site.Scalar("select FilePath from NT_Photo p join NT_User u on u.Portrait=p.PhotoID where u.UserID=@p0", uid);
+            string page = AdminTests.Admin().Get("/system/album/photo.aspx?key=" + Site.Scalar("select UserName from NT_User where UserID=@p0", uid));
+            Site s = new Site();
+            s.Get(System.Text.RegularExpressions.Regex.Match(page, "<img src=\"([^\"]*" + file + ")\"").Groups[1].Value);
+            Assert.EndsWith(file, s.Url);
+            Assert.Equal(200, s.Status);
+        }
+
         // Calls UploadPhoto.asmx as a SOAP client does, with a blue picture given as that many ARGB values.
         static string SavePicture(int width, int height, int pixels, int uid)
         {

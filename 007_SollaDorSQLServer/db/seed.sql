@@ -140,7 +140,7 @@ GO
 
 -- apps: 1 = system app (opens /home/{Url}), 2 = third-party test app (004_testapp) with its AppKey
 INSERT INTO App_App (AppName, Description, UserID, IsLock, Url, Icon, Type, Hot, MidIcon, BigIcon, IsSys, AppKey)
-VALUES (N'电影', N'看电影、写影评', 0, 0, 'Movie/index.aspx', 'app/images/movie_s.gif', 1, 0, 'app/images/movie_m.gif', 'app/images/movie_b.gif', 1, NULL)
+VALUES (N'电影', N'看电影、写影评', 0, 0, 'Movie/index.aspx', '', 1, 0, '', '', 1, NULL)
 INSERT INTO App_App (AppName, Description, UserID, IsLock, Url, Icon, Type, Hot, MidIcon, BigIcon, IsSys, AppKey)
-VALUES (N'测试应用', N'第三方应用接口测试', 0, 0, 'http://127.0.0.1:8081/_Default.aspx', 'app/images/test_s.gif', 1, 0, 'app/images/test_m.gif', 'app/images/test_b.gif', 0, 'TestAppKey12345')
+VALUES (N'测试应用', N'第三方应用接口测试', 0, 0, 'http://127.0.0.1:8081/_Default.aspx', '', 1, 0, '', '', 0, 'TestAppKey12345')
 GO

@@ -15,7 +15,7 @@
 <table>
 <tr><th></th><th>照片</th><th>描述</th><th>会员</th><th>大小</th><th>浏览</th><th>评论</th><th>封面</th><th>锁定</th></tr>
 <asp:Repeater ID="RptData" runat="server"><ItemTemplate>
-<tr><td><input type="checkbox" name="albumchkedid" value="<%# Eval("PhotoID") %>" /></td><td><img src="<%# SollaDor.Common.Public.GetSmallPic(Eval("FilePath").ToString(), 1) %>" alt="" /></td>
+<tr><td><input type="checkbox" name="albumchkedid" value="<%# Eval("PhotoID") %>" /></td><td><img src="<%# Convert.ToInt32(Eval("PhotoType")) == 1 ? SollaDor.Common.Public.GetSmallPic(Eval("FilePath").ToString(), 1) : SollaDor.Common.Public.GetSmallHeadPic(Eval("FilePath"), 1) %>" alt="" /></td>
 <td><%# HttpUtility.HtmlEncode(noContent(Eval("Description"), "无描述")) %></td><td><%# HttpUtility.HtmlEncode(Eval("UserName").ToString()) %></td><td><%# viewFileSize(Eval("FileSize")) %></td>
 <td><%# Eval("Views") %></td><td><%# Eval("Comments") %></td><td><%# isno(Eval("IsCover")) %></td><td><%# isno(Eval("IsLock")) %></td></tr>
 </ItemTemplate></asp:Repeater>
