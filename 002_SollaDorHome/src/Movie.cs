@@ -180,10 +180,11 @@ namespace SollaDor.Home
             {
                 //删除原始海报
                 string PostPath = SollaDor.Common.ServerInfo.GetRootPath();
-                // The previous poster is deleted whenever the update affects one row, even when
-                // the new PosterFile is the same value. If GetMovieInfo returned null, this line
+                // The previous poster is deleted when the update affects one row and the new
+                // PosterFile is a different value. If GetMovieInfo returned null, this line
                 // throws.
-                SollaDor.Common.Public.DelFile(PostPath + minfo.PosterFile);
+                if (minfo.PosterFile != Info.PosterFile)
+                    SollaDor.Common.Public.DelFile(PostPath + minfo.PosterFile);
 
             }
             return EffectRow;
