@@ -39,6 +39,7 @@ namespace SollaDor.UI.Control
             set
             {
                 _onFocusCss = value;
+                this.Attributes["onfocus"] = "this.className='" + _onFocusCss + "';";
             }
         }
 
@@ -57,6 +58,7 @@ namespace SollaDor.UI.Control
             set
             {
                 _onBlurCss = value;
+                this.Attributes["onblur"] = "this.className='" + _onBlurCss + "';";
             }
         }
 
@@ -75,6 +77,7 @@ namespace SollaDor.UI.Control
             set
             {
                 _Class = value;
+                base.CssClass = _Class;
             }
         }
 
