@@ -401,7 +401,7 @@ namespace SollaDor.UI.Page
             }
             else
             {
-                PageError(errMsg, rooDir + "/?urls=" + Request.Url.ToString().Replace("&", "-----"), true);
+                PageError(errMsg, HttpUtility.HtmlEncode(rooDir + "/?urls=" + Request.Url.ToString().Replace("&", "-----")), true);
             }
             this.Context.Response.End();
         }
