@@ -12,7 +12,7 @@ namespace SollaDor.AppClient
         public static int GetLoggedUserID()
         {
             int id = 0;
-            int.TryParse(System.Web.HttpContext.Current.Session["AppUserID"].ToString(), out id);
+            int.TryParse(Convert.ToString(System.Web.HttpContext.Current.Session["AppUserID"]), out id);
             return id;
         }
 
