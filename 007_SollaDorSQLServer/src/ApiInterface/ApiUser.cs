@@ -140,11 +140,14 @@ namespace SollaDor.SQLServer.ApiInterface
             SqlParameter userParm = new SqlParameter("@UserID", UserID);
             string sql = "select Portrait from NT_User where UserID=@UserID";
             var PhotoID = Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, sql, userParm) as int?);
-            // Only photos uploaded by the user with PhotoType 0 are considered. If several match,
-            // ExecuteScalar returns the first row's path.
-            sql = "select FilePath from Nt_Photo where UploadUser=@UserID and PhotoType=0";
+            // Only the photo chosen as the portrait and uploaded by the user is considered.
+            sql = "select FilePath from Nt_Photo where PhotoID=@PhotoID and UploadUser=@UserID";
+            SqlParameter[] photoParms = {
+                new SqlParameter("@PhotoID", PhotoID),
+                new SqlParameter("@UserID", UserID)
+            };
             // Convert.ToString turns a missing row (null) into an empty string.
-            var FilePath = Convert.ToString(DbHelper.ExecuteScalar(CommandType.Text, sql, userParm));
+            var FilePath = Convert.ToString(DbHelper.ExecuteScalar(CommandType.Text, sql, photoParms));
             return FilePath;
         }
 
