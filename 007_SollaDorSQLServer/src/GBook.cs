@@ -30,7 +30,7 @@ namespace SollaDor.SQLServer
                 SqlParameter content1 = new SqlParameter("@Content", SqlDbType.NVarChar, 200);
                 content1.Value = content;
                 SqlParameter postIP = new SqlParameter("@PostIP", Public.GetClientIP());
-                int returnValue = DbHelper.ExecuteNonQuery(trans, CommandType.Text, sql, content1, postIP);
+                int returnValue = id > 0 ? DbHelper.ExecuteNonQuery(trans, CommandType.Text, sql, content1, postIP) : Convert.ToInt32(DbHelper.ExecuteScalar(trans, CommandType.Text, sql, content1, postIP));
                 if (returnValue > 0 && id == 0)
                 {
                     // 如果是自已给自已留言,则不通知
