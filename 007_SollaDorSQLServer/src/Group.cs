@@ -96,9 +96,9 @@ namespace SollaDor.SQLServer
 
         /// <summary>
         /// Removes feed entries for the post. The branch follows this rule: when the post's
-        /// BelongTopic equals its own ID it is treated as a topic head, and every row sharing that
-        /// BelongTopic is deleted; otherwise the post is only marked with State 3. Always returns
-        /// 1.
+        /// BelongTopic is 0 or equals its own ID it is treated as a topic head, and it and every
+        /// row whose BelongTopic is its ID are deleted; otherwise the post is only marked with
+        /// State 3. Always returns 1.
         /// </summary>
         public int Del(int ID)
         {
@@ -117,8 +117,8 @@ namespace SollaDor.SQLServer
                 string sql = "delete from NT_Dyn where cid=" + ID +" and (dynType='posttopic' or dynType='replytopic')" ;
                 DbHelper.ExecuteNonQuery(tran, CommandType.Text, sql, null);
                
-                if(ID==model.BelongTopic)           
-                    sql = "Delete From [NT_GroupDiscuss]  Where [BelongTopic]=" + ID;
+                if(ID==model.BelongTopic || (model.ID==ID && model.BelongTopic==0))
+                    sql = "Delete From [NT_GroupDiscuss]  Where [ID]=" + ID + " Or [BelongTopic]=" + ID;
                
                 else
                     sql = "Update [NT_GroupDiscuss] Set [State]=3 Where [ID]=" + ID;
@@ -281,15 +281,15 @@ namespace SollaDor.SQLServer
 
         public int Lock(int ID)
         {
-            // Locks every row sharing the BelongTopic, that is, the topic and all its replies. The
-            // enum value is written into State.
-            string sql = "Update [NT_GroupDiscuss] Set [State]=" + (int)EnumIsLock.Lock + " Where [BelongTopic]=" + ID;
+            // Locks the row with this ID and every row whose BelongTopic is this ID, that is, the
+            // topic and all its replies. The enum value is written into State.
+            string sql = "Update [NT_GroupDiscuss] Set [State]=" + (int)EnumIsLock.Lock + " Where [ID]=" + ID + " Or [BelongTopic]=" + ID;
             return DbHelper.ExecuteNonQuery(CommandType.Text, sql, null);
         }
 
         public int UnLock(int ID)
         {
-            string sql = "Update [NT_GroupDiscuss] Set [State]=" + (int)EnumIsLock.UnLock + " Where [BelongTopic]=" + ID;
+            string sql = "Update [NT_GroupDiscuss] Set [State]=" + (int)EnumIsLock.UnLock + " Where [ID]=" + ID + " Or [BelongTopic]=" + ID;
             return DbHelper.ExecuteNonQuery(CommandType.Text, sql, null);
         }
 
