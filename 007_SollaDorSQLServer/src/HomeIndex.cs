@@ -483,7 +483,7 @@ namespace SollaDor.SQLServer
                     // Columns are read by name, except the second UserName, which appears twice in
                     // the select list and so is read by position 9 (the alias c).
                     logInfo.ID = Convert.ToInt32(reader["ID"].ToString());
-                    logInfo.cID = Convert.ToInt32(reader["cID"].ToString());
+                    logInfo.cID = reader["cID"] == DBNull.Value ? 0 : Convert.ToInt32(reader["cID"].ToString());
                     logInfo.User = new UserCurtInfo(Convert.ToInt32(reader["UserID"].ToString()), reader["UserName"].ToString());
                     logInfo.DynType = reader["dynType"].ToString();
                     logInfo.LogTime = Convert.ToDateTime(reader["CreatTime"].ToString());
