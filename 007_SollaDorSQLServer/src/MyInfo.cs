@@ -524,7 +524,7 @@ namespace SollaDor.SQLServer
                             }
                             if (ItemID == 2)
                             {//好友请求
-                                strSql = "select DISTINCT b.UserName from NT_Request a inner join NT_User as b on b.UserID=a.Receiver where a.RequestType=1 and a.Receiver=@userid and a.isLock=0 and a.isDel=0 and a.ReplyResult=0 and a.PostTime<(getdate()-" + day + ")";
+                                strSql = "select DISTINCT b.UserName from NT_Request a inner join NT_User as b on b.UserID=a.Sender where a.RequestType=1 and a.Receiver=@userid and a.isLock=0 and a.isDel=0 and a.ReplyResult=0 and a.PostTime<(getdate()-" + day + ")";
                                 strHtml += getEmailUser(conn, strSql, "个好友请求，来自：", par);
                             }
                             if (ItemID == 3)
