@@ -49,6 +49,7 @@ namespace SollaDor.SQLServer
 				info.ID = reader.IsDBNull(4) ? 0 : reader.GetInt32(4);
 				info.LastTime  = reader.IsDBNull(5) ? DateTime.MinValue : reader.GetDateTime(5);
 			}
+			reader.Dispose();
 			return info;
 		}
 		/// <summary>
@@ -75,6 +76,7 @@ namespace SollaDor.SQLServer
 				info.ID = reader.IsDBNull(4) ? 0 : reader.GetInt32(4);
 				info.LastTime  = reader.IsDBNull(5) ? DateTime.MinValue : reader.GetDateTime(5);
 			}
+			reader.Dispose();
 			return info;
 		}
 
