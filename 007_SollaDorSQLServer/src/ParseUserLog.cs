@@ -1161,16 +1161,22 @@ namespace SollaDor.SQLServer
             {
                 string mode ="0";
                 IDataReader dr = DbHelper.ExecuteReader(CommandType.Text, cmdText, null);
-                if (dr.Read())
+                try
                 {
-                    title = dr["Title"].ToString();
-                    mode = dr["Mode"].ToString();
+                    if (dr.Read())
+                    {
+                        title = dr["Title"].ToString();
+                        mode = dr["Mode"].ToString();
+                    }
+                    else
+                    {
+                        return string.Empty;
+                    }
                 }
-                else
+                finally
                 {
-                    return string.Empty;
-                } 
-                dr.Close();
+                    dr.Close();
+                }
 
                 StringBuilder builder = new StringBuilder();
                 List<Model.VoteOptionInfo> option = OptionList(info.cID);
@@ -1181,12 +1187,12 @@ namespace SollaDor.SQLServer
                     if (mode == "1")
                     {
                         imgV = "<img src=\"" + Common.Public.rootDir + "/template/" + Config.UiConfig.SkinStyle + "/images/site/dyn/radio.gif\" align=\"absmiddle\" /> ";
-                        builder.Append(imgV + Input.HtmlDecode(option[i].OptionName) + "<br />");
+                        builder.Append(imgV + System.Web.HttpUtility.HtmlEncode(Input.HtmlDecode(option[i].OptionName)) + "<br />");
                     }
                     else
                     {
                         imgV = "<img src=\"" + Common.Public.rootDir + "/template/" + Config.UiConfig.SkinStyle + "/images/site/dyn/checkbox.gif\" align=\"absmiddle\" /> ";
-                        builder.Append(imgV + Input.HtmlDecode(option[i].OptionName) + "<br />");
+                        builder.Append(imgV + System.Web.HttpUtility.HtmlEncode(Input.HtmlDecode(option[i].OptionName)) + "<br />");
                     }
                 }
                 Content += builder.ToString();
@@ -1211,16 +1217,22 @@ namespace SollaDor.SQLServer
             {
                 string mode = "0";
                 IDataReader dr = DbHelper.ExecuteReader(CommandType.Text, cmdText, null);
-                if (dr.Read())
+                try
                 {
-                    title = dr["Title"].ToString();
-                    mode = dr["Mode"].ToString();
+                    if (dr.Read())
+                    {
+                        title = dr["Title"].ToString();
+                        mode = dr["Mode"].ToString();
+                    }
+                    else
+                    {
+                        return string.Empty;
+                    }
                 }
-                else
+                finally
                 {
-                    return string.Empty;
+                    dr.Close();
                 }
-                dr.Close();
 
                 StringBuilder builder = new StringBuilder();
                 List<Model.VoteOptionInfo> option = OptionList(info.cID);
@@ -1231,12 +1243,12 @@ namespace SollaDor.SQLServer
                     if (mode == "1")
                     {
                         imgV = "<img src=\"" + Common.Public.rootDir + "/template/" + Config.UiConfig.SkinStyle + "/images/site/dyn/radio.gif\" align=\"absmiddle\" /> ";
-                        builder.Append(imgV + Input.HtmlDecode(option[i].OptionName) + "<br />");
+                        builder.Append(imgV + System.Web.HttpUtility.HtmlEncode(Input.HtmlDecode(option[i].OptionName)) + "<br />");
                     }
                     else
                     {
                         imgV = "<img src=\"" + Common.Public.rootDir + "/template/" + Config.UiConfig.SkinStyle + "/images/site/dyn/checkbox.gif\" align=\"absmiddle\" /> ";
-                        builder.Append(imgV + Input.HtmlDecode(option[i].OptionName) + "<br />");
+                        builder.Append(imgV + System.Web.HttpUtility.HtmlEncode(Input.HtmlDecode(option[i].OptionName)) + "<br />");
                     }
                 }
                 Content += builder.ToString();
