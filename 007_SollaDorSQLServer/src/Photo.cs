@@ -133,8 +133,8 @@ namespace SollaDor.SQLServer
         //照片评论次数
         public int CommCount(int PhotoID)
         {
-            // This counts rows in NT_Photo with this PhotoID, not rows in NT_PhotoComment.
-            string sql = "Select Count([PhotoID]) From [NT_Photo] Where [PhotoID]=" + PhotoID;
+            // This counts rows in NT_PhotoComment with this PhotoID.
+            string sql = "Select Count([PhotoID]) From [NT_PhotoComment] Where [PhotoID]=" + PhotoID;
             return Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, sql, null));
         }
 
@@ -228,8 +228,11 @@ namespace SollaDor.SQLServer
                 }
                 SqlTran.Commit();
                 //扣除用户积分
-                User user=new User();
-                user.updateinte(UploadUser,2,0,1,"删除照片");
+                if (go > 0)
+                {
+                    User user=new User();
+                    user.updateinte(UploadUser,2,0,1,"删除照片");
+                }
                 return go;
             }
             catch (SqlException e)
@@ -690,7 +693,7 @@ namespace SollaDor.SQLServer
         public int TheNumber(int photoID, int UserID)
         {
             int n = 0;
-            string sql = "select PhotoID from [NT_Photo] where AlbumID=(select AlbumID from [NT_Photo] where PhotoID=" + photoID + ") and PhotoID<" + photoID + " and PhotoType=0 and UploadUser=" + UserID + "  order by PhotoID asc";
+            string sql = "select PhotoID from [NT_Photo] where AlbumID=(select AlbumID from [NT_Photo] where PhotoID=" + photoID + ") and PhotoID<=" + photoID + " and PhotoType=0 and UploadUser=" + UserID + "  order by PhotoID asc";
             IDataReader read = DbHelper.ExecuteReader(CommandType.Text, sql, null);
             while (read.Read())
             {
