@@ -213,8 +213,8 @@ namespace SollaDor.SQLServer
                     Info.ShareType = (EnumShareType)Convert.ToInt32(rdr["ShareType"].ToString());
                     Info.CaseID = Convert.ToInt32(rdr["CaseID"].ToString());
                     // IsLock is a bit column, so ToString gives "True" or "False" rather than "1".
-                    // Check what this read yields before relying on the Locked branch.
-                    if (rdr["IsLock"].ToString() == "1")
+                    // The check therefore accepts "True" as well as "1".
+                    if (rdr["IsLock"].ToString() == "True" || rdr["IsLock"].ToString() == "1")
                     {
                         Info.IsLock = EnumIsLock.Locked;
                     }
@@ -285,9 +285,9 @@ namespace SollaDor.SQLServer
             int C = Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, sql, prams));
             if (C > 0)
             {
-                // Unlike the count above, this query does not filter on isLock, so the newest
-                // photo can be a locked one.
-                sql = "select top 1 FilePath from [NT_Photo] where AlbumID=@ID order by PhotoID desc";
+                // Like the count above, this query filters on isLock, so only unlocked photos
+                // are picked.
+                sql = "select top 1 FilePath from [NT_Photo] where AlbumID=@ID and isLock=0 order by PhotoID desc";
                 // The same SqlParameter instance is passed to a second command here.
                 FilePath = Convert.ToString(DbHelper.ExecuteScalar(CommandType.Text, sql, prams));
             }
