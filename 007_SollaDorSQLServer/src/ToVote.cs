@@ -137,8 +137,6 @@ namespace SollaDor.SQLServer
                         {
                             strSql = "Update [NT_ToVote] Set [Content]=@Content Where [UserID]=@UserID And [VoteID]=@VoteID";
                             result = Convert.ToInt32(DbHelper.ExecuteNonQuery(st, CommandType.Text, strSql, parms));
-                            strSql = "Update [NT_Vote] Set [JCnt]=[JCnt]+1 Where ID=@VoteID";
-                            DbHelper.ExecuteNonQuery(st, CommandType.Text, strSql, parms);
                         }
                     }
                 }
