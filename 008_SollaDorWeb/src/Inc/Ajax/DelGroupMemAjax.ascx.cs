@@ -46,17 +46,19 @@ namespace SollaDor.Web.Inc.Ajax
                     break;
 
                 case "DelGroupMem":
-                    Msg = bll.Out(UserID2, GroupID).ToString();
+                    gInfo = GroupUserBLL.Info(GroupID);
+                    if (bll.IsGroupAdmin(UserID, GroupID) || gInfo.UserID == UserID)
+                        Msg = bll.Out(UserID2, GroupID).ToString();
                     break;
 
                 case "QuitGroup":
-                    bll.QuitGroup(UserID2, GroupID);
+                    bll.QuitGroup(UserID, GroupID);
                     break;
 
                 case "TopTopic":
                     re = GroupBLL.Info(GroupID);
                     gInfo = GroupUserBLL.Info(re.GroupID);
-                    if (bll.IsGroupAdmin(UserID2, re.GroupID) || gInfo.UserID == UserID)
+                    if (bll.IsGroupAdmin(UserID, re.GroupID) || gInfo.UserID == UserID)
                     {
                         GroupBLL.Top(GroupID);
                         Msg = "置顶：" + re.Topic;
@@ -67,7 +69,7 @@ namespace SollaDor.Web.Inc.Ajax
                 case "UnTopTopic":
                     re = GroupBLL.Info(GroupID);
                     gInfo = GroupUserBLL.Info(re.GroupID);
-                    if (bll.IsGroupAdmin(UserID2, re.GroupID) || gInfo.UserID == UserID)
+                    if (bll.IsGroupAdmin(UserID, re.GroupID) || gInfo.UserID == UserID)
                     {
                         GroupBLL.UnTop(GroupID);
                         Msg = re.Topic;
@@ -77,7 +79,7 @@ namespace SollaDor.Web.Inc.Ajax
                 case "DelTopTopic":
                     re = GroupBLL.Info(GroupID);
                     gInfo = GroupUserBLL.Info(re.GroupID);
-                    if (bll.IsGroupAdmin(UserID2, re.GroupID) || gInfo.UserID == UserID)
+                    if (bll.IsGroupAdmin(UserID, re.GroupID) || gInfo.UserID == UserID)
                     {
                         GroupBLL.Del(GroupID, UserID2);
                         Msg = "Group.aspx?GroupID=" + re.GroupID;
@@ -87,10 +89,10 @@ namespace SollaDor.Web.Inc.Ajax
                 case "DelReplys":
                     re = GroupBLL.Info(GroupID);
                     gInfo = GroupUserBLL.Info(re.GroupID);
-                    if (bll.IsGroupAdmin(UserID2, re.GroupID) || gInfo.UserID == UserID)
+                    if (bll.IsGroupAdmin(UserID, re.GroupID) || gInfo.UserID == UserID)
                         GroupBLL.Del(GroupID);
                     else
-                        GroupBLL.Del(GroupID, UserID2);
+                        GroupBLL.Del(GroupID, UserID);
                     Msg = (re.SeriesNum + 1) + " 楼的回复已被删除";
                     break;
 
@@ -117,7 +119,7 @@ namespace SollaDor.Web.Inc.Ajax
                     ind.Reponse(inDetail);
                     bll.Join(Mem);
                     gInfo = GroupUserBLL.Info(GroupID);
-                    Msg = "<div class=\"req\">加入群组 <a href=\"" + rooDir + "/home/group/group.aspx?groupID=" + GroupID + "\">" + gInfo.GroupName + "</a> 成功！</div>";
+                    Msg = "<div class=\"req\">加入群组 <a href=\"" + rooDir + "/home/group/group.aspx?groupID=" + GroupID + "\">" + HttpUtility.HtmlEncode(gInfo.GroupName) + "</a> 成功！</div>";
                     break;
 
                 case "IgnoreGroup":
@@ -135,7 +137,7 @@ namespace SollaDor.Web.Inc.Ajax
 
                     ind.Reponse(inDetail);
                     gInfo = GroupUserBLL.Info(GroupID);
-                    Msg = "<div  class=\"req\">你忽略了群组 <a href=\"" + rooDir + "/home/group/group.aspx?groupID=" + GroupID + "\">" + gInfo.GroupName + "</a>的邀请</div>";
+                    Msg = "<div  class=\"req\">你忽略了群组 <a href=\"" + rooDir + "/home/group/group.aspx?groupID=" + GroupID + "\">" + HttpUtility.HtmlEncode(gInfo.GroupName) + "</a>的邀请</div>";
                     break;
 
             }
