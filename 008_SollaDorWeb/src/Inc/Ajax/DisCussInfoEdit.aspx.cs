@@ -37,7 +37,7 @@ namespace SollaDor.Web.Inc.Ajax
                 case "getContent":
                     GroupDisCussInfoModel = GroupBll.Info(iDisID);
                     rsString += "<div><textarea id=\"Content" + iDisID.ToString() + "\" rows=\"6\" cols=\"55\" class=\"f-text\" maxlength=\"4000\">"
-                            + SollaDor.Common.Input.HtmlDecode(GroupDisCussInfoModel.Content) + "</textarea><div class=\"act\">"
+                            + HttpUtility.HtmlEncode(SollaDor.Common.Input.HtmlDecode(GroupDisCussInfoModel.Content)) + "</textarea><div class=\"act\">"
                             + "<input type=\"button\" value=\"编辑\" class=\"f-button\" onclick='javascript:SaveEditDis(" + iDisID.ToString() + ")'>&nbsp;"
                                 + "<input type=\"button\" class=\"f-reset\" value=\"取消\"  onclick='HideDis(" + iDisID.ToString() + ");' /><span id=\"spanerr\"></span></div></div>";
                     Response.Write(rsString);
@@ -46,14 +46,14 @@ namespace SollaDor.Web.Inc.Ajax
                 case "SaveContent":
                     GroupBll.Edit(SollaDor.Common.Input.HtmlEncode(Content), this.UserID, iDisID);
                     GroupDisCussInfoModel = GroupBll.Info(iDisID);
-                    rsString = "<div>" + SollaDor.Common.Input.Htmls(Content) + "</div>"
+                    rsString = "<div>" + SollaDor.Common.Input.ToHtml(Content) + "</div>"
                         + "<div class=\"time\">最后编辑于 " + SollaDor.Common.Public.getTimeSpan(Convert.ToDateTime(GroupDisCussInfoModel.LastModifyTime)) + "</div>";
                     Response.Write(rsString);
                     Response.End();
                     break;
                 case "getReplyContent":
                     GroupDisCussInfoModel = GroupBll.Info(iDisID);
-                    rsString = SollaDor.Common.Input.Htmls(SollaDor.Common.Input.HtmlDecode(GroupDisCussInfoModel.Content));
+                    rsString = SollaDor.Common.Input.ToHtml(SollaDor.Common.Input.HtmlDecode(GroupDisCussInfoModel.Content));
                     Response.Write(rsString);
                     Response.End();
                     break;
