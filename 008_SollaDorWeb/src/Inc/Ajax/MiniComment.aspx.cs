@@ -41,7 +41,16 @@ namespace SollaDor.Web.Inc.Ajax
                     {
                         int cid = Convert.ToInt32(Request.QueryString["bid"]);
                         Mood m1 = new Mood();
-                        m1.DelMiniComent(cid);
+                        bool own = false;
+                        IDataReader dr1 = m1.GetMiniComment(Convert.ToInt32(mid));
+                        while (dr1.Read())
+                        {
+                            if (dr1["ID"].ToString() == cid.ToString() && dr1["Commentator"].ToString() == uid)
+                                own = true;
+                        }
+                        dr1.Close();
+                        if (own)
+                            m1.DelMiniComent(cid);
                     }
                     break;
             }
