@@ -27,7 +27,7 @@ namespace SollaDor.Web.Inc.Ajax
             {
                 string iFriendID = Request.QueryString["sFriendIDGroup"];
                 string ShareType = Request.QueryString["ShareType"];
-                string ShareUrl = Request.QueryString["ShareUrl"];
+                string ShareUrl = Request.QueryString["ShareUrl"] ?? string.Empty;
                 string stitle = Request.QueryString["stitle"];
                 string scontent = Request.QueryString["scontent"];
                 string shareID = Request.QueryString["shareID"];
@@ -47,7 +47,7 @@ namespace SollaDor.Web.Inc.Ajax
                         {
                             model.ShareType = EnumShareType.网址;
                             //检查头标书
-                            if (ShareUrl.IndexOf("http://") == -1)
+                            if (ShareUrl.IndexOf("http://") == -1 && ShareUrl.IndexOf("https://") == -1)
                             {
                                 ShareUrl = "http://" + ShareUrl;
                             }
