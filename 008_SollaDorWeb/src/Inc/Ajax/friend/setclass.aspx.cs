@@ -42,7 +42,7 @@ namespace SollaDor.Web.inc.Ajax.friend
                 IDataReader dtclass = frd.GetFriendClass(this.UserID);
                 while (dtclass.Read())
                 {
-                    strDropList += "<option value=\"" + dtclass["ID"].ToString() + "\">" + dtclass["CName"].ToString() + "</option>";
+                    strDropList += "<option value=\"" + dtclass["ID"].ToString() + "\">" + HttpUtility.HtmlEncode(dtclass["CName"].ToString()) + "</option>";
                 }
                 strDropList += "</select>";
                 dtclass.Close();
