@@ -34,7 +34,7 @@ namespace SollaDor.Web.inc.Ajax.gift
                     dr = g.GiftUserInfo(System.Convert.ToInt32(val));
                     if (dr.Read())
                     {
-                        str += dr["content"].ToString();
+                        str += HttpUtility.HtmlEncode(dr["content"].ToString());
                     }
                     dr.Close();
                     dr.Dispose();
