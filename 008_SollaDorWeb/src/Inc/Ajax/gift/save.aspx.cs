@@ -76,6 +76,8 @@ namespace SollaDor.Web.inc.Ajax.gift
             User us = new User();
             uif = us.GetUserInfo(UserID);
                int count=uif.integral;
+                int giftCost = 0;
+                string giftName = "";
                 IDataReader dr = gt.GiftInfo(Convert.ToInt32(giftid));
                 if (dr.Read())
                 {
@@ -89,7 +91,8 @@ namespace SollaDor.Web.inc.Ajax.gift
                         }
                         else {
                             //开始赠送
-                            us.updateinte(UserID,   integral, 0, 1, "赠送别人礼物(" + dr["gName"].ToString() + ")。");
+                            giftCost = integral;
+                            giftName = dr["gName"].ToString();
 
                         }
 
@@ -102,6 +105,10 @@ namespace SollaDor.Web.inc.Ajax.gift
 
                 if (gt.SaveGift(Convert.ToInt32(friendID), Convert.ToInt32(giftid), UserID, Convert.ToInt16(giftType), content, sendTime) > 0)
                 {
+                    if (giftCost > 0)
+                    {
+                        us.updateinte(UserID,   giftCost, 0, 1, "赠送别人礼物(" + giftName + ")。");
+                    }
                     Response.Write("succ");
                     Response.End();
 
