@@ -38,7 +38,7 @@ namespace SollaDor.Web.inc.Ajax.index
             {
                 string path = @"~/user/config/xml/" + UserID.ToString() + ".xml";
                 string olduids = Public.getXML(path, "cleardyn", string.Empty, 1);
-                if (olduids.IndexOf(uid + ",") == -1)
+                if (("," + olduids).IndexOf("," + uid + ",") == -1)
                 {
                     string newuids = olduids + uid + ",";
                     string newuids2 = Public.getXML(path, "cleardyn", newuids, 2);
