@@ -38,6 +38,11 @@ namespace SollaDor.Web.inc.Ajax
                 string act = Request.QueryString["r"];
                 if (act == "save")
                 {
+                    Uri referrer = Request.UrlReferrer;
+                    if (referrer != null && !string.Equals(referrer.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase))
+                    {
+                        Response.End();
+                    }
                     //保存心情
                     string content = Request.QueryString["content"];
                     Mood md = new Mood();
