@@ -20,6 +20,7 @@ public class showPoint : SollaDor.UI.Page.UserPage
         string eTime = Request.QueryString["eTime"];
         if (!string.IsNullOrEmpty(Request.QueryString["type"]))
         {
+            dr.Close();
             string pstr = Request.QueryString["page"];
             int page = 0;
             if (pstr == "" || pstr == null || pstr == string.Empty)
