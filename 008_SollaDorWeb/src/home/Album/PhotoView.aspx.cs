@@ -53,8 +53,6 @@ namespace SollaDor.Web.home.Album
         protected string orgPhotoPath = "";//相片的地址
         protected string PhotoTitle = "点击查看下一张";
         public int uID = 0;
-        public static string phID = "";
-        public static int num=1;
         public static int photonum = 0;
 
         protected void Page_Load(object sender, EventArgs e)
@@ -86,6 +84,8 @@ namespace SollaDor.Web.home.Album
             {
                 if (r[1] != UserID.ToString())
                 {
+                    string phID = Convert.ToString(Session["PhotoView_phID"]);
+                    int num = Session["PhotoView_num"] == null ? 1 : (int)Session["PhotoView_num"];
                     if (phID == "")
                     {
                         phID += r[0];
@@ -111,10 +111,14 @@ namespace SollaDor.Web.home.Album
                         if (num != 1)
                             phID = phID + "|" + r[0];
                     }
+                    Session["PhotoView_phID"] = phID;
+                    Session["PhotoView_num"] = num;
                     if (num > photonum)
                     {
                         phID = "";
                         num = 0;
+                        Session["PhotoView_phID"] = phID;
+                        Session["PhotoView_num"] = num;
                         Response.Write("<script>alert(\"对不起，你没有上传自己的头像，只能查看" + photonum + "张相片！\");window.location.href=\"" + rooDir + "/home/space/userheadphoto.aspx\";</script>");
                         Response.End();
                         return;
@@ -211,6 +215,10 @@ namespace SollaDor.Web.home.Album
             {
                 r[1] = "0";
                 R = Phi.UploadUser.ToString();
+            }
+            else
+            {
+                r[1] = Phi.AlbumID.ToString();
             }
             if (r[1] != "0")//不是用户头像
             {
