@@ -177,11 +177,11 @@ namespace SollaDor.Web.home.Album
 
                 str.Append("                        <div class=\"photo-album nl\">\n");
                 str.Append("                                    <div class=\"image nl\">\n");
-                str.Append("                                         <a href=\"photoview.aspx?r[0]=" + dt.Rows[j]["PhotoID"] + "\"><img src=\"" + smallpic + "\" alt=\"" + ui.Username + "\" /></a>\n");
+                str.Append("                                         <a href=\"photoview.aspx?r[0]=" + dt.Rows[j]["PhotoID"] + "\"><img src=\"" + smallpic + "\" alt=\"" + Server.HtmlEncode(ui.Username) + "\" /></a>\n");
                 str.Append("                                    </div>\n");
                 str.Append("                                     <div class=\"nr paddings10 w120\">\n");
-                str.Append("                                        <div class=\"pstr\"><a href=\"../../user/" + Public.URLWrite("", "r", ui.UserID.ToString()) + "\" class=\"bold\">" + ui.Username + "</a> (" + dai.Name + ")</div>\n");
-                str.Append("                                        <div class=\"pstr\"><a href=\"quan.aspx?r=" + ui.UserID + "&uName=" + Input.URLEncode(ui.Username) + "\">" + ui.Username + "被圈的照片</a></div>\n");
+                str.Append("                                        <div class=\"pstr\"><a href=\"../../user/" + Public.URLWrite("", "r", ui.UserID.ToString()) + "\" class=\"bold\">" + Server.HtmlEncode(ui.Username) + "</a> (" + dai.Name + ")</div>\n");
+                str.Append("                                        <div class=\"pstr\"><a href=\"quan.aspx?r=" + ui.UserID + "&uName=" + Input.URLEncode(ui.Username) + "\">" + Server.HtmlEncode(ui.Username) + "被圈的照片</a></div>\n");
                 str.Append("                                        <div class=\"time1\">被圈于" + Public.getDaySpan(Convert.ToDateTime(dt.Rows[j]["PostTime"])) + " 天前</div>\n");
                 str.Append("                                     </div>\n");
                 str.Append("                        </div>\n");
