@@ -43,7 +43,7 @@ namespace SollaDor.Web.home.Group
                 PageError("您没有访问权限!", "/home/group");
 
 
-            Span_GroupName.InnerHtml = model.GroupName;
+            Span_GroupName.InnerHtml = HttpUtility.HtmlEncode(model.GroupName);
             A_Return.HRef = "group.aspx?GroupID=" + GroupIDString;
 
             A_newAlbum.HRef = "../album/groupalbumnew.aspx?groupid=" + GroupIDString;
@@ -59,7 +59,7 @@ namespace SollaDor.Web.home.Group
             SqlConditionInfo[] cond = new SqlConditionInfo[] { new SqlConditionInfo("@GroupID", GroupID, TypeCode.Int32) };
             DataTable transTable = UtilPage.GetPage("Group_Album_List", page, 20,
                 out pCount, out pSize, cond);
-            string url = "Photos.aspx";
+            string url = Request.Path;
 
             DataTable dt = new DataTable();
             dt.Columns.Add("d", typeof(string));
@@ -82,14 +82,14 @@ namespace SollaDor.Web.home.Group
                 s1.Append("                        <tr><td class=\"cover-image\">\n");
                 s1.Append("                        <p class=\"image\">\n");
                 s1.Append("                            <a href=\"/home/album/AlbumView.aspx?r[0]=" + transTable.Rows[i]["UserID"] + "&r[1]=" + transTable.Rows[i]["AlbumID"] + "\">\n");
-                s1.Append("                                <img alt=\"" + transTable.Rows[i]["Title"] + "\" src=\"" + this.GetSmallPic(AlbumBLL.CoverPath((int)transTable.Rows[i]["AlbumID"]), 1) + "\" /></a></p>\n");
+                s1.Append("                                <img alt=\"" + HttpUtility.HtmlEncode(Convert.ToString(transTable.Rows[i]["Title"])) + "\" src=\"" + this.GetSmallPic(AlbumBLL.CoverPath((int)transTable.Rows[i]["AlbumID"]), 1) + "\" /></a></p>\n");
                 s1.Append("                         </td><td style=\"text-align:left\">\n");
                 s1.Append("                        <table class=\"info\">\n");
                 s1.Append("                            <span class=\"bold\">\n");
-                s1.Append("                                <a href=\"/home/album/AlbumView.aspx?r[0]=" + transTable.Rows[i]["UserID"] + "&r[1]=" + transTable.Rows[i]["AlbumID"] + "\">" + transTable.Rows[i]["Title"] + "</a></span>\n");
+                s1.Append("                                <a href=\"/home/album/AlbumView.aspx?r[0]=" + transTable.Rows[i]["UserID"] + "&r[1]=" + transTable.Rows[i]["AlbumID"] + "\">" + HttpUtility.HtmlEncode(Convert.ToString(transTable.Rows[i]["Title"])) + "</a></span>\n");
                 s1.Append("                                    <tr>\n");
                 s1.Append("                                        <td style=\"text-align:left\">\n");
-                s1.Append("                                            <a href=\"/user?r=" + transTable.Rows[i]["UserID"] + "\">" + uInfo.Username + "</a> (" + dai.Name + ")</td>\n");
+                s1.Append("                                            <a href=\"/user?r=" + transTable.Rows[i]["UserID"] + "\">" + HttpUtility.HtmlEncode(uInfo.Username) + "</a> (" + dai.Name + ")</td>\n");
                 s1.Append("                                    </tr>\n");
                 s1.Append("                                    <tr>\n");
                 s1.Append("                                        <td class=\"time1\">\n");
@@ -113,7 +113,7 @@ namespace SollaDor.Web.home.Group
             DataList1.Visible = true;
             DataList1.DataSource = dt;
             DataList1.DataBind();
-            url = url + ("?a=all");
+            url = url + ("?a=all&GroupID=" + GroupID);
             if (pCount > 20)
             {
                 DivPage.InnerHtml = PageNavigator.Pagination(page, pSize, url);
