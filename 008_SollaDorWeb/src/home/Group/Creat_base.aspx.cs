@@ -142,6 +142,11 @@ namespace SollaDor.Web.home.Group
                             groupinfo.GroupID = Convert.ToInt32(Hid_GroupID.Value);
                         else
                             groupinfo.GroupID = 0;
+                        if (isedit && !ug.IsMyGroup(groupinfo.GroupID, UserID))
+                        {
+                            PageError("你不是管理员，不能设置群组信息!", "Creat_base.aspx");
+                            return;
+                        }
                         groupinfo.GroupName = Txt_GroupName.Value;
                         groupinfo.UserID = UserID;
                         groupinfo.Members = 1;
