@@ -80,7 +80,7 @@ namespace SollaDor.Web.home.Group
                 PageError("您没有访问权限!", rooDir + "/home/group");
             }
             //模型赋值
-            Span_GroupName.InnerHtml = GroupModel.GroupName;
+            Span_GroupName.InnerHtml = Input.HtmlEncode(GroupModel.GroupName);
             A_Return.HRef = "group.aspx?GroupID=" + gdmodel.GroupID.ToString();
             A_ReturnTop.HRef = "Group-m.aspx?GroupID=" + gdmodel.GroupID.ToString();
             A_ReturnTop1.HRef = "Group-m.aspx?GroupID=" + gdmodel.GroupID.ToString();
@@ -99,12 +99,12 @@ namespace SollaDor.Web.home.Group
             }
             if (gdmodel.TopNum == 1)
             {
-                H_TopicName.InnerHtml = "置顶：" + gdmodel.Topic;
+                H_TopicName.InnerHtml = "置顶：" + Input.HtmlEncode(gdmodel.Topic);
                 IsTop = true;
             }
             else
             {
-                H_TopicName.InnerHtml = gdmodel.Topic;
+                H_TopicName.InnerHtml = Input.HtmlEncode(gdmodel.Topic);
             }
             ptitle.InnerText = gdmodel.Topic;
             if (gmebll.IsGroupAdmin(UserID, GroupModel.GroupID) || GroupModel.UserID == UserID)
@@ -174,7 +174,7 @@ namespace SollaDor.Web.home.Group
             string a = string.Empty;
             if (ReplyTack != DBNull.Value)
             {
-                a = "<div class=\"tip\">" + ReplyTack.ToString() + "</div>";
+                a = "<div class=\"tip\">" + Input.HtmlEncode(ReplyTack.ToString()) + "</div>";
             }
             return a;
         }
@@ -204,13 +204,13 @@ namespace SollaDor.Web.home.Group
                 string btnreply = "";//回复按钮
                 if (isre)
                 {
-                    btnreply = "<a href=\"#c-post\" onclick=\"javascript:ReplyDis(" + ID.ToString() + ",'" + UserName + "'," + getSeriesNum(SeriesNum) + ");\">回复</a>";
+                    btnreply = "<a href=\"#c-post\" onclick=\"javascript:ReplyDis(" + ID.ToString() + ",'" + Input.HtmlEncode(System.Web.HttpUtility.JavaScriptStringEncode(UserName.ToString())) + "'," + getSeriesNum(SeriesNum) + ");\">回复</a>";
                 }
                 a = "<div class=\"cpstr s100 nl\"><div class=\"cpstr s99 nl\" id=\"Div_" + ID.ToString() + "\">"
                 + "<div class=\"nl w60 h4image\">" +
-                    "<a href=\"../../user/" + Public.URLWrite("", "r", UID.ToString()) + "\"><img src=\"" + GetHeadImage(UID, 1) + "\" alt=\"" + UserName + "\" style=\"height:48px;width:48px;\" /></a>"
+                    "<a href=\"../../user/" + Public.URLWrite("", "r", UID.ToString()) + "\"><img src=\"" + GetHeadImage(UID, 1) + "\" alt=\"" + Input.HtmlEncode(UserName.ToString()) + "\" style=\"height:48px;width:48px;\" /></a>"
                     + "</div><div class=\"nr w660\"><div class=\"nl s100 hdtitle\">" +
-                    "<span class=\"nl\"><span class=\"author\"><a href=\"../../user/" + Public.URLWrite("", "r", UID.ToString()) + "\">" + UserName.ToString() + "</a>(" + Name.ToString() + ")</span>" +
+                    "<span class=\"nl\"><span class=\"author\"><a href=\"../../user/" + Public.URLWrite("", "r", UID.ToString()) + "\">" + Input.HtmlEncode(UserName.ToString()) + "</a>(" + Name.ToString() + ")</span>" +
                     " <span class=\"time\">" + getTime(PostTime) + "</span> <span>" + btnreply + getEdit(UID, ID) + "</span>" +
                     "</span> <span class=\"nr\">" +
                     getDel(SeriesNum, ID, UID) +
@@ -218,7 +218,7 @@ namespace SollaDor.Web.home.Group
                     "<input id=\"HidID" + ID.ToString() + "\" type=\"hidden\" />" +
                     "</div><div class=\"spline\"></div><div class=\"content w660 nl\">" +
                     getReplay(ReplyTack) +
-                    "<div id=\"Div_Content" + ID.ToString() + "\"><div class=\"c333\">" + Input.Htmls(Input.HtmlDecode(Content.ToString())) + "</div>" +
+                    "<div id=\"Div_Content" + ID.ToString() + "\"><div class=\"c333\">" + Input.ToHtml(Input.HtmlDecode(Content.ToString())) + "</div>" +
                     getLastEditTime(LastModifyTime) + "</div></div></div>"
                     + "</div></div><div class=\"line1\"></div>";
             }
