@@ -60,7 +60,7 @@ namespace SollaDor.Web.home.Group
                 User user = new User();
                 UserInfo userinfo = new UserInfo();
                 userinfo = user.GetUserInfo(Convert.ToInt32(UserID));
-                str = "<a href=\"" + this.rooDir + "/user/" + Public.URLWrite("", "r", UserID.ToString()) + "\">" + userinfo.Username + "</a>";
+                str = "<a href=\"" + this.rooDir + "/user/" + Public.URLWrite("", "r", UserID.ToString()) + "\">" + System.Web.HttpUtility.HtmlEncode(userinfo.Username) + "</a>";
             }
             return str;
         }
