@@ -110,7 +110,7 @@ namespace SollaDor.Web.home.Movie
                         User user = new User();
                         UserInfo userInfo = new UserInfo();
                         userInfo = user.GetUserInfo(Convert.ToInt32(r));
-                        fli.InnerHtml = "<a href=\"../movie?r=" + r + "\">" + userInfo.Username + "的电影/视频</a>";
+                        fli.InnerHtml = "<a href=\"../movie?r=" + r + "\">" + HttpUtility.HtmlEncode(userInfo.Username) + "的电影/视频</a>";
 
                         info = UtilPage.GetPage("MovieList_my_aspx", pageNo, 10, out n, out numpages, new SqlConditionInfo("@UserID", Convert.ToInt32(r), TypeCode.Int32));
                     }
@@ -146,7 +146,7 @@ namespace SollaDor.Web.home.Movie
 
             if (n > 10)
             {
-                string page = PageNavigator.Pagination(pageNo, numpages, "../movie?r=" + HttpUtility.UrlEncode(r) + "&s=" + HttpUtility.UrlEncode(s));
+                string page = PageNavigator.Pagination(pageNo, numpages, "../movie?r=" + HttpUtility.UrlEncode(r) + "&s=" + HttpUtility.UrlEncode(s) + "&key=" + HttpUtility.UrlEncode(Request.QueryString["key"]) + "&Type=" + HttpUtility.UrlEncode(Request.QueryString["Type"]));
                 DivPage1.Visible = true;
                 DivPage1.InnerHtml = page;
                 DivPage.InnerHtml = page;
@@ -207,7 +207,7 @@ namespace SollaDor.Web.home.Movie
                 UserInfo userInfo = new UserInfo();
                 userInfo = user.GetUserInfo(Convert.ToInt32(userid.ToString()));
 
-                info = info + "<a href=\"../movie/?r=" + userid.ToString() + "\" title=\""+userInfo.Username+"的所有电影\"><img src=\"../../template/"+ UiConfig.SkinStyle+ "/images/movie-a.gif\" align=\"absmiddle\" /></a><a href=\"../../user/" + Public.URLWrite("","r",userid.ToString()) + "\" title=\"访问"+userInfo.Username+"的空间\">"+userInfo.Username+"</a> &nbsp; ";
+                info = info + "<a href=\"../movie/?r=" + userid.ToString() + "\" title=\""+HttpUtility.HtmlEncode(userInfo.Username)+"的所有电影\"><img src=\"../../template/"+ UiConfig.SkinStyle+ "/images/movie-a.gif\" align=\"absmiddle\" /></a><a href=\"../../user/" + Public.URLWrite("","r",userid.ToString()) + "\" title=\"访问"+HttpUtility.HtmlEncode(userInfo.Username)+"的空间\">"+HttpUtility.HtmlEncode(userInfo.Username)+"</a> &nbsp; ";
             }
             info = info + "<a href=\"top.aspx\">点击(" + hits.ToString() + ")</a> &nbsp; <a href=\"../movie/movie.aspx?id=" + mid.ToString() + "#comment\">评论(" + comment.ToString() + ")</a>";
  
@@ -222,7 +222,7 @@ namespace SollaDor.Web.home.Movie
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    resHTML = resHTML + "<li><a href=\"../movie/movie.aspx?id=" + dt.Rows[i]["MovieID"].ToString() + "\"><img  style=\"width:80px;height:96px;\" src=\"../../" + dt.Rows[i]["PosterFile"].ToString() + "\"  title=\"" + dt.Rows[i]["title"].ToString() + "\"/><span>" + dt.Rows[i]["title"].ToString() + "</span></a></li>";
+                    resHTML = resHTML + "<li><a href=\"../movie/movie.aspx?id=" + dt.Rows[i]["MovieID"].ToString() + "\"><img  style=\"width:80px;height:96px;\" src=\"../../" + dt.Rows[i]["PosterFile"].ToString() + "\"  title=\"" + HttpUtility.HtmlEncode(dt.Rows[i]["title"].ToString()) + "\"/><span>" + HttpUtility.HtmlEncode(dt.Rows[i]["title"].ToString()) + "</span></a></li>";
                 
 
                 }
