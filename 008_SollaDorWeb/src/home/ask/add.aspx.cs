@@ -48,7 +48,7 @@ namespace SollaDor.Web.home.ask
                 if (!string.IsNullOrEmpty(Request.QueryString["r"]))
                 {
                     DivMsg1.Visible = true;
-                    DivMsg1.InnerHtml = Request.QueryString["r"];
+                    DivMsg1.InnerHtml = HttpUtility.HtmlEncode(Request.QueryString["r"]).Replace("&lt;li&gt;", "<li>").Replace("&lt;/li&gt;", "</li>");
                 }
                 User UserBll = new User();
                 UserInfo UserModel = new UserInfo();
