@@ -39,7 +39,7 @@ namespace SollaDor.Web.home.ask
                         for (int i = 0; i < strArray.Length; i++)
                         {
                             string str3 = str2;
-                            str2 = str3 + "<a href=\"" + this.rooDir + "/home/ask/index.aspx?r=all&key=" + Input.URLEncode(strArray[i]) + "\">" + strArray[i] + "</a> ";
+                            str2 = str3 + "<a href=\"" + this.rooDir + "/home/ask/index.aspx?r=all&key=" + Input.URLEncode(strArray[i]) + "\">" + base.Server.HtmlEncode(strArray[i]) + "</a> ";
                         }
                         str2 = str2 + "</div>";
                     }
@@ -49,7 +49,7 @@ namespace SollaDor.Web.home.ask
                 {
                     str4 = "<a href=\"" + this.rooDir + "/" + info.Pic + "\" target=\"_blank\"><img src=\"" + this.rooDir + "/" + info.Pic + "\" align=\"left\" alt=\"点击放大\" style=\"padding:3px;border:1px solid #eeeeee;width:120px;margin:0 10px 5px 0;\" /></a>";
                 }
-                base.Response.Write(str2 + str4 + info.Content);
+                base.Response.Write(str2 + str4 + base.Server.HtmlEncode(info.Content));
                 base.Response.End();
             }
             else
@@ -59,7 +59,7 @@ namespace SollaDor.Web.home.ask
                 string str5 = string.Empty;
                 str5 = str5 + "<form id=\"form2\" action=\"\">";
                 string str6 = str5;
-                str5 = str6 + "<div><textarea name=\"qContent\" id=\"qContent\" class=\"f-text s90\" rows=\"5\">" + info.Content + "</textarea></div>";
+                str5 = str6 + "<div><textarea name=\"qContent\" id=\"qContent\" class=\"f-text s90\" rows=\"5\">" + base.Server.HtmlEncode(info.Content) + "</textarea></div>";
                 str5 = str5 + "<div><input type=\"button\" onclick=\"SaveEdit('" + num + "');\" name=\"buttonEdit\" class=\"f-button\" id=\"buttonEdit\" value=\"修改\" /> ";
                 str6 = str5;
                 str5 = str6 + " <input type=\"button\" onclick=\"ShowEdit('" + num + "');\" name=\"buttonEdit\" class=\"f-reset\" id=\"buttonEdit\" value=\"取消\" /></div>";
