@@ -233,7 +233,7 @@ namespace SollaDor.Web.home.ask
             LtrNum.Text = counts.ToString();//共找到几条
             if (counts > 40)
             {
-                DivPage.InnerHtml = PageNavigator.Pagination(page, pageCount, "/home/ask/?r=" + r + "&classID=" + Request.QueryString["classID"]);
+                DivPage.InnerHtml = PageNavigator.Pagination(page, pageCount, "/home/ask/?r=" + r + "&classID=" + Request.QueryString["classID"] + (string.IsNullOrEmpty(key) ? "" : "&key=" + HttpUtility.UrlEncode(key)));
             }
             else
             {
