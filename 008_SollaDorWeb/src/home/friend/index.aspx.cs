@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Data;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -94,16 +95,17 @@ namespace SollaDor.Web.home.friend
             {
                 string fecount = r["FCount"].ToString();
                 string cid = r["ID"].ToString();
-                string cname = r["CName"].ToString();
+                string cname = HttpUtility.HtmlEncode(r["CName"].ToString());
+                string cnameJs = HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(r["CName"].ToString()));
                 if (fclass == cid)
                 {
-                    fc1 = fc1 + "<li class=\"current\" id=\"li_list_" + cid + "\" onmouseover=\"showEdit('" + cid + "',0)\" onmouseout=\"showEdit('" + cid + "',1)\"><a href=\"/home/friend/?c=" + cid + "\">" + cname + "(" + fecount + ") &nbsp; <span style=\"display:none;\" id=\"edit_" + cid + "\" onclick=\"aedit('" + cid + "','" + cname + "');return false;\" class=\"c999\">编辑</span></a></li>\r\n";
+                    fc1 = fc1 + "<li class=\"current\" id=\"li_list_" + cid + "\" onmouseover=\"showEdit('" + cid + "',0)\" onmouseout=\"showEdit('" + cid + "',1)\"><a href=\"/home/friend/?c=" + cid + "\">" + cname + "(" + fecount + ") &nbsp; <span style=\"display:none;\" id=\"edit_" + cid + "\" onclick=\"aedit('" + cid + "','" + cnameJs + "');return false;\" class=\"c999\">编辑</span></a></li>\r\n";
                     fc += "<option value=\"" + cid + "\" selected>" + cname + "(" + fecount + ")</option>\r\n";
                 }
                 else
                 {
                     fc += "<option value=\"" + cid + "\">" + cname + "(" + fecount + ")</option>\r\n";
-                    fc1 = fc1 + "<li onmouseover=\"showEdit('" + cid + "',0)\" id=\"li_list_" + cid + "\"  onmouseout=\"showEdit('" + cid + "',1)\"><a href=\"/home/friend/?c=" + cid + "\">" + cname + "(" + fecount + ") &nbsp; <span style=\"display:none;\" id=\"edit_" + cid + "\" onclick=\"aedit('" + cid + "','" + cname + "');return false;\" class=\"c999\">编辑</span></a></li>\r\n";
+                    fc1 = fc1 + "<li onmouseover=\"showEdit('" + cid + "',0)\" id=\"li_list_" + cid + "\"  onmouseout=\"showEdit('" + cid + "',1)\"><a href=\"/home/friend/?c=" + cid + "\">" + cname + "(" + fecount + ") &nbsp; <span style=\"display:none;\" id=\"edit_" + cid + "\" onclick=\"aedit('" + cid + "','" + cnameJs + "');return false;\" class=\"c999\">编辑</span></a></li>\r\n";
                 }
             }
             fc += "</select>";
