@@ -57,6 +57,14 @@ namespace SollaDor.Web.home.friend
             MyPRList.DataSource = rd;
             MyPRList.DataBind();
             url = url + "";
+            if (sumCount > 30)
+            {
+                DivPage.InnerHtml = PageNavigator.Pagination(PageIndex, pageCount, url);
+            }
+            else
+            {
+                DivPage.Visible = false;
+            }
         }
         /// <summary>
         /// 获取最后一条心情
