@@ -89,7 +89,7 @@ namespace SollaDor.Web.home.mail
                     UserGroupInfo ug = new UserGroupInfo();
                     UserGroup u = new UserGroup();
                     ug = u.Info(Convert.ToInt32(cId));
-                    txtinfo = "在群 <a href=\"" + rooDir + "/home/group/group.aspx?groupid=" + ids + "\"> " + ug.GroupName + "</a> 中把你设置成了管理员。"; break;
+                    txtinfo = "在群 <a href=\"" + rooDir + "/home/group/group.aspx?groupid=" + ids + "\"> " + HttpUtility.HtmlEncode(ug.GroupName) + "</a> 中把你设置成了管理员。"; break;
                 case EnumNotifyType.MiniBlogComment:
                     txtinfo = "在你的 <a href=\"" + rooDir + "/home/mood/?mid=" + ids + "#re_" + ids + "\">心情日记</a> 发表了评论。";
                     break;
@@ -110,7 +110,7 @@ namespace SollaDor.Web.home.mail
                     SollaDor.Home.Group g = new SollaDor.Home.Group();
                     GroupDiscussInfo gn = new GroupDiscussInfo();
                     gn = g.Info(Convert.ToInt32(cId));
-                    txtinfo = "回复了你发表的群组主题 <a href=\"" + rooDir + "/home/group/topic.aspx?DisID=" + ids + "\">" + gn.Topic + "</a>。"; break;
+                    txtinfo = "回复了你发表的群组主题 <a href=\"" + rooDir + "/home/group/topic.aspx?DisID=" + ids + "\">" + HttpUtility.HtmlEncode(gn.Topic) + "</a>。"; break;
             }
 
             return txtinfo;
