@@ -104,7 +104,7 @@ namespace SollaDor.Web.home.network
         {
             if (Company != null && Company != DBNull.Value && Company.ToString().Trim() != string.Empty)
             {
-                string Career = "<div class=\"cpstr\">" + Company + "<span class=\"time\">(" + JoinYear + "-" + JoinMonth  + " - ";
+                string Career = "<div class=\"cpstr\">" + HttpUtility.HtmlEncode(Company.ToString()) + "<span class=\"time\">(" + JoinYear + "-" + JoinMonth  + " - ";
                 if (  LeaveYear == DBNull.Value || LeaveMonth == DBNull.Value)
                     Career += "现在";
                 else
@@ -119,7 +119,7 @@ namespace SollaDor.Web.home.network
         {
             if ( SchlDegreeID != null && SchlDegreeID != DBNull.Value && SchoolName != null && SchoolName != DBNull.Value && SchoolName.ToString().Trim() != string.Empty)
             {
-                string School = "<div class=\"cpstr\">" + SollaDor.Model.EnumClass.GetEduGradeName((SollaDor.Model.EnumStudyGrade)SchlDegreeID) + "：" + SchoolName + " - " + SchlAcdName;
+                string School = "<div class=\"cpstr\">" + SollaDor.Model.EnumClass.GetEduGradeName((SollaDor.Model.EnumStudyGrade)SchlDegreeID) + "：" + HttpUtility.HtmlEncode(Convert.ToString(SchoolName)) + " - " + HttpUtility.HtmlEncode(Convert.ToString(SchlAcdName));
                 if (SchlMatriculationYear != DBNull.Value && (int)SchlMatriculationYear > 0)
                 {
                     School += " <span class=\"time\">(" + SchlMatriculationYear + "年入学)</span>";
@@ -143,7 +143,7 @@ namespace SollaDor.Web.home.network
                 
                 if (InfoID == 0)
                 {
-                    AddLi = "<li id=\"li_req_" + intuid + "\"><a href=\"javascript:AddFriend(" + intuid + ",'" + unm + "','" + upic + "','li_req_" + uid + "');\" class=\"complexlink friend-add\">加为好友</a></li>\r\n";
+                    AddLi = "<li id=\"li_req_" + intuid + "\"><a href=\"javascript:AddFriend(" + intuid + ",'" + JsArg(unm) + "','" + JsArg(upic) + "','li_req_" + uid + "');\" class=\"complexlink friend-add\">加为好友</a></li>\r\n";
                 }
                 else if (InfoID == 3)
                 {
@@ -157,6 +157,11 @@ namespace SollaDor.Web.home.network
             }
 
             return AddLi;
+        }
+
+        private static string JsArg(object v)
+        {
+            return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Convert.ToString(v)).Replace("%", "\\x25"));
         }
 
         #endregion
