@@ -119,7 +119,7 @@ namespace SollaDor.Web.home.ram
             {
                 // Casts the time to DateTime directly, so a DBNull time alongside content that is
                 // not empty would throw.
-                return Public.CheckSma(Input.HtmlDecode(content.ToString())) + " <span class=\"time\">" + Public.getTimeSpan((DateTime)time);
+                return Public.CheckSma(System.Web.HttpUtility.HtmlEncode(Input.HtmlDecode(content.ToString()))) + " <span class=\"time\">" + Public.getTimeSpan((DateTime)time);
                 
             }
             else
