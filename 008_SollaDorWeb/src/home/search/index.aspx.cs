@@ -45,7 +45,7 @@ namespace SollaDor.Web.home.search
             {
                 base.PageError("会员才能搜索！", "javascript:history.back()", true);
             }
-            if (!IsPostBack)
+            if (!IsPostBack || Pr == null)
             {
                 try
                 {
@@ -248,6 +248,11 @@ namespace SollaDor.Web.home.search
             return Uri.EscapeDataString(value ?? string.Empty);
         }
 
+        private static string EscapeScriptAttr(object value)
+        {
+            return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Convert.ToString(value)));
+        }
+
 
         protected string AddFriend(object uid, object unm)
         {
@@ -256,7 +261,7 @@ namespace SollaDor.Web.home.search
             #region
             if (base.isTimeOut())
             {
-                returnstr = "<div id=\"li_req_" + uid.ToString() + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + uid.ToString() + ",'" + unm.ToString() + "','" + headPath.ToString() + "','li_req_" + uid.ToString() + "');\">加为好友</a></div>";
+                returnstr = "<div id=\"li_req_" + uid.ToString() + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + uid.ToString() + ",'" + EscapeScriptAttr(unm) + "','" + headPath.ToString() + "','li_req_" + uid.ToString() + "');\">加为好友</a></div>";
                 return returnstr;
             }
             int nsf_id = Convert.ToInt32(uid);
@@ -266,7 +271,7 @@ namespace SollaDor.Web.home.search
                 int relstate = f.GetRelation(GetUserID(), nsf_id); //判断是否为好友
                 if (relstate == 0)
                 {
-                    returnstr = "<div id=\"li_req_" + nsf_id + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + nsf_id + ",'" + unm + "','" + headPath + "','li_req_" + uid + "');\">加为好友</a></div>";
+                    returnstr = "<div id=\"li_req_" + nsf_id + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + nsf_id + ",'" + EscapeScriptAttr(unm) + "','" + headPath + "','li_req_" + uid + "');\">加为好友</a></div>";
 
                 }
                 else if (relstate == 3)
