@@ -81,7 +81,7 @@ namespace SollaDor.Web.home.space
             catch { }
         }
 
-        public static string GetTiShiDivStr = string.Empty;
+        public string GetTiShiDivStr = string.Empty;
         protected System.Web.UI.HtmlControls.HtmlGenericControl GetState;
         public void GetMyState()
         {
