@@ -82,7 +82,7 @@ namespace SollaDor.Web.home.space
                 GetTiShiDivStr = string.Empty;
             }
 
-            int year = 2008;
+            int year = DateTime.Now.Year;
             while (year >= 1950)
             {
                 String y = year.ToString();
