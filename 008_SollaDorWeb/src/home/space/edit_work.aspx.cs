@@ -140,9 +140,10 @@ namespace SollaDor.Web.home.space
             career.PostIP = SollaDor.Common.Public.GetClientIP(); 
             if (arr9.Length > 1)
             {
+                DataTable owned = sp.getUserInfo(UserID, 9);
                 for (int j = 0; j < arr9.Length - 1; j++)
                 {
-                    if (arr9[j] != "0")       
+                    if (arr9[j] != "0" && owned != null && owned.Select("ID = " + int.Parse(arr9[j])).Length > 0)
                     sp.DelInfo(int.Parse(arr9[j]), 1);
                 }
             }
