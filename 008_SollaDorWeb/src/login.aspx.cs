@@ -57,7 +57,9 @@ namespace SollaDor.Web
                        }
                        else
                         {
-                            if (Request.Form["TxtLogCode"] != Session["CheckCode"].ToString())
+                            string checkCode = Session["CheckCode"].ToString();
+                            Session.Remove("CheckCode");
+                            if (Request.Form["TxtLogCode"] != checkCode)
                             {
                                 PageError("验证码错误，请重新登陆！", rooDir + "/");
                             }
