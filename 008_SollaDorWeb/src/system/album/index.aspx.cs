@@ -19,7 +19,7 @@ namespace SollaDor.Web.system.album
             string mess = Request.QueryString["DivErr"];
             if (!string.IsNullOrEmpty(mess))
             {
-                this.DivErr.InnerHtml=mess;
+                this.DivErr.InnerHtml=Server.HtmlEncode(mess);
             }
         }
 
