@@ -83,7 +83,7 @@ namespace SollaDor.Web.system.album
 
         protected void delPhoto_Click(object sender, EventArgs e)
         {
-            string[] strArray = base.Request.Form["albumchkedid"].Split(new char[] { ',' });
+            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < strArray.Length; i++)
             {
                 delPhotofuc(Convert.ToInt32(strArray[i]));
@@ -118,7 +118,7 @@ namespace SollaDor.Web.system.album
 
         protected void setCover_Click(object sender, EventArgs e)
         {
-            string[] strArray = base.Request.Form["albumchkedid"].Split(new char[] { ',' });
+            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             Photo photo = new Photo();
             for (int i = 0; i < strArray.Length; i++)
             {
@@ -129,7 +129,7 @@ namespace SollaDor.Web.system.album
 
         protected void unlockPhoto_Click(object sender, EventArgs e)
         {
-            string[] strArray = base.Request.Form["albumchkedid"].Split(new char[] { ',' });
+            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             Photo photo = new Photo();
             for (int i = 0; i < strArray.Length; i++)
             {
@@ -140,7 +140,7 @@ namespace SollaDor.Web.system.album
 
         protected void lockPhoto_Click(object sender, EventArgs e)
         {
-            string[] strArray = base.Request.Form["albumchkedid"].Split(new char[] { ',' });
+            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             Photo photo = new Photo();
             for (int i = 0; i < strArray.Length; i++)
             {
