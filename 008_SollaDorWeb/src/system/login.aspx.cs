@@ -75,6 +75,7 @@ namespace SollaDor.Web.system
             }
             else
             {
+                Session.Remove("CheckCode");
                 Manager _Manager = new Manager();
                 string passwordMD5 = Input.MD5(_Password, false);
                 int _uid;
