@@ -61,7 +61,7 @@ namespace SollaDor.Web.system.movie
             }
             if (num > 20)
             {
-                DivPage.InnerHtml = PageNavigator.Pagination(num3, num2, "index.aspx");
+                DivPage.InnerHtml = PageNavigator.Pagination(num3, num2, Input.IsInteger(str) ? ("index.aspx?c=" + str) : "index.aspx");
             }
         }
 
