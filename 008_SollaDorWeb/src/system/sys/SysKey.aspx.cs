@@ -14,7 +14,7 @@ namespace SollaDor.Web.system.sys
     {
         public string title = "";
         protected string sort = "sys";
-        public static string type = "";
+        public string type = "";
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -57,6 +57,11 @@ namespace SollaDor.Web.system.sys
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            type = this.Request.QueryString["type"];
+            if (string.IsNullOrEmpty(type))
+            {
+                type = "0";
+            }
             // The sign-up switch is kept in juSite.config, not system.config, so it is saved on a
             // separate path.
             if (type == "2")
