@@ -65,9 +65,9 @@ namespace SollaDor.Web.system.sys
                     RptData.DataBind();
                
                 }
-                if (pagesize > 20)
+                if (pagecount > 1)
                 {
-                    DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(page, pagecount, "space.aspx");
+                    DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(page, pagecount, "index.aspx");
                 }
             }
      protected string GetLockStatic(object sid)
