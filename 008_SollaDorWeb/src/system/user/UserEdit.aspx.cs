@@ -66,7 +66,7 @@ namespace SollaDor.Web.system.user
             int InviterID = dr.InviterID;
             if (InviterID > 0)
             {
-                this.InviterID.InnerHtml = "<a href=\"../../user?r=" + dr.InviterID + "\" target=\"_blank\">" + us.GetUserName(dr.InviterID) + "</a>";
+                this.InviterID.InnerHtml = "<a href=\"../../user?r=" + dr.InviterID + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(us.GetUserName(dr.InviterID)) + "</a>";
             }
             else
             {
