@@ -156,7 +156,7 @@ namespace SollaDor.Web.user.Album
                 stb.Append("     </div>");
                 stb.Append("     <div class=\"nr w530\">\n");
                 stb.Append("         <div class=\"cpstr\">描述：</div>\n");
-                stb.Append("         <div class=\"cpstr\"><textarea name=\"caption[" + DT.Rows[c]["PhotoID"] + "]\" maxlength=\"300\" class=\"f-text s70 height120\">" + DT.Rows[c]["Description"] + "</textarea></div>\n");
+                stb.Append("         <div class=\"cpstr\"><textarea name=\"caption[" + DT.Rows[c]["PhotoID"] + "]\" maxlength=\"300\" class=\"f-text s70 height120\">" + Server.HtmlEncode(Convert.ToString(DT.Rows[c]["Description"])) + "</textarea></div>\n");
                 stb.Append("     </div>\n");
                 stb.Append("     <div class=\"line1\"></div>\n");
                 stb.Append(" </li>\n");
