@@ -46,7 +46,7 @@ namespace SollaDor.Web.user.Album
                 }
             }
             formContent();
-            if (Request.Form.Count > 0)
+            if (Request.Form.Count > 0 && Phi.UploadUser == UserID)
             {
                 SaveEdit();
             }
@@ -78,7 +78,7 @@ namespace SollaDor.Web.user.Album
             fcontent.Append("     </div>");
             fcontent.Append("     <div class=\"nr w530\">\n");
             fcontent.Append("         <div class=\"cpstr\">描述：</div>\n");
-            fcontent.Append("         <div class=\"cpstr\"><textarea name=\"caption[" + Phi.PhotoID + "]\" maxlength=\"500\"  class=\"f-text s70 height120\">" + Phi.Description + "</textarea></div>\n");
+            fcontent.Append("         <div class=\"cpstr\"><textarea name=\"caption[" + Phi.PhotoID + "]\" maxlength=\"500\"  class=\"f-text s70 height120\">" + HttpUtility.HtmlEncode(Phi.Description) + "</textarea></div>\n");
             if (Phi.PhotoType == 1) {
                 fcontent.Append("         <div class=\"pstr\">相册：" + albumselect("ab[" + Phi.PhotoID + "]",Phi.AlbumID) + "</div>\n");
             }
@@ -115,7 +115,8 @@ namespace SollaDor.Web.user.Album
             }
             try
             {
-                Ppi.AlbumID = int.Parse(abID);
+                int newAlbumID = int.Parse(abID);
+                Ppi.AlbumID = OwnsAlbum(newAlbumID) ? newAlbumID : Ppi.AlbumID;
             }
             catch
             {
@@ -132,6 +133,14 @@ namespace SollaDor.Web.user.Album
             }
             Response.Redirect("Photoview.aspx?r[0]=" + Ppi.PhotoID + "&r[1]=" + Ppi.AlbumID);
            
+        }
+        private bool OwnsAlbum(int albumID)
+        {
+            foreach (Model.AlbumInfo a in new Home.Album().AlbumList(UserID))
+            {
+                if (a.AlbumID == albumID) return true;
+            }
+            return false;
         }
         protected string albumselect(string name, int currentid)
         {
