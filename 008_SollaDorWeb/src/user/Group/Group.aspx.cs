@@ -231,7 +231,7 @@ namespace SollaDor.Web.user.Group
                 }
                 else
                 {
-                    isPost.InnerHtml = "<span class=\"reshow\">请登录后发表帖子。</span> &nbsp; <a href=\"" + rooDir + "/?urls=" + Request.Url + "\">点这里登录</a>";
+                    isPost.InnerHtml = "<span class=\"reshow\">请登录后发表帖子。</span> &nbsp; <a href=\"" + rooDir + "/?urls=" + HttpUtility.HtmlEncode(Request.Url.ToString()) + "\">点这里登录</a>";
                 }
 
             }
@@ -335,7 +335,7 @@ namespace SollaDor.Web.user.Group
             //先验证提交身份，登入提示
             if (GetUserID() == 0)
             {
-                PageError("<span class=\"reshow\">请登录后发表帖子。</span> &nbsp; <a href=\"" + rooDir + "/?urls=" + Request.Url + "\">点这里登录</a>", rooDir + "/?urls=" + Request.Url,true);
+                PageError("<span class=\"reshow\">请登录后发表帖子。</span> &nbsp; <a href=\"" + rooDir + "/?urls=" + HttpUtility.HtmlEncode(Request.Url.ToString()) + "\">点这里登录</a>", HttpUtility.HtmlEncode(rooDir + "/?urls=" + Request.Url),true);
             }
             //判断是不是组员，如果不是也提示
             bool isMember = groupmember.IsGroupMember(GetUserID(), Convert.ToInt32(Hid_GroupID.Value));
