@@ -34,6 +34,7 @@ namespace SollaDor.Web.user.friend
             string stoken = string.Empty;
             do
             {
+                sinfo = UserID.ToString() + SecretConfig.InviteSeparator + Rand.Str(5);
                 stoken = DES.Encrypt(sinfo, SecretConfig.InviteKey, SecretConfig.InviteIV);
             }
             while (stoken.IndexOf("+") > -1);
