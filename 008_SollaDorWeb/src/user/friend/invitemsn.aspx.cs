@@ -43,8 +43,8 @@ namespace SollaDor.Web.user.friend
                     foreach (KeyValuePair<string, string> kvp in dicLinkmans)
                     {
                         result += "<div class=\"content\">";
-                        result += "<input type=\"checkbox\" name=\"TxtEmails\" value=\"" + kvp.Key + "\" checked=\"checked\" />" + kvp.Value + "";
-                        result += " <span class=\"tshow\">(" + kvp.Key + ")</span></div>";
+                        result += "<input type=\"checkbox\" name=\"TxtEmails\" value=\"" + HttpUtility.HtmlEncode(kvp.Key) + "\" checked=\"checked\" />" + HttpUtility.HtmlEncode(kvp.Value) + "";
+                        result += " <span class=\"tshow\">(" + HttpUtility.HtmlEncode(kvp.Key) + ")</span></div>";
                     }
                     Cnt.Text = dicLinkmans.Count.ToString();
                     break;
