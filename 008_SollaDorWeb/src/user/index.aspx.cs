@@ -238,7 +238,7 @@ namespace SollaDor.Web.user
             if (TemplateContent.IndexOf("{HeadPicSmall}") > -1)
                 htmlContent = htmlContent.Replace("{HeadPicSmall}", Photo1);
             if (TemplateContent.IndexOf("{UserName}") > -1)//用户名
-                htmlContent = htmlContent.Replace("{UserName}", userName);
+                htmlContent = htmlContent.Replace("{UserName}", HttpUtility.HtmlEncode(userName));
             if (TemplateContent.IndexOf("{Network}") > -1)//所在地的网络
                 htmlContent = htmlContent.Replace("{Network}", Network);
             #region //个人信息
@@ -707,7 +707,7 @@ namespace SollaDor.Web.user
                 {
                     html = quanR();
                     html = html + "<li><a href=\"" + rooDir + "/home/mail/to.aspx?userid=" + uID + "\">发送私信</a></li>";
-                    html = html + "<li><a href=\"javascript:\" onclick=\"javascript:Greet('" + uID + "','" + userName + "','" + Photo1 + "');\">打招呼</a></li>";
+                    html = html + "<li><a href=\"javascript:\" onclick=\"javascript:Greet('" + uID + "','" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(userName)) + "','" + Photo1 + "');\">打招呼</a></li>";
                     string file = "~/user/config/xml/" + uID.ToString() + ".xml";
                     if (SollaDor.Common.Public.getXML(file, "isOpenGift", "0", 1) == "1")//如果打开兑换
                     {
@@ -715,7 +715,7 @@ namespace SollaDor.Web.user
                     }
                     if (IsFriend == 0)
                     {
-                        html = html + "<li><a href=\"javascript:;\" onclick=\"javascript:AddFrd(" + uID + ",'" + userName + "','" + Photo1 + "','addok(" + uID + ")');\" id=\"add_as_friend\">加为好友</a></li>";
+                        html = html + "<li><a href=\"javascript:;\" onclick=\"javascript:AddFrd(" + uID + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(userName)) + "','" + Photo1 + "','addok(" + uID + ")');\" id=\"add_as_friend\">加为好友</a></li>";
                     }
                     else if (IsFriend == 3)
                     {
@@ -754,7 +754,7 @@ namespace SollaDor.Web.user
             }
             else
             {
-                count = "<li><a href=\"" + rooDir + "/home/album/Quan.aspx?r=" + uID + "\">" + userName + "被圈的照片(" + count + ")</a></li>";
+                count = "<li><a href=\"" + rooDir + "/home/album/Quan.aspx?r=" + uID + "\">" + HttpUtility.HtmlEncode(userName) + "被圈的照片(" + count + ")</a></li>";
             }
             return count;
         }
@@ -783,7 +783,7 @@ namespace SollaDor.Web.user
                 for (int iNum = 0; iNum < calNum; iNum++)
                 {
                     data.Rows[iNum]["FilePath"] = GetHeadImage(int.Parse(data.Rows[iNum]["UserID"].ToString()));
-                    FriendInfo = FriendInfo + "<li><div class=\"imageq\"><a" + " href=\"" + rooDir + "/user/" + SollaDor.Common.Public.URLWrite("", "r", data.Rows[iNum]["UserID"].ToString()) + "\"><img src=\"" + data.Rows[iNum]["FilePath"].ToString() + "\" style=\"width:48px;height:48px;\" alt=\"" + data.Rows[iNum]["UserName"].ToString() + "\"" + "/></div><div style=\"margin-top:5px;\">" + data.Rows[iNum]["UserName"].ToString() + "</div></a></li>";
+                    FriendInfo = FriendInfo + "<li><div class=\"imageq\"><a" + " href=\"" + rooDir + "/user/" + SollaDor.Common.Public.URLWrite("", "r", data.Rows[iNum]["UserID"].ToString()) + "\"><img src=\"" + data.Rows[iNum]["FilePath"].ToString() + "\" style=\"width:48px;height:48px;\" alt=\"" + HttpUtility.HtmlAttributeEncode(data.Rows[iNum]["UserName"].ToString()) + "\"" + "/></div><div style=\"margin-top:5px;\">" + HttpUtility.HtmlEncode(data.Rows[iNum]["UserName"].ToString()) + "</div></a></li>";
                 }
             }
             data.Clear();
@@ -1146,7 +1146,7 @@ namespace SollaDor.Web.user
                     }
                     careerInfo = careerInfo + "<p><label class=\"f-content\">" + data.Rows[0]["Career"].ToString() + "</label><a href=\"" + rooDir
                         + "/home/Space/Search.aspx?r[0]=Company&r[1]=" + SollaDor.Common.Input.URLEncode(data.Rows[i]["Company"].ToString()) + "\">"
-                        + data.Rows[i]["Company"].ToString() + "</a> " + data.Rows[i]["Time"].ToString() + "</p>";
+                        + HttpUtility.HtmlEncode(data.Rows[i]["Company"].ToString()) + "</a> " + data.Rows[i]["Time"].ToString() + "</p>";
                     careerInfo = careerInfo + "<p><label class=\"f-content\">&nbsp;</label>" + data.Rows[i]["Description"].ToString() + "</p>";
                 }
 
@@ -1289,7 +1289,7 @@ namespace SollaDor.Web.user
                 if (data.Rows[0]["WebSite"].ToString().Trim() != "")
                 {
                     LinkInfo += ChecPrivacy(ud.WebSitePrivacy, "<a href='" + rooDir + "/home/url.aspx?url="
-                        + data.Rows[0]["WebSite"].ToString() + "' target='_blank'>" + data.Rows[0]["WebSite"].ToString() + "</a>",
+                        + HttpUtility.HtmlAttributeEncode(HttpUtility.UrlEncode(data.Rows[0]["WebSite"].ToString())) + "' target='_blank'>" + HttpUtility.HtmlEncode(data.Rows[0]["WebSite"].ToString()) + "</a>",
                         "网站", true, "");
                 }
 
@@ -1460,7 +1460,7 @@ namespace SollaDor.Web.user
                 {
                     if (IsFriend == 2)
                     {
-                        list = list + "<span class=\"share\"><a href=\"javascript:ShowShareDiv(6," + uID + ",'" + userName + "','','','" + GetUserID() + "');\">分享</a></span>";
+                        list = list + "<span class=\"share\"><a href=\"javascript:ShowShareDiv(6," + uID + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(userName).Replace("%", "%25")) + "','','','" + GetUserID() + "');\">分享</a></span>";
                     }
                 }
             }
@@ -1552,11 +1552,11 @@ namespace SollaDor.Web.user
                 {
                     if ((iNum + 1) != calNum)
                     {
-                        GroupInfo = GroupInfo + "<a href=\"" + rooDir + "/home/group/group.aspx?GroupID=" + data.Rows[iNum]["GroupID"].ToString() + "\">" + data.Rows[iNum]["GroupName"].ToString() + "</a>，";
+                        GroupInfo = GroupInfo + "<a href=\"" + rooDir + "/home/group/group.aspx?GroupID=" + data.Rows[iNum]["GroupID"].ToString() + "\">" + HttpUtility.HtmlEncode(data.Rows[iNum]["GroupName"].ToString()) + "</a>，";
                     }
                     else
                     {
-                        GroupInfo = GroupInfo + "<a href=\"" + rooDir + "/home/group/group.aspx?GroupID=" + data.Rows[iNum]["GroupID"].ToString() + "\">" + data.Rows[iNum]["GroupName"].ToString() + "</a>";
+                        GroupInfo = GroupInfo + "<a href=\"" + rooDir + "/home/group/group.aspx?GroupID=" + data.Rows[iNum]["GroupID"].ToString() + "\">" + HttpUtility.HtmlEncode(data.Rows[iNum]["GroupName"].ToString()) + "</a>";
                     }
                 }
                 GroupInfo += "</p>";
