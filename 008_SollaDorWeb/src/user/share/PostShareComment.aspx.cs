@@ -66,7 +66,8 @@ namespace SollaDor.Web.user.share
                     shareModel.UserID = UserID;
                     shareModel.Title = txtTitle;
                     shareModel.Description = txtContent;
-                    if (!txtUrl.StartsWith("http://", StringComparison.Ordinal))
+                    txtUrl = txtUrl ?? string.Empty;
+                    if (!txtUrl.StartsWith("http://", StringComparison.Ordinal) && !txtUrl.StartsWith("https://", StringComparison.Ordinal))
                     {
                         txtUrl = "http://" + txtUrl;
                     }
