@@ -47,8 +47,10 @@ namespace SollaDor.Web.user.share
                 else
                 {
                     string stSub = string.Empty;
-                    stSub = stSub + "<textarea name=\"showContent" + currentID + "\" id=\"showContent" + currentID + "\" style=\"width:97%;\" rows=\"5\" class=\"f-text\"></textarea>\r";
-                    stSub = stSub + "<p class=\"pstr\"><input  class=\"f-button\" type=\"button\" onclick=\"javascript:postComment('" + currentID + "');\" name=\"Button_" + currentID + "\" id=\"Button_" + currentID + "\" value=\"提交\" /> <input  class=\"f-button\" type=\"button\" onclick=\"javascript:closeComment('" + currentID + "');\" name=\"close_" + currentID + "\" id=\"close_" + currentID + "\" value=\"关闭\" /></p>\r";
+                    string htmlID = Server.HtmlEncode(currentID);
+                    string jsID = Server.HtmlEncode(System.Web.HttpUtility.JavaScriptStringEncode(currentID));
+                    stSub = stSub + "<textarea name=\"showContent" + htmlID + "\" id=\"showContent" + htmlID + "\" style=\"width:97%;\" rows=\"5\" class=\"f-text\"></textarea>\r";
+                    stSub = stSub + "<p class=\"pstr\"><input  class=\"f-button\" type=\"button\" onclick=\"javascript:postComment('" + jsID + "');\" name=\"Button_" + htmlID + "\" id=\"Button_" + htmlID + "\" value=\"提交\" /> <input  class=\"f-button\" type=\"button\" onclick=\"javascript:closeComment('" + jsID + "');\" name=\"close_" + htmlID + "\" id=\"close_" + htmlID + "\" value=\"关闭\" /></p>\r";
                     base.Response.Write(stSub);
                     base.Response.End();
                 }
