@@ -285,7 +285,7 @@ namespace SollaDor.Web
                     for (int j = 0; j < dtdis.Rows.Count; j++)
                     {
                         reString += "<div>· <a href=\"home/group/topic.aspx?disID=" + dtdis.Rows[j]["ID"].ToString() + "\" target=\"_blank\">"
-                        + dtdis.Rows[j]["Topic"].ToString() + "</a></div>\n";
+                        + HttpUtility.HtmlEncode(dtdis.Rows[j]["Topic"].ToString()) + "</a></div>\n";
                     }
                 }
                 else

@@ -70,7 +70,7 @@ namespace SollaDor.Web.home.space
         protected HtmlSelect selYear_7;
         protected HtmlSelect selAcademy_7;
         Space sp = new Space();
-        public static string GetTiShiDivStr = string.Empty;
+        public string GetTiShiDivStr = string.Empty;
         protected void Page_Load(object sender, EventArgs e)
         {
             if (Request.QueryString["f"] != string.Empty && Request.QueryString["f"] != null)

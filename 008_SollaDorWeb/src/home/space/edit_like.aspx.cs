@@ -13,7 +13,7 @@ namespace SollaDor.Web.home.space
     {
         SollaDor.Home.Space sp=new SollaDor.Home.Space ();
 
-        public static string GetTiShiDivStr = string.Empty;
+        public string GetTiShiDivStr = string.Empty;
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -115,7 +115,7 @@ namespace SollaDor.Web.user.Album
                 UserGroup ug = new UserGroup();
 
                 UserGroupInfo ugi = ug.Info(AbInf.GroupID);
-                imghead.InnerHtml = "<a href=\"../../home/group/group.aspx?GroupID=" + AbInf.GroupID + "\"><img src=\"" + GetGroupHead(ugi.Portrait) + "\" alt=\"" + ugi.GroupName + "\" style=\"width:48px;height:48px;\" /></a>";
+                imghead.InnerHtml = "<a href=\"../../home/group/group.aspx?GroupID=" + AbInf.GroupID + "\"><img src=\"" + GetGroupHead(ugi.Portrait) + "\" alt=\"" + HttpUtility.HtmlEncode(ugi.GroupName) + "\" style=\"width:48px;height:48px;\" /></a>";
 
             }
         }
@@ -130,7 +130,7 @@ namespace SollaDor.Web.user.Album
             {
                 UserGroup ug = new UserGroup();
                 UserGroupInfo ugi = ug.Info(AbInf.GroupID);
-                h2title.InnerHtml = "群组相册：" + ugi.GroupName;
+                h2title.InnerHtml = "群组相册：" + HttpUtility.HtmlEncode(ugi.GroupName);
                 ptitle.InnerText = ugi.GroupName + "的相册浏览";
             }
         }
@@ -145,7 +145,7 @@ namespace SollaDor.Web.user.Album
                 UserGroup ug = new UserGroup();
 
                 UserGroupInfo ugi = ug.Info(AbInf.GroupID);
-                returnaction.InnerHtml = "<a href=\"../group/group.aspx?GroupID=" + ugi.GroupID + "\">返回" + ugi.GroupName + "群</a>";
+                returnaction.InnerHtml = "<a href=\"../group/group.aspx?GroupID=" + ugi.GroupID + "\">返回" + HttpUtility.HtmlEncode(ugi.GroupName) + "群</a>";
             }
         }
         protected void setToc()
@@ -225,7 +225,7 @@ namespace SollaDor.Web.user.Album
                 sb.Append("                    <img src=\"");
                 sb.Append(GetSmallPic(dt.Rows[i]["FilePath"].ToString(), 2));
                 sb.Append("\" alt=\"");
-                sb.Append(dt.Rows[i]["Description"]);
+                sb.Append(HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["Description"])));
                 sb.Append("\" /></a>");
 
                 dr["d1"] = sb.ToString();
@@ -318,7 +318,7 @@ namespace SollaDor.Web.user.Album
             int FriendStatusID = F.GetRelation(GetUserID(), UserID_Invited);
             if (FriendStatusID == 0)//请求添加
             {
-                strHTML = "<li id=\"li_req_" + UserID_Invited + "\"><a href=\"javascript:AddFriend(" + UserID_Invited + ",'" + unm + "','" + upic + "','li_req_" + uid + "');\">加为好友</a></li>\r\n";
+                strHTML = "<li id=\"li_req_" + UserID_Invited + "\"><a href=\"javascript:AddFriend(" + UserID_Invited + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(unm).Replace("%", "\\x25")) + "','" + upic + "','li_req_" + uid + "');\">加为好友</a></li>\r\n";
             }
             else if (FriendStatusID == 3)//等待验证
             {
