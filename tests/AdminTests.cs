@@ -180,6 +180,18 @@ namespace SollaDor.Tests
             finally { a.PostBack("/system/sys/SysKey.aspx?type=2", Site.Fields("radreg", "1", "Button1", "保存")); }
             Assert.DoesNotContain("管理员禁止注册", new Site().Get("/Register.aspx"));
 
+            // the form saves the settings it was opened for, whatever another administrator opened since
+            Dictionary<string, string> form = Site.Hidden(a.Get("/system/sys/SysKey.aspx?type=2"));
+            Admin().Get("/system/sys/SysKey.aspx?type=0");
+            form["radreg"] = "0";
+            form["Button1"] = "保存";
+            try
+            {
+                a.Post("/system/sys/SysKey.aspx?type=2", form);
+                Assert.Contains("管理员禁止注册", new Site().Get("/Register.aspx"));
+            }
+            finally { a.PostBack("/system/sys/SysKey.aspx?type=2", Site.Fields("radreg", "1", "Button1", "保存")); }
+
             string words = Site.Unique("w");
             string page = a.Get("/system/sys/SysKey.aspx?type=0");
             string old = System.Net.WebUtility.HtmlDecode(Regex.Match(page, "<textarea[^>]*id=\"txtKey\"[^>]*>([^<]*)</textarea>").Groups[1].Value).Trim();
@@ -446,6 +458,15 @@ namespace SollaDor.Tests
             Assert.Equal(1, Site.ScalarInt("select IsLock from NT_SpaceTemplate where ID=@p0", id));
             a.Get("/system/sys/index.aspx?r=del&id=" + id);
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_SpaceTemplate where ID=@p0", id));
+
+            // more than twenty templates: the list pages through them
+            for (int i = 0; i < 21; i++) Site.Scalar("insert into NT_SpaceTemplate (TName,TPath) values (@p0,'default')", name + "_" + i);
+            try
+            {
+                Assert.Contains("index.aspx?Page=2", a.Get("/system/sys/index.aspx"));
+                Assert.Contains(name + "_0", a.Get("/system/sys/index.aspx?Page=2"));
+            }
+            finally { Site.Scalar("delete from NT_SpaceTemplate where TName like @p0", name + "%"); }
         }
     }
 }

@@ -165,7 +165,8 @@ namespace SollaDor.Tests
         public void HeadAlbumListsHeadPictures()
         {
             Site s = Member(out int uid);
-            Photo(uid, 0, 0);
+            int second = Photo(uid, 0, 0);
+            Assert.Contains("第2张，共2张", s.Get("/home/album/PhotoView.aspx?r[0]=" + second));
             string page = s.Get("/home/album/HeadAlbum.aspx");
             Assert.Contains("2张照片", page);
             Assert.Contains("/uploads/head/2/", page);
@@ -190,6 +191,21 @@ namespace SollaDor.Tests
 
             Site.Scalar("update NT_Album set Privacy=2 where AlbumID=@p0", album);
             Assert.Contains("为好友后可查看", Member(out int oid).Get("/home/album/PhotoView.aspx?r[0]=" + p2 + "&r[1]=" + album));
+        }
+
+        [Fact]
+        public void MembersWithoutHeadPictureEachSeeTenPhotos()
+        {
+            Member(out int uid);
+            int album = Album(uid, 0);
+            List<int> photos = new List<int>();
+            for (int i = 0; i < 11; i++) photos.Add(Photo(uid, album, 1));
+            Site a = new Site(), b = new Site();
+            a.LoginNewMember(Site.Unique("pv"));
+            b.LoginNewMember(Site.Unique("pv"));
+            for (int i = 0; i < 10; i++) Assert.DoesNotContain("只能查看", a.Get("/home/album/PhotoView.aspx?r[0]=" + photos[i] + "&r[1]=" + album));
+            Assert.DoesNotContain("只能查看", b.Get("/home/album/PhotoView.aspx?r[0]=" + photos[10] + "&r[1]=" + album));
+            Assert.Contains("只能查看10张相片", a.Get("/home/album/PhotoView.aspx?r[0]=" + photos[10] + "&r[1]=" + album));
         }
 
         [Fact]

@@ -164,6 +164,7 @@ namespace SollaDor.Tests
             Member a = NewMember("spa"), b = NewMember("spb");
             Assert.Contains(b.Name, new Site().Get("/home/search/index.aspx?namekey=" + b.Name));
             Assert.Contains("AddFriend(" + b.ID + ",", a.S.Get("/home/search/?namekey=" + b.Name));
+            Assert.Contains(b.Name, a.S.PostBack("/home/search/index.aspx?namekey=" + b.Name, Site.Fields()));
             Assert.Contains(b.Name, a.S.Get("/home/search/?pr=1&City=7&Sex=1"));
             Assert.DoesNotContain(b.Name, a.S.Get("/home/search/?pr=2"));
             Assert.Contains("年龄范围无效", a.S.Get("/home/search/?Begin=1990&End=1980"));

@@ -141,6 +141,13 @@ namespace SollaDor.Tests
             string title = Site.Unique("群相册");
             Site.Scalar("insert into NT_Album (UserID,Title,Description,ImagesCount,CreateTime,Privacy,GroupID) values (@p0,@p1,'',0,getdate(),0,@p2)", ownerId, title, gid);
             Assert.Contains(title, owner.Get("/home/group/album.aspx?GroupID=" + gid));
+
+            // more than twenty albums: the pager leads to the group's second page
+            for (int i = 0; i < 20; i++)
+                Site.Scalar("insert into NT_Album (UserID,Title,Description,ImagesCount,CreateTime,Privacy,GroupID) values (@p0,@p1,'',0,getdate(),0,@p2)", ownerId, title + "_" + i, gid);
+            string page = owner.Get("/home/group/album.aspx?GroupID=" + gid);
+            string next = Regex.Match(page, "href=\"([^\"]*GroupID=" + gid + "&Page=2)\"").Groups[1].Value;
+            Assert.Contains(">" + title + "<", owner.Get(next));
         }
 
         [Fact]

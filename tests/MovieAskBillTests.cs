@@ -82,6 +82,12 @@ namespace SollaDor.Tests
             Assert.Contains(title, guest.Get("/home/movie/index.aspx?r=all&Type=Director&key=" + Uri.EscapeDataString(director)));
             Assert.Contains(title, guest.Get("/home/movie?r=all&s=1"));
             Assert.Contains("暂时还没有电影", guest.Get("/home/movie/?r=all&key=" + Uri.EscapeDataString(Site.Unique("无此片"))));
+
+            // a search of more than ten movies pages through the found ones
+            string key = Site.Unique("mk");
+            for (int i = 0; i < 11; i++) NewMovie(key + "_" + i, director);
+            Assert.Contains("key=" + key + "&Type=&Page=2", guest.Get("/home/movie/?r=all&key=" + key));
+            Assert.Contains(key + "_0", guest.Get("/home/movie/?r=all&s=&key=" + key + "&Type=&Page=2"));
         }
 
         [Fact]
@@ -203,6 +209,12 @@ namespace SollaDor.Tests
             Assert.Equal(before - 50, Site.Scalar("select integral from NT_User where UserID=@p0", uid));
             Assert.Contains(title, s.Get("/home/ask/?r=my"));
             Assert.Equal(0, Ask(s, Site.Unique("问"), "40"));
+
+            // a search of more than forty questions pages through the found ones
+            string key = Site.Unique("qk");
+            for (int i = 0; i < 41; i++) Site.Scalar("insert into NT_ask (Title,UserID,ClassID) values (@p0,@p1,5)", key + "_" + i, uid);
+            Assert.Contains("&key=" + key + "&Page=2", s.Get("/home/ask/?r=all&key=" + key));
+            Assert.Contains(key + "_0", s.Get("/home/ask/?r=all&classID=&key=" + key + "&Page=2"));
         }
 
         [Fact]

@@ -90,7 +90,9 @@ namespace SollaDor.Tests
             s.Post("/home/space/edit_edu.aspx", Site.Fields("Type", "Edit", "DegreeID", "3|2|", "SchoolID", "1|8|", "AcademyID", "1|0|", "MatriculationYear", "2000|1996|", "ID", "0|0|", "DelID", otherRow + "|", "count", "2"));
             Assert.Equal(2, Site.Scalar("select count(*) from NT_UserEducation where UserID=@p0", uid));
             Assert.Equal(1, Site.Scalar("select count(*) from NT_UserEducation where ID=@p0", otherRow));
-            Assert.Contains("value=\"北京大学\"", s.Get("/home/space/edit_edu.aspx"));
+            string page = s.Get("/home/space/edit_edu.aspx");
+            Assert.Contains("value=\"北京大学\"", page);
+            Assert.Contains(">" + DateTime.Now.Year + "</option>", page);
         }
 
         [Fact]
@@ -232,9 +234,10 @@ namespace SollaDor.Tests
             Assert.Contains("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid));
             Assert.DoesNotContain("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid + "&a=logs"));
             Assert.Contains("确定要屏蔽此用户的动态", s.Get("/Inc/Ajax/index/dynSet.aspx?a=clear&uid=7"));
+            s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=17");
             s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=7");
             s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=9");
-            Assert.Contains("<cleardyn>7,9,</cleardyn>", s.Get("/user/config/xml/" + uid + ".xml"));
+            Assert.Contains("<cleardyn>17,7,9,</cleardyn>", s.Get("/user/config/xml/" + uid + ".xml"));
             Assert.Contains("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid));
         }
 

@@ -58,6 +58,8 @@ namespace SollaDor.Tests
             Assert.Equal(5, Site.ScalarInt("select CaseID from NT_Share where Title=@p0 and ShareType=2 and UserID=@p1", title, a));
             Share(sa, title);
             Assert.Equal("http://example.com/" + title, Site.Scalar("select URL from NT_Share where Title=@p0 and ShareType=1", title));
+            sa.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=1&ShareUrl=https://example.com/s&stitle=" + title + "s&scontent=d&shareID=0");
+            Assert.Equal("https://example.com/s", Site.Scalar("select URL from NT_Share where Title=@p0", title + "s"));
             // a shared member is stored as a member, and its link opens the member's space
             Assert.Equal("SaveSharesuccess", sa.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=6&stitle=" + title + "u&scontent=m&shareID=" + a));
             Assert.Equal(6, Site.ScalarInt("select ShareType from NT_Share where Title=@p0", title + "u"));
@@ -79,6 +81,8 @@ namespace SollaDor.Tests
             Assert.Contains("shareurl", sa.Get("/home/share/postshare.aspx?action=newurl&url=example.org"));
             Assert.Contains("分享成功", sa.Get("/home/share/PostShareComment.aspx?postaction=add&shareurl=example.org/y&Title=" + title + "&tcontent=c&postType=1"));
             Assert.Equal("http://example.org/y", Site.Scalar("select URL from NT_Share where Title=@p0 and UserID=@p1", title, a));
+            sa.Get("/home/share/PostShareComment.aspx?postaction=add&shareurl=https://example.org/z&Title=" + title + "s&tcontent=c&postType=1");
+            Assert.Equal("https://example.org/z", Site.Scalar("select URL from NT_Share where Title=@p0", title + "s"));
 
             Assert.Contains("找不到用户", sa.Get("/home/share/PostShareComment.aspx?postaction=add&shareurl=x.org&Title=" + title + "x&tcontent=c&postType=0&Hid_UserID="));
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Share where Title=@p0", title + "x"));
@@ -187,6 +191,8 @@ namespace SollaDor.Tests
             Site sa = Member(out a), sb = Member(out b);
             int id = NewVote(sa, Site.Unique("v2r"));
             sb.Get("/Inc/Ajax/vote/vote.aspx?t=savecomm&id=" + id + "&comm=hi");
+            sb.Get("/Inc/Ajax/vote/vote.aspx?t=savecomm&id=" + id + "&comm=hello");
+            Assert.Equal(1, Site.ScalarInt("select JCnt from NT_Vote where ID=@p0", id));
             int pid = Site.ScalarInt("select ID from NT_ToVote where VoteID=@p0", id);
             Assert.Contains("thanks", sa.Get("/Inc/Ajax/vote/vote.aspx?t=goreply&id=" + id + "&pid=" + pid + "&uid=" + b + "&comm=thanks"));
             Assert.Contains("thanks", sb.Get("/Inc/Ajax/vote/vote.aspx?t=replylist&id=" + id + "&pid=" + pid));
@@ -212,6 +218,8 @@ namespace SollaDor.Tests
             Assert.Contains("留言成功", page);
             Assert.Contains(text, sb.Get("/home/gbook/"));
             Assert.Contains(text, sb.Get("/home/gbook/index.aspx?s=" + b + "&r=" + a + "&a=record"));
+            // the receiver's notice names the new message
+            Assert.Equal(Site.ScalarInt("select ID from NT_Gbook where Content=@p0", text), Site.ScalarInt("select Correspond from NT_Notice where Sender=@p0 and Receiver=@p1", a, b));
 
             string admin = Site.Unique("g1admin");
             Assert.Contains(admin, sa.PostBack("/home/gbook/index.aspx?r=-1", new Dictionary<string, string> { { "TXTContent", admin }, { "Button1", "给管理员留言" } }));
