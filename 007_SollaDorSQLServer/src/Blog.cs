@@ -584,7 +584,7 @@ namespace SollaDor.SQLServer {
 		}
 
 		//admin search; empty arguments are not filtered, orderName is PostTime, Reads or Comments (else newest first)
-		private static string SomeFilter(string username, string title, string content, string posttime, List<SqlParameter> parms) {
+		private static string SearchFilter(string username, string title, string content, string posttime, List<SqlParameter> parms) {
 			string where = "";
 			if (!string.IsNullOrEmpty(username)) { where += " and b.UserName like @UserName"; parms.Add(new SqlParameter("@UserName", SqlDbType.NVarChar, 50) { Value = "%" + username + "%" }); }
 			if (!string.IsNullOrEmpty(title)) { where += " and a.Title like @Title"; parms.Add(new SqlParameter("@Title", SqlDbType.NVarChar, 40) { Value = "%" + title + "%" }); }
@@ -596,7 +596,7 @@ namespace SollaDor.SQLServer {
 
 		public List<BlogInfo> getBySome(int topnum, int page, string username, string title, string content, string posttime, string orderName, int blogtype) {
 			List<SqlParameter> parms = new List<SqlParameter>();
-			string where = SomeFilter(username, title, content, posttime, parms) + TypeFilter(blogtype);
+			string where = SearchFilter(username, title, content, posttime, parms) + TypeFilter(blogtype);
 			string order = orderName == "PostTime" || orderName == "Reads" || orderName == "Comments" ? "order by a." + orderName + " desc" : "order by a.ID desc";
 			int rc;
 			return BlogPage(where, order, topnum, page, out rc, parms.ToArray());
@@ -604,7 +604,7 @@ namespace SollaDor.SQLServer {
 
 		public int getBySomeCount(string username, string title, string content, string posttime, string orderName, int blogtype) {
 			List<SqlParameter> parms = new List<SqlParameter>();
-			string where = SomeFilter(username, title, content, posttime, parms) + TypeFilter(blogtype);
+			string where = SearchFilter(username, title, content, posttime, parms) + TypeFilter(blogtype);
 			return Convert.ToInt32(DbHelper.ExecuteScalar(CommandType.Text, "select count(a.ID) from " + ListTables + where, parms.ToArray()));
 		}
 		#endregion

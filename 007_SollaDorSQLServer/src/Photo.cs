@@ -796,7 +796,7 @@ namespace SollaDor.SQLServer
         {
             List<SqlParameter> parms = new List<SqlParameter>();
             string where = Filter("p.AlbumID", "@AlbumID", AlbumID, parms) + Filter("p.UploadUser", "@UserID", UserID, parms);
-            return PhotoPage(where + Type(PhotoType, title, parms), Page, topNum, parms);
+            return PhotoPage(where + TypeAndTitleFilter(PhotoType, title, parms), Page, topNum, parms);
         }
 
         //上传者所在省(ProTypeID)、市(MtypeID)为0时不限
@@ -804,10 +804,10 @@ namespace SollaDor.SQLServer
         {
             List<SqlParameter> parms = new List<SqlParameter>();
             string where = Filter("u.Province", "@Province", ProTypeID, parms) + Filter("u.City", "@City", MtypeID, parms);
-            return PhotoPage(where + Type(PhotoType, title, parms), Page, topNum, parms);
+            return PhotoPage(where + TypeAndTitleFilter(PhotoType, title, parms), Page, topNum, parms);
         }
 
-        private static string Type(int PhotoType, string title, List<SqlParameter> parms)
+        private static string TypeAndTitleFilter(int PhotoType, string title, List<SqlParameter> parms)
         {
             parms.Add(new SqlParameter("@PhotoType", SqlDbType.Int) { Value = PhotoType });
             string where = " and p.PhotoType=@PhotoType";

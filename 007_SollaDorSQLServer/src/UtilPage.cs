@@ -27,7 +27,7 @@ namespace SollaDor.SQLServer
         private const string MovieCols = "a.MovieID,a.Title,a.Director,a.Billing,a.YearOnShow,a.Score,a.PosterFile,a.Hits,a.Comment,a.Comments,a.Seen,a.Wanna,a.Wonna,a.UserID,a.SortID,a.CreatTime";
         private const string MovieOfFriends = "NT_Movie a where a.MovieID in (select MovieID from NT_MovieComment where Score<>-3 and UserID in " + Friends + ")";
         private const string PosterCols = "ID,MovieID,UserID,FileName,PostTime,isLock";
-        private const string Searched = "a.UserID,a.UserName,a.Province,a.City,p.Name,c.Sex,convert(varchar(10),c.Birthday,120) as Birthday,c.BirthidayDisplay,c.Favourite,d.FilePath as Photo";
+        private const string SearchCols = "a.UserID,a.UserName,a.Province,a.City,p.Name,c.Sex,convert(varchar(10),c.Birthday,120) as Birthday,c.BirthidayDisplay,c.Favourite,d.FilePath as Photo";
         private const string SearchFrom = "NT_User a left join NT_UserInfo c on a.UserID=c.UserID left join NT_Dict_Area p on a.Province=p.ID left join NT_Photo d on a.Portrait=d.PhotoID where ";
         private const string MemberCols = "a.UserID,a.UserName,a.Email,a.State,a.RegTime,a.RegIP,a.LastLoginTime,a.LastLoginIp,a.LoginTimes,a.integral,a.isRec,a.Province,a.City,p.Name as ProvinceName";
         private const string MemberFrom = "NT_User a left join NT_Dict_Area p on a.Province=p.ID";
@@ -68,7 +68,7 @@ namespace SollaDor.SQLServer
             { "Friend_Index_MM_aspx", new[] { "a.UserID,a.UserName", "NT_User a inner join NT_UserInfo c on a.UserID=c.UserID where c.Sex=0", "a.UserID", "order by a.UserID desc" } },
             { "Friend_Index_JF_aspx", new[] { "a.UserID,a.UserName", "NT_User a", "a.UserID", "order by a.integral desc,a.UserID desc" } },
             { "Friend_Index_HY_aspx", new[] { "a.UserID,a.UserName", "NT_User a", "a.UserID", "order by a.LoginTimes desc,a.UserID desc" } },
-            { "Search_Name_User", new[] { Searched, SearchFrom + "a.UserName like @key", "a.UserID", "order by a.UserID desc" } },
+            { "Search_Name_User", new[] { SearchCols, SearchFrom + "a.UserName like @key", "a.UserID", "order by a.UserID desc" } },
 
             { "User_share_index_all", new[] { ShareCols, ShareFrom, "a.ID", "order by a.ID desc" } },
             { "User_share_index_Friend", new[] { ShareCols, ShareFrom + " and a.UserID in " + Friends, "a.ID", "order by a.ID desc" } },
@@ -194,7 +194,7 @@ namespace SollaDor.SQLServer
             if (endyear > 0) And("c.Birthday<@end", "@end", new DateTime(endyear + 1, 1, 1));
             if (sex != 2) And("c.Sex=@sex", "@sex", sex);
             if (tx == 1) where += " and a.Portrait>0";
-            return DbHelper.ExecutePage(Searched, SearchFrom + where, "a.UserID", "order by a.UserID desc", PageIndex, PageSize, out RecordCount, out PageCount, parms.ToArray());
+            return DbHelper.ExecutePage(SearchCols, SearchFrom + where, "a.UserID", "order by a.UserID desc", PageIndex, PageSize, out RecordCount, out PageCount, parms.ToArray());
         }
 
         /// <summary>Moods (mini blog), newest first: the mood_all_ram list.</summary>
