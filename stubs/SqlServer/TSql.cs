@@ -3,13 +3,13 @@ using System.Globalization;
 using System.Text;
 using Npgsql;
 
-enum K { Word, QName, Var, Str, Num, Op, Group }
+enum TokKind { Word, QName, Var, Str, Num, Op, Group }
 
 class Tok
 {
-    public K Kind; public string Text; public List<Tok> Items;
-    public Tok(K kind, string text, List<Tok> items = null) { Kind = kind; Text = text; Items = items; }
-    public bool Is(string w) => (Kind == K.Word || Kind == K.Op) && string.Equals(Text, w, StringComparison.OrdinalIgnoreCase);
+    public TokKind Kind; public string Text; public List<Tok> Items;
+    public Tok(TokKind kind, string text, List<Tok> items = null) { Kind = kind; Text = text; Items = items; }
+    public bool Is(string w) => (Kind == TokKind.Word || Kind == TokKind.Op) && string.Equals(Text, w, StringComparison.OrdinalIgnoreCase);
     public string Lower => Text.ToLowerInvariant();
 }
 
@@ -32,18 +32,18 @@ static class Lexer
             if (char.IsWhiteSpace(c)) { i++; continue; }
             if (c == '-' && At(s, i + 1) == '-') { while (i < s.Length && s[i] != '\n') i++; continue; }
             if (c == '/' && At(s, i + 1) == '*') { int e = s.IndexOf("*/", i + 2); i = e < 0 ? s.Length : e + 2; continue; }
-            if (c == '(') { i++; var g = Group(s, ref i); if (At(s, i) != ')') throw new TSqlError("Incorrect syntax: missing ')'."); i++; l.Add(new Tok(K.Group, "()", g)); continue; }
+            if (c == '(') { i++; var g = Group(s, ref i); if (At(s, i) != ')') throw new TSqlError("Incorrect syntax: missing ')'."); i++; l.Add(new Tok(TokKind.Group, "()", g)); continue; }
             if (c == ')') return l;
             if ((c == 'N' || c == 'n') && At(s, i + 1) == '\'') { i++; c = '\''; }
-            if (c == '\'') { l.Add(new Tok(K.Str, Quoted(s, ref i, '\'', '\''))); continue; }
-            if (c == '[') { l.Add(new Tok(K.QName, Quoted(s, ref i, '[', ']'))); continue; }
-            if (c == '"') { l.Add(new Tok(K.QName, Quoted(s, ref i, '"', '"'))); continue; }
+            if (c == '\'') { l.Add(new Tok(TokKind.Str, Quoted(s, ref i, '\'', '\''))); continue; }
+            if (c == '[') { l.Add(new Tok(TokKind.QName, Quoted(s, ref i, '[', ']'))); continue; }
+            if (c == '"') { l.Add(new Tok(TokKind.QName, Quoted(s, ref i, '"', '"'))); continue; }
             int st = i;
             if (c == '@' || char.IsLetter(c) || c == '_' || c == '#')
             {
                 i++;
                 while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '@' || s[i] == '#' || s[i] == '$')) i++;
-                l.Add(new Tok(c == '@' ? K.Var : K.Word, s.Substring(st, i - st)));
+                l.Add(new Tok(c == '@' ? TokKind.Var : TokKind.Word, s.Substring(st, i - st)));
                 continue;
             }
             if (char.IsDigit(c) || (c == '.' && char.IsDigit(At(s, i + 1))))
@@ -52,12 +52,12 @@ static class Lexer
                 if (At(s, i) == '.') { i++; while (char.IsDigit(At(s, i))) i++; }
                 if ((At(s, i) == 'e' || At(s, i) == 'E') && (char.IsDigit(At(s, i + 1)) || ((At(s, i + 1) == '-' || At(s, i + 1) == '+') && char.IsDigit(At(s, i + 2)))))
                 { i += 2; while (char.IsDigit(At(s, i))) i++; }
-                l.Add(new Tok(K.Num, s.Substring(st, i - st)));
+                l.Add(new Tok(TokKind.Num, s.Substring(st, i - st)));
                 continue;
             }
             string two = i + 1 < s.Length ? s.Substring(i, 2) : "";
-            if (two == "<>" || two == "!=" || two == ">=" || two == "<=" || two == "!<" || two == "!>") { l.Add(new Tok(K.Op, two)); i += 2; continue; }
-            l.Add(new Tok(K.Op, c.ToString())); i++;
+            if (two == "<>" || two == "!=" || two == ">=" || two == "<=" || two == "!<" || two == "!>") { l.Add(new Tok(TokKind.Op, two)); i += 2; continue; }
+            l.Add(new Tok(TokKind.Op, c.ToString())); i++;
         }
         return l;
     }
@@ -137,7 +137,7 @@ partial class Session
         var toks = Lexer.Lex((string)body);
         ObjectName(toks, 2, out int i);
         var ps = new List<Tok>();
-        if (i < toks.Count && toks[i].Kind == K.Group) ps = toks[i++].Items;
+        if (i < toks.Count && toks[i].Kind == TokKind.Group) ps = toks[i++].Items;
         else while (i < toks.Count && !toks[i].Is("as")) ps.Add(toks[i++]);
         if (i < toks.Count && toks[i].Is("as")) i++;
         var local = new Dictionary<string, Var>(StringComparer.OrdinalIgnoreCase);
@@ -196,7 +196,7 @@ partial class Session
         {
             var f = new IfStmt();
             i++;
-            while (i < t.Count && !(t[i].Kind == K.Word && StartWords.Contains(t[i].Lower))) f.Cond.Add(t[i++]);
+            while (i < t.Count && !(t[i].Kind == TokKind.Word && StartWords.Contains(t[i].Lower))) f.Cond.Add(t[i++]);
             f.Then = ParseStmt(t, ref i);
             int j = i;
             while (j < t.Count && t[j].Is(";")) j++;
@@ -210,7 +210,7 @@ partial class Session
         while (i < t.Count)
         {
             var k = t[i];
-            string w = k.Kind == K.Word ? k.Lower : null;
+            string w = k.Kind == TokKind.Word ? k.Lower : null;
             if (k.Is(";")) { i++; break; }
             if (w == "case") cases++;
             else if (w == "end") { if (cases == 0) break; cases--; }
@@ -236,7 +236,7 @@ partial class Session
         return r;
     }
 
-    static string TypeText(List<Tok> t) => string.Concat(t.Select(k => k.Kind == K.Group ? "(" + string.Join(",", k.Items.Where(x => !x.Is(",")).Select(x => x.Text)) + ")" : k.Text)).ToLowerInvariant();
+    static string TypeText(List<Tok> t) => string.Concat(t.Select(k => k.Kind == TokKind.Group ? "(" + string.Join(",", k.Items.Where(x => !x.Is(",")).Select(x => x.Text)) + ")" : k.Text)).ToLowerInvariant();
 
     // ---- running statements ----
 
@@ -262,7 +262,7 @@ partial class Session
                 }
                 return;
             case "set":
-                if (t.Count > 1 && t[1].Kind == K.Var)
+                if (t.Count > 1 && t[1].Kind == TokKind.Var)
                 {
                     if (t.Count < 4 || !t[2].Is("=")) throw new TSqlError("Incorrect syntax near '" + t[1].Text + "'.");
                     var v = Lookup(t[1].Text);
@@ -279,7 +279,7 @@ partial class Session
                 int j = 1;
                 if (j < t.Count && (t[j].Is("distinct") || t[j].Is("all"))) j++;
                 if (j < t.Count && t[j].Is("top")) j += 2;
-                if (j + 1 < t.Count && t[j].Kind == K.Var && t[j + 1].Is("=")) { Assign(t, j); return; }
+                if (j + 1 < t.Count && t[j].Kind == TokKind.Var && t[j + 1].Is("=")) { Assign(t, j); return; }
                 break;
             case "insert":
                 EmptyDates(t);
@@ -301,13 +301,13 @@ partial class Session
     // SQL Server reads '' as 1900-01-01 for a datetime column: INSERT [INTO] t (cols) VALUES (..., '', ...).
     void EmptyDates(List<Tok> t)
     {
-        int g = t.FindIndex(k => k.Kind == K.Group);
-        if (g < 0 || g + 2 >= t.Count || !t[g + 1].Is("values") || t[g + 2].Kind != K.Group) return;
+        int g = t.FindIndex(k => k.Kind == TokKind.Group);
+        if (g < 0 || g + 2 >= t.Count || !t[g + 1].Is("values") || t[g + 2].Kind != TokKind.Group) return;
         var cols = Split(t[g].Items, ",");
         var vals = Split(t[g + 2].Items, ",");
         string table = Literal(ObjectName(t, t[1].Is("into") ? 2 : 1, out _));
         for (int i = 0; i < Math.Min(cols.Count, vals.Count); i++)
-            if (vals[i].Count == 1 && vals[i][0].Kind == K.Str && vals[i][0].Text == "" && cols[i].Count == 1
+            if (vals[i].Count == 1 && vals[i][0].Kind == TokKind.Str && vals[i][0].Text == "" && cols[i].Count == 1
                 && Scalar("select col_description(" + table + "::regclass, attnum) from pg_attribute where attrelid = " + table + "::regclass and attname = " + Literal(cols[i][0].Lower)) is string d && d.EndsWith(" datetime"))
                 vals[i][0].Text = "1900-01-01";
     }
@@ -340,9 +340,9 @@ partial class Session
         var q = t.GetRange(0, j);
         foreach (var item in Split(t.GetRange(j, from - j), ","))
         {
-            if (item.Count < 3 || item[0].Kind != K.Var || !item[1].Is("=")) throw new TSqlError("A SELECT statement that assigns a value to a variable must not be combined with data-retrieval operations.");
+            if (item.Count < 3 || item[0].Kind != TokKind.Var || !item[1].Is("=")) throw new TSqlError("A SELECT statement that assigns a value to a variable must not be combined with data-retrieval operations.");
             names.Add(item[0].Text);
-            if (names.Count > 1) q.Add(new Tok(K.Op, ","));
+            if (names.Count > 1) q.Add(new Tok(TokKind.Op, ","));
             q.AddRange(item.GetRange(2, item.Count - 2));
         }
         q.AddRange(t.GetRange(from, t.Count - from));

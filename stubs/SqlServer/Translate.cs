@@ -21,15 +21,15 @@ partial class Session
             string piece;
             switch (k.Kind)
             {
-                case K.QName:
-                case K.Word:
+                case TokKind.QName:
+                case TokKind.Word:
                     string w = k.Lower;
                     names.TryAdd(w, k.Text);
-                    if ((w == "dbo" || k.Kind == K.Word && w == "with" && next?.Kind == K.Group && next.Items.Any(x => x.Is("nolock"))) && next != null && (next.Is(".") || next.Kind == K.Group)) { i++; continue; }
-                    if (k.Kind == K.QName) { piece = "\"" + w.Replace("\"", "\"\"") + "\""; break; }
-                    if (next?.Kind == K.Group && (w == "datediff" || w == "dateadd") && next.Items.Count > 2 && next.Items[0].Kind == K.Word)
+                    if ((w == "dbo" || k.Kind == TokKind.Word && w == "with" && next?.Kind == TokKind.Group && next.Items.Any(x => x.Is("nolock"))) && next != null && (next.Is(".") || next.Kind == TokKind.Group)) { i++; continue; }
+                    if (k.Kind == TokKind.QName) { piece = "\"" + w.Replace("\"", "\"\"") + "\""; break; }
+                    if (next?.Kind == TokKind.Group && (w == "datediff" || w == "dateadd") && next.Items.Count > 2 && next.Items[0].Kind == TokKind.Word)
                     { piece = w + "('" + next.Items[0].Lower + "'," + Level(next.Items.GetRange(2, next.Items.Count - 2)) + ")"; i++; break; }
-                    if (next?.Kind == K.Group && (w == "cast" || w == "convert"))
+                    if (next?.Kind == TokKind.Group && (w == "cast" || w == "convert"))
                     {
                         var g = next.Items;
                         int split = w == "cast" ? g.FindLastIndex(x => x.Is("as")) : g.FindIndex(x => x.Is(","));
@@ -41,20 +41,20 @@ partial class Session
                             piece = "cast(" + Level(expr) + " as " + PgType(TypeText(type)) + ")"; i++; break;
                         }
                     }
-                    if (w == "scope_identity" && next?.Kind == K.Group) { piece = "tsql_identity()"; i++; break; }
+                    if (w == "scope_identity" && next?.Kind == TokKind.Group) { piece = "tsql_identity()"; i++; break; }
                     if (w == "clustered" || w == "nonclustered") continue;
                     if (w == "collate") { i++; continue; }
                     piece = w == "isnull" ? "coalesce" : w == "like" ? "ilike" : w == "insert" && next != null && !next.Is("into") ? "insert into" : w;
                     break;
-                case K.Var:
+                case TokKind.Var:
                     string v = k.Lower;
                     piece = v == "@@identity" ? "tsql_identity()" : v == "@@rowcount" ? rowcount.ToString() : v == "@@error" ? "0" : Literal(Lookup(k.Text).Value);
                     break;
-                case K.Str: piece = Literal(k.Text); break;
-                case K.Group: piece = "(" + Level(k.Items) + ")"; break;
+                case TokKind.Str: piece = Literal(k.Text); break;
+                case TokKind.Group: piece = "(" + Level(k.Items) + ")"; break;
                 default: piece = k.Text; break;
             }
-            bool tight = k.Is(".") || (sb.Length > 0 && sb[sb.Length - 1] == '.') || (k.Kind == K.Group && i > 0 && t[i - 1].Kind == K.Word);
+            bool tight = k.Is(".") || (sb.Length > 0 && sb[sb.Length - 1] == '.') || (k.Kind == TokKind.Group && i > 0 && t[i - 1].Kind == TokKind.Word);
             if (sb.Length > 0 && !tight) sb.Append(' ');
             sb.Append(piece);
         }
@@ -78,12 +78,12 @@ partial class Session
             for (int k = j; k <= t.Count; k++)
             {
                 if (k < t.Count && !t[k].Is(",") && !ListEnd.Any(e => t[k].Is(e)) && !t[k].Is("select")) continue;
-                if (k - start >= 3 && (t[start].Kind == K.Word || t[start].Kind == K.QName) && t[start + 1].Is("="))
+                if (k - start >= 3 && (t[start].Kind == TokKind.Word || t[start].Kind == TokKind.QName) && t[start + 1].Is("="))
                 {
                     var name = t[start];
                     var expr = t.GetRange(start + 2, k - start - 2);
                     t.RemoveRange(start, k - start);
-                    expr.Add(new Tok(K.Word, "as")); expr.Add(name);
+                    expr.Add(new Tok(TokKind.Word, "as")); expr.Add(name);
                     t.InsertRange(start, expr);
                     k = start + expr.Count;
                 }
@@ -91,7 +91,7 @@ partial class Session
                 start = k + 1;
             }
         }
-        if (limit != null) { t.Add(new Tok(K.Word, "limit")); t.Add(limit); }
+        if (limit != null) { t.Add(new Tok(TokKind.Word, "limit")); t.Add(limit); }
         return t;
     }
 
@@ -123,7 +123,7 @@ partial class Session
     {
         int i = 2;
         string table = ObjectName(t, i, out i);
-        if (i >= t.Count || t[i].Kind != K.Group) throw new TSqlError("Incorrect syntax near '" + table + "'.");
+        if (i >= t.Count || t[i].Kind != TokKind.Group) throw new TSqlError("Incorrect syntax near '" + table + "'.");
         var defs = new List<string>();
         var comments = new List<string>();
         foreach (var d in Split(t[i].Items, ","))
@@ -131,20 +131,20 @@ partial class Session
             if (d.Count == 0) continue;
             if (d[0].Is("constraint") || d[0].Is("primary") || d[0].Is("unique"))
             {
-                var c = d.SkipWhile(x => x.Is("constraint") || x.Kind == K.QName || x.Kind == K.Word && !x.Is("primary") && !x.Is("unique")).TakeWhile(x => !x.Is("with") && !x.Is("on"))
-                    .Select(x => x.Kind == K.Group ? new Tok(K.Group, "()", x.Items.Where(y => !y.Is("asc") && !y.Is("desc")).ToList()) : x).ToList();
+                var c = d.SkipWhile(x => x.Is("constraint") || x.Kind == TokKind.QName || x.Kind == TokKind.Word && !x.Is("primary") && !x.Is("unique")).TakeWhile(x => !x.Is("with") && !x.Is("on"))
+                    .Select(x => x.Kind == TokKind.Group ? new Tok(TokKind.Group, "()", x.Items.Where(y => !y.Is("asc") && !y.Is("desc")).ToList()) : x).ToList();
                 defs.Add(Translate(c));
                 continue;
             }
             int j = 1;
             var typeToks = new List<Tok> { d[j++] };
-            if (j < d.Count && d[j].Kind == K.Group) typeToks.Add(d[j++]);
+            if (j < d.Count && d[j].Kind == TokKind.Group) typeToks.Add(d[j++]);
             string type = TypeText(typeToks);
             var sb = new StringBuilder("\"" + d[0].Lower + "\" " + PgType(type));
             while (j < d.Count)
             {
                 var k = d[j++];
-                if (k.Is("identity")) { if (j < d.Count && d[j].Kind == K.Group) j++; sb.Append(" generated by default as identity"); }
+                if (k.Is("identity")) { if (j < d.Count && d[j].Kind == TokKind.Group) j++; sb.Append(" generated by default as identity"); }
                 else if (k.Is("constraint") || k.Is("collate")) j++;
                 else if (k.Is("default"))
                 {
