@@ -361,7 +361,6 @@ partial class Session
     void Query(string sql, string first)
     {
         int cmd = first == "select" ? CmdSelect : first == "insert" ? CmdInsert : first == "delete" ? CmdDelete : first == "update" ? CmdUpdate : 0;
-        var amap = names;
         using (var c = new NpgsqlCommand(sql, Pg))
         {
             List<Column> cols = null; var rows = new List<object[]>(); long affected;
@@ -377,7 +376,7 @@ partial class Session
             }
             if (fields.Count > 0)
             {
-                cols = Types.Columns(Pg, fields, rows, amap);
+                cols = Types.Columns(Pg, fields, rows, names);
                 Sink.Result(cols, rows);
                 rowcount = rows.Count;
                 Sink.Done(CmdSelect, rows.Count, !nocount);

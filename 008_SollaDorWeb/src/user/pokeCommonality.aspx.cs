@@ -26,13 +26,12 @@ namespace SollaDor.Web.user
             string actionType = Request.QueryString["action"];
             if (actionType == "clear")
             {
-                uHome.UpdatePoke(Convert.ToInt32(Request.QueryString["fid"]), Convert.ToInt32(UserID),1);
+                uHome.UpdatePoke(Convert.ToInt32(Request.QueryString["fid"]), UserID,1);
             }
             else if (actionType == "repoke")
             {
                 string f = Request.QueryString["fId"];
-                string u = UserID.ToString();
-                uHome.UpdatePoke(Convert.ToInt32(f), Convert.ToInt32(u), 0);
+                uHome.UpdatePoke(Convert.ToInt32(f), UserID, 0);
             }
             else
             {
