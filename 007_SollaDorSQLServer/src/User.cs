@@ -68,7 +68,7 @@ namespace SollaDor.SQLServer
             SqlTransaction tran = conn.BeginTransaction();
             try
             {
-                userId = Insert(tran, ui, bi, verify ? 0 : 2, code, inviterId);
+                userId = Insert(tran, ui, bi, (int)(verify ? EnumUserState.UnActive : EnumUserState.Review), code, inviterId);
                 tran.Commit();
             }
             catch (SqlException)
@@ -114,7 +114,7 @@ namespace SollaDor.SQLServer
             }
             dr.Close();
             if (state == -1) return -1;
-            if (state == 5) return -2;
+            if (state == (int)EnumUserState.Normal) return -2;
             int n = DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_User set State=5 where UserID=@UserID", P("@UserID", SqlDbType.Int, userId));
             return n > 0 ? 0 : -3;
         }
@@ -131,7 +131,7 @@ namespace SollaDor.SQLServer
             }
             dr.Close();
             if (state == -1) return -1;
-            if (state == 5) return 2;
+            if (state == (int)EnumUserState.Normal) return 2;
             string code = Rand.Str(11);
             DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_User set VerifyCode=@Code where Email=@Email", P("@Code", SqlDbType.VarChar, code), P("@Email", SqlDbType.NVarChar, email));
             SendVerifyMail(email, ui.Username, code);
@@ -215,7 +215,7 @@ namespace SollaDor.SQLServer
             dr.Close();
             if (pwd == null || !string.Equals(pwd, Input.MD5(password, false), StringComparison.OrdinalIgnoreCase)) return EnumLoginState.错误;
             if (state == (int)EnumUserState.Lock) return EnumLoginState.锁定;
-            if (state == 0 && Public.GetXMLValue("RegVer") == "1") return EnumLoginState.未激活;
+            if (state == (int)EnumUserState.UnActive && Public.GetXMLValue("RegVer") == "1") return EnumLoginState.未激活;
             DbHelper.ExecuteNonQuery(CommandType.Text, "update NT_User set LoginTimes=LoginTimes+1,LastLoginTime=getdate(),LastLoginIp=@IP where UserID=@UserID",
                 P("@IP", SqlDbType.VarChar, Public.GetClientIP()), P("@UserID", SqlDbType.Int, userId));
             return EnumLoginState.成功;

@@ -19,7 +19,7 @@
 <tr><th>地址</th><td><%# HttpUtility.HtmlEncode(theappinfo.Url) %></td></tr>
 <tr><th>开发者</th><td><%# theappinfo.UserID %> <%# HttpUtility.HtmlEncode(theappinfo.Email) %> <%# HttpUtility.HtmlEncode(theappinfo.Tel) %> <%# HttpUtility.HtmlEncode(theappinfo.Mobile) %></td></tr>
 <tr><th>创建时间</th><td><%# theappinfo.CreationTime %></td></tr>
-<tr><th>状态</th><td><%# theappinfo.IsLock == 1 ? "锁定" : "正常" %> <%# theappinfo.ToAdmin == 1 ? "已提交" : "未提交" %></td></tr>
+<tr><th>状态</th><td><%# theappinfo.IsLock == (int)SollaDor.Model.EnumIsLock.Lock ? "锁定" : "正常" %> <%# theappinfo.ToAdmin == 1 ? "已提交" : "未提交" %></td></tr>
 </table>
 </body>
 </html>

@@ -16,7 +16,7 @@ function memOp(type, uid) { ajaxPost('<%= rooDir %>/Inc/Ajax/DelGroupMemAjax.asc
 <% foreach (DataRow m in Members.Rows) { int grade = Convert.ToInt32(m["Grade"]); %>
 <div class="member"><a href="<%= rooDir %>/user/?r=<%= m["UserID"] %>"><%= HttpUtility.HtmlEncode(m["UserName"].ToString()) %></a>
 <% if (grade == 0) { %>群主<% } else { %>
-<% if (grade == 1) { %>管理员 <a href="javascript:memOp('DelGroupAdmin', <%= m["UserID"] %>);">取消管理员</a><% } else { %><a href="javascript:memOp('SetGroupAdmin', <%= m["UserID"] %>);">设为管理员</a><% } %>&nbsp;<a href="javascript:memOp('DelGroupMem', <%= m["UserID"] %>);">删除</a><% } %></div>
+<% if (grade == (int)SollaDor.Model.EnumGroupGrade.Admin) { %>管理员 <a href="javascript:memOp('DelGroupAdmin', <%= m["UserID"] %>);">取消管理员</a><% } else { %><a href="javascript:memOp('SetGroupAdmin', <%= m["UserID"] %>);">设为管理员</a><% } %>&nbsp;<a href="javascript:memOp('DelGroupMem', <%= m["UserID"] %>);">删除</a><% } %></div>
 <% } %>
 <h3>邀请好友加入</h3>
 <% foreach (DataRow i in Invited.Rows) { %><div class="invited">已邀请：<%= HttpUtility.HtmlEncode(i["UserName"].ToString()) %></div><% } %>
