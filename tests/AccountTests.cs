@@ -62,7 +62,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void A1_A4_RegisterMailsALinkThatConfirmsAndLogsIn()
+        public void RegisterMailsALinkThatConfirmsAndLogsIn()
         {
             string name = Site.Unique("reg"), email = name + "@example.com";
             Site s = new Site();
@@ -85,7 +85,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void A1_RegisterRefusesEmptyFieldsTakenEmailAndClosedSignUp()
+        public void RegisterRefusesEmptyFieldsTakenEmailAndClosedSignUp()
         {
             string name = Site.Unique("regx"), email = name + "@example.com";
             Dictionary<string, string> f = RegFields(email, name);
@@ -104,7 +104,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void A2_MailedInvitationRegistersFriendAndLogsIn()
+        public void MailedInvitationRegistersFriendAndLogsIn()
         {
             string inviter = Site.Unique("inv"), name = Site.Unique("invitee"), email = name + "@example.com";
             int inviterId;
@@ -134,7 +134,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void A2_A3_InviteLinkRegistersAndAsksToCheckMail()
+        public void InviteLinkRegistersAndAsksToCheckMail()
         {
             string inviter = Site.Unique("invl"), name = Site.Unique("linked"), email = name + "@example.com";
             int inviterId;
@@ -161,7 +161,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void A5_ResendActivationMailsANewLink()
+        public void ResendActivationMailsANewLink()
         {
             string name = Site.Unique("act"), email = name + "@example.com";
             new Site().Post("/Register.aspx", RegFields(email, name));
@@ -181,7 +181,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void A7_RecoveryNeedsThePictureCodeAndTheMailedLinkSetsANewPassword()
+        public void RecoveryNeedsThePictureCodeAndTheMailedLinkSetsANewPassword()
         {
             string name = Site.Unique("pwd"), email = name + "@example.com";
             Site.NewUser(name, "pass123");

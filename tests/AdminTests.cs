@@ -55,7 +55,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD1_AdminLogsInSeesMenuAndLogsOut()
+        public void AdminLogsInSeesMenuAndLogsOut()
         {
             Site s = Admin();
             Assert.Contains("/system/login.aspx?r=out", s.Get("/system/"));
@@ -67,7 +67,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD1_LoginChecksPasswordAndPictureCode()
+        public void LoginChecksPasswordAndPictureCode()
         {
             Site s = new Site();
             Assert.Equal(EnumLoginState.passwordError, AdminLogin(s, "admin", "wrong"));
@@ -83,7 +83,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD2_AdminChangesOwnPasswordAndEditsAnAdmin()
+        public void AdminChangesOwnPasswordAndEditsAnAdmin()
         {
             string name = Site.Unique("adm");
             int id = NewAdmin(name, "pass123");
@@ -102,7 +102,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD17_AdminListsEditsRecommendsAndDeletesMembers()
+        public void AdminListsEditsRecommendsAndDeletesMembers()
         {
             string name = Site.Unique("mem");
             int uid = Site.NewUser(name, "pass123");
@@ -132,14 +132,14 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD17_MemberPagesNeedTheAdmin()
+        public void MemberPagesNeedTheAdmin()
         {
             int uid = Site.NewUser(Site.Unique("mem"), "pass123");
             new Site().Get("/system/user/index.aspx?Type=del&id=" + uid);
             Assert.Equal(1, Site.Scalar("select count(*) from NT_User where UserID=@p0", uid));
         }
         [Fact]
-        public void AD3_AdminLocksCoversDeletesPhotosAndAlbums()
+        public void AdminLocksCoversDeletesPhotosAndAlbums()
         {
             int uid = Site.NewUser(Site.Unique("alb"), "pass123");
             string title = Site.Unique("a");
@@ -168,7 +168,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD14_AdminSetsRegistrationSwitchWordsAndMailTemplate()
+        public void AdminSetsRegistrationSwitchWordsAndMailTemplate()
         {
             Site a = Admin();
             Assert.Contains("是否开启会员注册设置", a.Get("/system/sys/SysKey.aspx?type=2"));
@@ -205,7 +205,7 @@ namespace SollaDor.Tests
             finally { a.PostBack("/system/sys/Email.aspx", Site.Fields("txtContent", letter, "Button1", "保存")); }
         }
         [Fact]
-        public void AD10_AdminAddsMovieSortsPostersAndDeletes()
+        public void AdminAddsMovieSortsPostersAndDeletes()
         {
             Site a = Admin();
             string sortName = Site.Unique("k");
@@ -260,7 +260,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD4_AdminLocksAppsAndPassesDevelopers()
+        public void AdminLocksAppsAndPassesDevelopers()
         {
             int uid = Site.NewUser(Site.Unique("dev"), "pass123");
             string name = Site.Unique("app");
@@ -283,7 +283,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD5_AdminAddsAndDeletesAskCategories()
+        public void AdminAddsAndDeletesAskCategories()
         {
             Site a = Admin();
             string top = Site.Unique("c"), sub = Site.Unique("c");
@@ -297,7 +297,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD6_AdminEditsLocksAndDeletesGiftsAndClasses()
+        public void AdminEditsLocksAndDeletesGiftsAndClasses()
         {
             Site a = Admin();
             string cls = Site.Unique("g");
@@ -320,7 +320,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD7_AdminRecommendsAndDeletesGroups()
+        public void AdminRecommendsAndDeletesGroups()
         {
             int uid = Site.NewUser(Site.Unique("grp"), "pass123");
             string name = Site.Unique("G");
@@ -335,7 +335,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD8_AdminSearchesAndDeletesHelp()
+        public void AdminSearchesAndDeletesHelp()
         {
             string title = Site.Unique("h");
             Site.Scalar("insert into NT_Help (SN, Title, Content) values ('1', @p0, 'x')", title);
@@ -347,7 +347,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD8_AdminWritesAndEditsHelp()
+        public void AdminWritesAndEditsHelp()
         {
             string title = Site.Unique("帮助"), title2 = Site.Unique("帮助");
             Site a = Admin(), u = new Site();
@@ -365,7 +365,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD9_AdminSearchesAndRecommendsMoods()
+        public void AdminSearchesAndRecommendsMoods()
         {
             int uid = Site.NewUser(Site.Unique("md"), "pass123");
             string text = Site.Unique("mood");
@@ -378,7 +378,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD11_AdminAddsEditsNewsAndClasses()
+        public void AdminAddsEditsNewsAndClasses()
         {
             Site a = Admin();
             string cls = Site.Unique("n");
@@ -397,7 +397,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD12_AdminAddsLocksAndDeletesRegions()
+        public void AdminAddsLocksAndDeletesRegions()
         {
             Site a = Admin();
             string name = Site.Unique("r");
@@ -415,7 +415,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD13_AdminAddsEditsLocksAndDeletesVocations()
+        public void AdminAddsEditsLocksAndDeletesVocations()
         {
             Site a = Admin();
             string name = Site.Unique("v");
@@ -431,7 +431,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD15_AdminRepliesToAMembersMessage()
+        public void AdminRepliesToAMembersMessage()
         {
             int uid = Site.NewUser(Site.Unique("gb"), "pass123");
             string text = Site.Unique("msg");
@@ -446,7 +446,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD16_AdminAddsLocksAndDeletesSpaceTemplates()
+        public void AdminAddsLocksAndDeletesSpaceTemplates()
         {
             Site a = Admin();
             string name = Site.Unique("tp");

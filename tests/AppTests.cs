@@ -125,7 +125,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AP5_DeveloperSubmitsOwnAppAndTheAdminUnlocksIt()
+        public void DeveloperSubmitsOwnAppAndTheAdminUnlocksIt()
         {
             int uid, other;
             Site s = Member(out uid), o = Member(out other);

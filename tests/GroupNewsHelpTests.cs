@@ -15,7 +15,7 @@ namespace SollaDor.Tests
             return s;
         }
 
-        // GR1 through the form; gives the new group's id.
+        // Creates a group through its form; gives the new group's id.
         static int CreateGroup(Site owner, string groupName)
         {
             owner.PostBack("/home/group/creat_base.aspx", new Dictionary<string, string> {

@@ -25,7 +25,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void M1_ReceiverReadsThreadAndReplies()
+        public void ReceiverReadsThreadAndReplies()
         {
             Site a = new Site(), b = new Site();
             string an, bn;
@@ -49,7 +49,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void M1_WriteMailFoundInBoxAndAnswered()
+        public void WriteMailFoundInBoxAndAnswered()
         {
             Site a = new Site(), b = new Site();
             string an, bn;
@@ -71,7 +71,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void M1_EmptyReplyIsRefused()
+        public void EmptyReplyIsRefused()
         {
             Site b = new Site();
             string bn;
@@ -83,7 +83,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void M2_DeleteThreadFromOwnBoxOnly()
+        public void DeleteThreadFromOwnBoxOnly()
         {
             Site a = new Site(), b = new Site(), c = new Site();
             string an, bn, cn;
@@ -101,7 +101,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void M3_UnreadCountDropsWhenThreadIsRead()
+        public void UnreadCountDropsWhenThreadIsRead()
         {
             Site b = new Site();
             string bn;
@@ -114,7 +114,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void M4_BlogCommentNoticeShownThenMarkedRead()
+        public void BlogCommentNoticeShownThenMarkedRead()
         {
             Site a = new Site(), b = new Site();
             string an, bn;
@@ -132,7 +132,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void M4_EveryKindOfNoticeHasItsText()
+        public void EveryKindOfNoticeHasItsText()
         {
             Site a = new Site();
             string an;
@@ -147,7 +147,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void B1_ReadCommentFootprintAndMorePosts()
+        public void ReadCommentFootprintAndMorePosts()
         {
             Site a = new Site(), b = new Site();
             string an, bn;
@@ -172,7 +172,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void B1_WritePostFoundInLists()
+        public void WritePostFoundInLists()
         {
             Site a = new Site(), b = new Site();
             string an, bn;
@@ -195,7 +195,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void B1_DeleteCommentsAndPostOnlyWhenAllowed()
+        public void DeleteCommentsAndPostOnlyWhenAllowed()
         {
             Site a = new Site(), b = new Site(), c = new Site(), guest = new Site();
             string an, bn, cn;
@@ -220,7 +220,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO1_PostMood()
+        public void PostMood()
         {
             Site a = new Site();
             string an;
@@ -233,7 +233,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO2_ShowAndEditCurrentMood()
+        public void ShowAndEditCurrentMood()
         {
             Site a = new Site();
             string an;
@@ -249,7 +249,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO3_MoodCommentsShowSaveAndDelete()
+        public void MoodCommentsShowSaveAndDelete()
         {
             Site a = new Site(), b = new Site();
             string an, bn;
@@ -272,7 +272,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO3_MoodPageFromItsLinkHostsTheCommentWidget()
+        public void MoodPageFromItsLinkHostsTheCommentWidget()
         {
             Site a = new Site(), b = new Site();
             string an, bn;
@@ -294,7 +294,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO4_CommentWidgetAddListDelete()
+        public void CommentWidgetAddListDelete()
         {
             Site a = new Site(), b = new Site();
             string an, bn;

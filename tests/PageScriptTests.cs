@@ -112,7 +112,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void S1_OwnerDeletesAShareFromTheList()
+        public void OwnerDeletesAShareFromTheList()
         {
             int a;
             Site sa = Member(out a);
@@ -124,7 +124,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void S2_MemberSharesAnotherMembersShareOfASpace()
+        public void MemberSharesAnotherMembersShareOfASpace()
         {
             int a, b, c;
             Member(out a);
@@ -142,7 +142,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void S4_MemberCommentsOnAShareAndDeletesTheComment()
+        public void MemberCommentsOnAShareAndDeletesTheComment()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -168,7 +168,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void V2_VotePageOffersNotInterestedCommentsRepliesAndDelete()
+        public void VotePageOffersNotInterestedCommentsRepliesAndDelete()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -196,7 +196,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void V2_MembersVoteOnTheVotePageAndSeeTheCounts()
+        public void MembersVoteOnTheVotePageAndSeeTheCounts()
         {
             int a, b, c;
             Site sa = Member(out a), sb = Member(out b), sc = Member(out c);
@@ -213,7 +213,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void GI2_MemberSendsAGiftOnTheGiftPage()
+        public void MemberSendsAGiftOnTheGiftPage()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -228,7 +228,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void G3_MemberWritesOnAnotherMembersWall()
+        public void MemberWritesOnAnotherMembersWall()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -241,7 +241,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void G2_OwnerRepliesToAndDeletesAGuestbookMessage()
+        public void OwnerRepliesToAndDeletesAGuestbookMessage()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -263,7 +263,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void GI3_ReceiverReadsAGiftsNote()
+        public void ReceiverReadsAGiftsNote()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -278,7 +278,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO1_MemberPostsAMoodOnTheMoodPage()
+        public void MemberPostsAMoodOnTheMoodPage()
         {
             int a;
             Site sa = Member(out a);
@@ -306,7 +306,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO2_MemberEditsTheCurrentMoodOnTheHomePage()
+        public void MemberEditsTheCurrentMoodOnTheHomePage()
         {
             int a;
             Site sa = Member(out a);
@@ -323,7 +323,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO3_MemberCommentsOnAMoodAndDeletesTheComment()
+        public void MemberCommentsOnAMoodAndDeletesTheComment()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -341,7 +341,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void MO4_MemberCommentsOnAMoodInTheFeedAndDeletesTheComment()
+        public void MemberCommentsOnAMoodInTheFeedAndDeletesTheComment()
         {
             int a;
             Site sa = Member(out a);
@@ -360,7 +360,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void F2_MemberAsksGreetsAndEndsAFriendshipFromASpace()
+        public void MemberAsksGreetsAndEndsAFriendshipFromASpace()
         {
             int a, b;
             Site sa = Member(out a), sb = Member(out b);
@@ -378,7 +378,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void F3_MemberAnswersRequestsGreetsAndEndsAFriendshipOnTheFriendPages()
+        public void MemberAnswersRequestsGreetsAndEndsAFriendshipOnTheFriendPages()
         {
             int a, b, c;
             Site sa = Member(out a), sb = Member(out b), sc = Member(out c);
@@ -403,7 +403,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void F4_MemberRenamesAFriendGroup()
+        public void MemberRenamesAFriendGroup()
         {
             int a;
             Site sa = Member(out a);
@@ -423,7 +423,7 @@ namespace SollaDor.Tests
         }
 
         [Fact]
-        public void AD9_AdminLocksAndUnlocksAMood()
+        public void AdminLocksAndUnlocksAMood()
         {
             int uid = Site.NewUser(Site.Unique("md"), "pass123");
             string text = Site.Unique("mood");

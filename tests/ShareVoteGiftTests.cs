@@ -26,11 +26,6 @@ namespace SollaDor.Tests
             return Convert.ToInt32(Site.Scalar("select max(ID) from NT_Share where Title=@p0", title));
         }
 
-        static string Q(string v)
-        {
-            return Uri.EscapeDataString(v);
-        }
-
         [Fact]
         public void ShareListsShowSharesAndOnlyTheOwnerDeletes()
         {
@@ -298,7 +293,7 @@ namespace SollaDor.Tests
             Member(out b);
             int rose = GiftID("rose.gif");
             Site.Scalar("update NT_User set integral=12 where UserID=@p0", a);
-            Assert.Equal("succ", sa.Get("/Inc/Ajax/gift/save.aspx?rID=" + b + "&gid=" + rose + "&gtype=0&content=" + Q("for you")));
+            Assert.Equal("succ", sa.Get("/Inc/Ajax/gift/save.aspx?rID=" + b + "&gid=" + rose + "&gtype=0&content=" + Uri.EscapeDataString("for you")));
             Assert.Equal(2, Site.ScalarInt("select integral from NT_User where UserID=@p0", a));
             Assert.Equal(1, Site.ScalarInt("select count(*) from NT_GiftUser where UserID=@p0 and SendUserID=@p1 and gID=@p2", b, a, rose));
 
