@@ -1,5 +1,5 @@
 #!/bin/sh
-# Builds every part of the solution (the site's assemblies go to 008_SollaDorWeb/src/bin) and the test project.
+# Builds every part of the solution (the site's assemblies go to SollaDor.Web/src/bin) and the test project.
 set -e
 cd "$(dirname "$0")"
 dotnet build SollaDor.sln -nologo -v q

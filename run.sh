@@ -6,9 +6,9 @@ ROOT="$(cd "$(dirname "$0")" && pwd)"
 DATA="$ROOT/.data"
 cd "$ROOT"
 mkdir -p "$DATA/nginx"
-[ -f 008_SollaDorWeb/src/bin/SollaDor.Web.dll ] || ./build.sh
+[ -f SollaDor.Web/src/bin/SollaDor.Web.dll ] || ./build.sh
 # The schema, procedures and seed rows are loaded when the database is created (first start), before the stand-in starts.
-DB=007_SollaDorSQLServer/db
+DB=SollaDor.SQLServer/db
 stubs/SqlServer/start.sh $DB/schema.sql $(ls $DB/*.sql | grep -v -e /schema.sql -e /seed.sql) $DB/seed.sql
 start() {
   local name=$1; shift
@@ -18,8 +18,8 @@ start() {
 }
 [ -f "$DATA/msn.pid" ] && kill -0 "$(cat "$DATA/msn.pid")" 2>/dev/null || stubs/MSN/start.sh
 start smtp /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$DATA/mail"
-start fastcgi-site fastcgi-mono-server4 --applications=/:"$ROOT/008_SollaDorWeb/src" --socket=tcp:127.0.0.1:9000
-start fastcgi-testapp fastcgi-mono-server4 --applications=/:"$ROOT/004_testapp/src" --socket=tcp:127.0.0.1:9001
+start fastcgi-site fastcgi-mono-server4 --applications=/:"$ROOT/SollaDor.Web/src" --socket=tcp:127.0.0.1:9000
+start fastcgi-testapp fastcgi-mono-server4 --applications=/:"$ROOT/testapp/src" --socket=tcp:127.0.0.1:9001
 if ! { [ -f "$DATA/nginx/nginx.pid" ] && kill -0 "$(cat "$DATA/nginx/nginx.pid")" 2>/dev/null; }; then
   nginx -p "$ROOT/" -c host/nginx.conf -e .data/nginx/error.log
 fi

@@ -51,7 +51,7 @@ namespace SollaDor.Tests
 
         static void WithSetting(string key, string value, Action action)
         {
-            string file = Path.Combine(Root, "008_SollaDorWeb/src/config/sys/juSite.config");
+            string file = Path.Combine(Root, "SollaDor.Web/src/config/sys/juSite.config");
             lock (settingsLock)
             {
                 string xml = File.ReadAllText(file);

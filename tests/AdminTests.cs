@@ -12,7 +12,7 @@ namespace SollaDor.Tests
 {
     public class AdminTests
     {
-        static readonly string SiteSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../008_SollaDorWeb/src/config/sys/juSite.config");
+        static readonly string SiteSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../SollaDor.Web/src/config/sys/juSite.config");
         static readonly object settingsLock = new object();
 
         // A test can't read the picture code. Past it, the login page calls Manager.Login and, on success,
@@ -238,7 +238,7 @@ namespace SollaDor.Tests
             a.Get("/system/movie/class.aspx?Type=del&id=" + sortID);
             Assert.Equal(0, Site.Scalar("select count(*) from NT_MovieSort where ID=@p0", sortID));
             Assert.Equal(0, Site.Scalar("select count(*) from NT_Movie where MovieID=@p0", last));
-            Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../008_SollaDorWeb/src/uploads/Movie/default.jpg")));
+            Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../SollaDor.Web/src/uploads/Movie/default.jpg")));
         }
 
         // Adds a movie without a poster in the class on the admin's add page; gives its id.

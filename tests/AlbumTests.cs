@@ -12,7 +12,7 @@ namespace SollaDor.Tests
 {
     public class AlbumTests
     {
-        static readonly string Web = AppDomain.CurrentDomain.BaseDirectory + "/../../../../008_SollaDorWeb/src/";
+        static readonly string Web = AppDomain.CurrentDomain.BaseDirectory + "/../../../../SollaDor.Web/src/";
 
         [Fact]
         public void MemberCreatesAlbumAndLandsOnUpload()

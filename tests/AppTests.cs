@@ -9,7 +9,7 @@ namespace SollaDor.Tests
     public class AppTests
     {
         // the test app's key (AppID 2 of the seed rows), as its App.config holds it
-        static readonly string Key = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../004_testapp/src/App.config"))
+        static readonly string Key = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../testapp/src/App.config"))
             .Root.Element("appSettings").Elements("add").First(e => (string)e.Attribute("key") == "AppKey").Attribute("value").Value;
 
         static AppTests()

@@ -138,7 +138,7 @@ INSERT INTO NT_Help (SN, ClassID, Title, Content) VALUES ('hl4', 4, N'如何上�
 INSERT INTO NT_Help (SN, ClassID, Title, Content) VALUES ('point', 0, N'积分规则', N'每天登录、发表日志、上传照片等可获得积分；送礼物、选择空间模板会消耗积分。')
 GO
 
--- apps: 1 = system app (opens /home/{Url}), 2 = third-party test app (004_testapp) with its AppKey
+-- apps: 1 = system app (opens /home/{Url}), 2 = third-party test app (testapp) with its AppKey
 INSERT INTO App_App (AppName, Description, UserID, IsLock, Url, Icon, Type, Hot, MidIcon, BigIcon, IsSys, AppKey)
 VALUES (N'电影', N'看电影、写影评', 0, 0, 'Movie/index.aspx', '', 1, 0, '', '', 1, NULL)
 INSERT INTO App_App (AppName, Description, UserID, IsLock, Url, Icon, Type, Hot, MidIcon, BigIcon, IsSys, AppKey)
