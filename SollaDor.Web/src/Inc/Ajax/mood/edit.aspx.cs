@@ -58,6 +58,11 @@ namespace SollaDor.Web.inc.Ajax.mood
             }
             else
             {
+                Uri referrer = base.Request.UrlReferrer;
+                if (referrer != null && !string.Equals(referrer.Host, base.Request.Url.Host, StringComparison.OrdinalIgnoreCase))
+                {
+                    base.Response.End();
+                }
                 string v = base.Request.QueryString["content"];
                 if ((v == "这里输入您的心情日记") || string.IsNullOrEmpty(v))
                 {
