@@ -18,18 +18,17 @@ namespace SollaDor.Web.system.sys
 
         protected void Page_Load(object sender, EventArgs e)
         {
-        
+            // A missing or empty type falls back to "0", the filtered-word editor. It is read on
+            // every request, so a postback saves the settings the form was opened for.
+            type = this.Request.QueryString["type"];
+            if (string.IsNullOrEmpty(type))
+            {
+                type = "0";
+            }
             if (!IsPostBack)
             {
                 try
                 {
-                    // A missing or empty type falls back to "0", the filtered-word editor. The
-                    // click handler reads this field again on postback.
-                    type = this.Request.QueryString["type"];
-                    if (string.IsNullOrEmpty(type))
-                    {
-                        type = "0";
-                    }
                     // Only "0", "1" and "2" fill a control and a title. Any other type leaves the
                     // form blank.
                     if (type == "0")
@@ -57,11 +56,6 @@ namespace SollaDor.Web.system.sys
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            type = this.Request.QueryString["type"];
-            if (string.IsNullOrEmpty(type))
-            {
-                type = "0";
-            }
             // The sign-up switch is kept in juSite.config, not system.config, so it is saved on a
             // separate path.
             if (type == "2")
