@@ -157,9 +157,9 @@ namespace SollaDor.SQLServer.ApiInterface
             p[11].Value = string.IsNullOrEmpty(info.BigIcon) ? "" : info.BigIcon;
             p[12].Value = info.IsSys;
             p[13].Value = info.ToAdmin;
-            p[14].Value = (object)info.Mobile ?? DBNull.Value;
-            p[15].Value = (object)info.Tel ?? DBNull.Value;
-            p[16].Value = (object)info.Email ?? DBNull.Value;
+            p[14].Value = info.Mobile;
+            p[15].Value = info.Tel;
+            p[16].Value = info.Email;
             return p;
         }
     }
