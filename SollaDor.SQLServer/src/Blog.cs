@@ -176,14 +176,14 @@ namespace SollaDor.SQLServer {
 				// transaction.
 				if (isdraft) { //保存为日志草稿
 					sqltxt = "insert into NT_BlogDraft (UserID,Title,Content,PicPath,PostTime,PostIP,Privacy,IsLock,LastModTime) values (";
-					sqltxt += info.UserID+",@Title,@Content,@PicPath,'"+dtNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"',@PostIP,"+(int)info.Privacy+",0,'"+dtNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"');";
+					sqltxt += info.UserID+",@Title,@Content,@PicPath,'"+DbHelper.DateText(dtNow)+"',@PostIP,"+(int)info.Privacy+",0,'"+DbHelper.DateText(dtNow)+"');";
 					sqltxt += "SELECT @@IDENTITY";
 					return Convert.ToInt32(DbHelper.ExecuteScalar(conn,CommandType.Text,sqltxt,parms));
 				}
 				SqlTransaction tran = conn.BeginTransaction();
 				try {
 					sqltxt = "insert into NT_Blog (UserID,Title,Content,PicPath,PostTime,PostIP,Privacy,IsLock,Comments,LastModTime) values (";
-					sqltxt += info.UserID+",@Title,@Content,@PicPath,'"+dtNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"',@PostIP,"+(int)info.Privacy+",0,0,'"+dtNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"');";
+					sqltxt += info.UserID+",@Title,@Content,@PicPath,'"+DbHelper.DateText(dtNow)+"',@PostIP,"+(int)info.Privacy+",0,0,'"+DbHelper.DateText(dtNow)+"');";
 					sqltxt += "select @@IDENTITY";
 					int result = Convert.ToInt32(DbHelper.ExecuteScalar(tran,CommandType.Text,sqltxt, parms));
                     JUser user = new JUser();
@@ -215,7 +215,7 @@ namespace SollaDor.SQLServer {
 				SqlTransaction tran = conn.BeginTransaction();
 				try {
 					sqltxt = "insert into NT_BLogComment (BlogID,UserID,Content,PostTime,PostIP,IsLock) values (";
-					sqltxt += blogid + "," + userid + ",@Content,'" + DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',@PostIP,0);";
+					sqltxt += blogid + "," + userid + ",@Content,'" + DbHelper.DateText(DateTime.Now) + "',@PostIP,0);";
 					sqltxt += "select @@IDENTITY";
 					SqlParameter parm = new SqlParameter("@Content",SqlDbType.NVarChar,300);
 					parm.Value = content;

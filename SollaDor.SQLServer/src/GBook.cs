@@ -21,10 +21,10 @@ namespace SollaDor.SQLServer
             try
             {
                 string sql = "insert into NT_gbook (SendID,RecID,ParentID,Content,PostTime,PostIP,IsLock,isPub)";
-                sql += " values (" + senderId + "," + receiverId + "," + pid + ",@Content,'" + System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',@PostIP,0," + isPub + ");SELECT @@IDENTITY";
+                sql += " values (" + senderId + "," + receiverId + "," + pid + ",@Content,'" + DbHelper.DateText(System.DateTime.Now) + "',@PostIP,0," + isPub + ");SELECT @@IDENTITY";
                 if (id > 0)
                 {
-                    sql = "update NT_gbook set SendID=" + senderId + ",RecID=" + receiverId + ",Content=@Content,PostTime='" + System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',PostIP=@PostIP where ID=" + id;
+                    sql = "update NT_gbook set SendID=" + senderId + ",RecID=" + receiverId + ",Content=@Content,PostTime='" + DbHelper.DateText(System.DateTime.Now) + "',PostIP=@PostIP where ID=" + id;
                 }
 
                 SqlParameter content1 = new SqlParameter("@Content", SqlDbType.NVarChar, 200);

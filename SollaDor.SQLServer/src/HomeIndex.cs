@@ -68,7 +68,7 @@ namespace SollaDor.SQLServer
                 DbHelper.ExecuteNonQuery(trans, CommandType.Text, querySqlString1, null);
                 // PostTime is DateTime.Now formatted as text by the server's culture and parsed
                 // again by SQL Server, not sent as a typed parameter.
-                string querySqlString2 = "insert into NT_Greet (UserID,FriendID,PostTime,PostIP,IsRead) values(" + fID + "," + uID + ",'" + DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',@PostIP,0)";
+                string querySqlString2 = "insert into NT_Greet (UserID,FriendID,PostTime,PostIP,IsRead) values(" + fID + "," + uID + ",'" + DbHelper.DateText(DateTime.Now) + "',@PostIP,0)";
                 // A null client IP is stored as an empty string.
                 SqlParameter paramPostIP = new SqlParameter("@PostIP", Public.GetClientIP() ?? string.Empty);
                 DbHelper.ExecuteNonQuery(trans, CommandType.Text, querySqlString2, paramPostIP);

@@ -31,7 +31,7 @@ namespace SollaDor.SQLServer
             try
             {
                 string cmdText = "insert into NT_Mood (UserID,Content,PostTime,PostIP,IsLock,mType,isRec) values ("
-                    + userId + ",@Content,'" + DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',@PostIP,0,@mType,0);SELECT @@IDENTITY";
+                    + userId + ",@Content,'" + DbHelper.DateText(DateTime.Now) + "',@PostIP,0,@mType,0);SELECT @@IDENTITY";
                 SqlParameter paramContent = new SqlParameter("@Content", SqlDbType.NVarChar, 1000);
                 paramContent.Value = content;
                 SqlParameter paramType = new SqlParameter("@mType", SqlDbType.NVarChar);

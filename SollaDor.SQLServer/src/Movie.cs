@@ -420,7 +420,7 @@ namespace SollaDor.SQLServer
 				{
 					// Editing an existing comment changes only its text, time and IP. Counters and
 					// the activity feed are left as they are.
-					cmdText="update NT_MovieComment set Comment=@Comment,PostTime='"+System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"',PostIP=@PostIP where ID="+Id ;
+					cmdText="update NT_MovieComment set Comment=@Comment,PostTime='"+DbHelper.DateText(System.DateTime.Now)+"',PostIP=@PostIP where ID="+Id ;
 					DbHelper.ExecuteNonQuery(trans,CommandType.Text,cmdText,par,ipPar);				
 				}
 				else
@@ -428,7 +428,7 @@ namespace SollaDor.SQLServer
 					// A new comment row starts with Score 0, the same value UpdateWanna uses.
 					// Select @@IDENTITY returns the new row ID, which is passed to the activity
 					// entry as ShareID.
-					cmdText="insert into NT_MovieComment(MovieID,UserID,Score,Comment,PostTime,PostIP) values ("+MovieID+","+UserID+",0,@Comment,'"+System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"',@PostIP);Select @@IDENTITY";
+					cmdText="insert into NT_MovieComment(MovieID,UserID,Score,Comment,PostTime,PostIP) values ("+MovieID+","+UserID+",0,@Comment,'"+DbHelper.DateText(System.DateTime.Now)+"',@PostIP);Select @@IDENTITY";
 					int ShareID=Convert.ToInt32(DbHelper.ExecuteScalar(trans,CommandType.Text,cmdText,par,ipPar));
 					// The per-movie comment counter rises only when a new row is created, never on
 					// an edit.
@@ -538,7 +538,7 @@ namespace SollaDor.SQLServer
 			{
 				SqlParameter ipPar=new SqlParameter("@PostIP",SqlDbType.VarChar,15);
 				ipPar.Value=Public.GetClientIP();
-				cmdText="insert into NT_MovieComment(MovieID,UserID,Score,Comment,PostTime,PostIP) values ("+MovieID+","+UserID+","+Score+",'','"+System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"',@PostIP)";
+				cmdText="insert into NT_MovieComment(MovieID,UserID,Score,Comment,PostTime,PostIP) values ("+MovieID+","+UserID+","+Score+",'','"+DbHelper.DateText(System.DateTime.Now)+"',@PostIP)";
 				DbHelper.ExecuteNonQuery(CommandType.Text,cmdText,ipPar);
 			}
 			
@@ -628,7 +628,7 @@ namespace SollaDor.SQLServer
 					{
 						SqlParameter ipPar=new SqlParameter("@PostIP",SqlDbType.VarChar,15);
 						ipPar.Value=Public.GetClientIP();
-						cmdText="Insert Into NT_MovieComment(MovieID,UserID,Score,PostTime,PostIP) Values("+MovieID+","+UserID+",0,'"+System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"',@PostIP)";
+						cmdText="Insert Into NT_MovieComment(MovieID,UserID,Score,PostTime,PostIP) Values("+MovieID+","+UserID+",0,'"+DbHelper.DateText(System.DateTime.Now)+"',@PostIP)";
 						DbHelper.ExecuteNonQuery(trans,CommandType.Text,cmdText,ipPar);
 					}
 					cmdText="update NT_Movie set Wanna=Wanna+1 where MovieID="+MovieID;
@@ -700,7 +700,7 @@ namespace SollaDor.SQLServer
 					{
 						SqlParameter ipPar=new SqlParameter("@PostIP",SqlDbType.VarChar,15);
 						ipPar.Value=Public.GetClientIP();
-						cmdText="Insert Into NT_MovieComment(MovieID,UserID,Score,PostTime,PostIP) Values("+MovieID+","+UserID+",-1,'"+System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+"',@PostIP)";
+						cmdText="Insert Into NT_MovieComment(MovieID,UserID,Score,PostTime,PostIP) Values("+MovieID+","+UserID+",-1,'"+DbHelper.DateText(System.DateTime.Now)+"',@PostIP)";
 						DbHelper.ExecuteNonQuery(trans,CommandType.Text,cmdText,ipPar);
 					}
 					cmdText="update NT_Movie set Wonna=Wonna+1 where MovieID="+MovieID;

@@ -39,11 +39,11 @@ namespace SollaDor.SQLServer
                 string sql = string.Empty;
                 if (flg == 0)
                 {
-                    sql = "insert into NT_NotePad (UserID,Content,LastPostTime,LastPostIP,IsLock,title,TXTime) values (@UserID,@Content,'" + DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',@PostIP,0,@Title,@Time)";
+                    sql = "insert into NT_NotePad (UserID,Content,LastPostTime,LastPostIP,IsLock,title,TXTime) values (@UserID,@Content,'" + DbHelper.DateText(DateTime.Now) + "',@PostIP,0,@Title,@Time)";
 				}
                 else if (flg == 1)
                 {
-                    sql = "update NT_NotePad set Content=@Content,LastPostTime='" + DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',LastPostIP=@PostIP,title=@Title,TXTime=@Time where UserID=@UserID and  ID=" + noteID;
+                    sql = "update NT_NotePad set Content=@Content,LastPostTime='" + DbHelper.DateText(DateTime.Now) + "',LastPostIP=@PostIP,title=@Title,TXTime=@Time where UserID=@UserID and  ID=" + noteID;
                 }
                 return DbHelper.ExecuteNonQuery(cn, CommandType.Text, sql, parm);
 

@@ -328,7 +328,7 @@ namespace SollaDor.SQLServer
                                        };
                 // PostTime is built from the server's local time as text, so how SQL Server parses
                 // it depends on the current culture's date format.
-                string sql = "insert into NT_shareComment (ShareID,UserID,Content,PostTime,PostIP,IsLock) values (" + ID + "," + UserID + ",@Content,'" + System.DateTime.Now.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "',@PostIP," + isLock + ");Select @@IDENTITY";
+                string sql = "insert into NT_shareComment (ShareID,UserID,Content,PostTime,PostIP,IsLock) values (" + ID + "," + UserID + ",@Content,'" + DbHelper.DateText(System.DateTime.Now) + "',@PostIP," + isLock + ");Select @@IDENTITY";
                 int R = Convert.ToInt32(DbHelper.ExecuteScalar(Transaction, System.Data.CommandType.Text, sql, prams));
                 if (R > 0)
                 {

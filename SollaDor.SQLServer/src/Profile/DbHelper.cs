@@ -11,6 +11,14 @@ namespace SollaDor.Profile
     /// </summary>
     public static class DbHelper
     {
+        /// <summary>
+        /// A date as SQL text that SQL Server reads the same whatever the server's culture.
+        /// </summary>
+        public static string DateText(DateTime value)
+        {
+            return value.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         private static SqlCommand PrepareCommand(DbConnection conn, DbTransaction trans, CommandType cmdType, string cmdText, DbParameter[] parms)
         {
             SqlCommand cmd = new SqlCommand(cmdText, (SqlConnection)conn);
