@@ -100,6 +100,14 @@ namespace SollaDor.Common
             return HttpUtility.HtmlEncode(str);
         }
 
+        /// <summary>
+        /// Text as the content of a JavaScript string in an HTML attribute, as in onclick="f('...')".
+        /// </summary>
+        public static string JsAttr(string str)
+        {
+            return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(str));
+        }
+
         public static string HtmlDecode(string str)
         {
             return HttpUtility.HtmlDecode(str);

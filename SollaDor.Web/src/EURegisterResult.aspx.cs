@@ -30,7 +30,7 @@ namespace SollaDor.Web
             _content += HttpUtility.HtmlEncode(_email);
             _content += "</strong>，请查收该邮件完成注册。</p>\r\n";            
             _content += "<p style=\"font-size: 14px;\">";
-            _content += "<button class=\"f-button\" onclick=\"window.open('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(SollaDor.Config.EmailConfig.GetEmailLoginUrl(_email))) + "')\">";
+            _content += "<button class=\"f-button\" onclick=\"window.open('" + Input.JsAttr(SollaDor.Config.EmailConfig.GetEmailLoginUrl(_email)) + "')\">";
             _content += " 点击这里登录你的邮箱</button></p>\r\n";
             
             _content += "<p style=\"color: #800;\">如果你长时间没有收到验证邮件，请看看是否在垃圾箱里</p><p style=\"margin-top:8px;\">如果确实没有收到验证邮件。请用你的注册邮箱给 " + Public.GetXMLValue("isEmailReturn") + " 发一封标题为“验证”的邮件，管理员将协助你激活帐号。</p>\r\n";

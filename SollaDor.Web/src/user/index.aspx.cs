@@ -707,7 +707,7 @@ namespace SollaDor.Web.user
                 {
                     html = quanR();
                     html = html + "<li><a href=\"" + rooDir + "/home/mail/to.aspx?userid=" + uID + "\">发送私信</a></li>";
-                    html = html + "<li><a href=\"javascript:\" onclick=\"javascript:Greet('" + uID + "','" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(userName)) + "','" + Photo1 + "');\">打招呼</a></li>";
+                    html = html + "<li><a href=\"javascript:\" onclick=\"javascript:Greet('" + uID + "','" + SollaDor.Common.Input.JsAttr(userName) + "','" + Photo1 + "');\">打招呼</a></li>";
                     string file = "~/user/config/xml/" + uID.ToString() + ".xml";
                     if (SollaDor.Common.Public.getXML(file, "isOpenGift", "0", 1) == "1")//如果打开兑换
                     {
@@ -715,7 +715,7 @@ namespace SollaDor.Web.user
                     }
                     if (IsFriend == 0)
                     {
-                        html = html + "<li><a href=\"javascript:;\" onclick=\"javascript:AddFrd(" + uID + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(userName)) + "','" + Photo1 + "','addok(" + uID + ")');\" id=\"add_as_friend\">加为好友</a></li>";
+                        html = html + "<li><a href=\"javascript:;\" onclick=\"javascript:AddFrd(" + uID + ",'" + SollaDor.Common.Input.JsAttr(userName) + "','" + Photo1 + "','addok(" + uID + ")');\" id=\"add_as_friend\">加为好友</a></li>";
                     }
                     else if (IsFriend == 3)
                     {
@@ -1460,7 +1460,7 @@ namespace SollaDor.Web.user
                 {
                     if (IsFriend == 2)
                     {
-                        list = list + "<span class=\"share\"><a href=\"javascript:ShowShareDiv(6," + uID + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(userName).Replace("%", "%25")) + "','','','" + GetUserID() + "');\">分享</a></span>";
+                        list = list + "<span class=\"share\"><a href=\"javascript:ShowShareDiv(6," + uID + ",'" + SollaDor.Common.Input.JsAttr(userName).Replace("%", "%25") + "','','','" + GetUserID() + "');\">分享</a></span>";
                     }
                 }
             }

@@ -177,7 +177,7 @@ namespace SollaDor.Web.user
 
                 ret = quanR();
                 ret += "<li><a href=\"" + rooDir + "/home/mail/to.aspx?userid=" + uID + "\">发送私信</a></li>";
-                ret += "<li><a href=\"javascript:\" onclick=\"javascript:Greet('" + uID + "','" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(userName)) + "','" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Photo1)) + "');\">打招呼</a></li>";
+                ret += "<li><a href=\"javascript:\" onclick=\"javascript:Greet('" + uID + "','" + Input.JsAttr(userName) + "','" + Input.JsAttr(Photo1) + "');\">打招呼</a></li>";
 
                 string xmlFile = "~/user/config/xml/" + uID.ToString() + ".xml";
                 if (Public.getXML(xmlFile, "isOpenGift", "0", 1) == "1")

@@ -56,7 +56,7 @@ namespace SollaDor.Web.Inc.Ajax
                 if (type == "mini")
                 {
                     _List += showMiniList(Convert.ToInt32(id), type, cid);
-                    _List += "<input type=\"text\" name=\"submitMiniBlogSend_" + id + "\"  class=\"f-text\"maxlength=\"100\"   size=\"35\"   id=\"submitMiniBlogSend_" + id + "\"  /> <input onclick=\"saveDataComment('" + UserID + "','mini','" + id + "','submitMiniBlogSend_" + id + "','0','1','mini_" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(cid)) + "')\" type=\"button\"  class=\"f-button\" name=\"rebutton\" id=\"rebutton\" value=\"回复\" />";
+                    _List += "<input type=\"text\" name=\"submitMiniBlogSend_" + id + "\"  class=\"f-text\"maxlength=\"100\"   size=\"35\"   id=\"submitMiniBlogSend_" + id + "\"  /> <input onclick=\"saveDataComment('" + UserID + "','mini','" + id + "','submitMiniBlogSend_" + id + "','0','1','mini_" + Input.JsAttr(cid) + "')\" type=\"button\"  class=\"f-button\" name=\"rebutton\" id=\"rebutton\" value=\"回复\" />";
                 }
                 //输出评论内容
                 Response.Write(_List);
@@ -78,7 +78,7 @@ namespace SollaDor.Web.Inc.Ajax
                 string _cmldele = string.Empty;
                 if (dr["Commentator"].ToString() == UserID.ToString())
                 {
-                    _cmldele = "<span class=\"delete\"><a href=\"javascript:void(0);\" class=\"m-del\" title=\"删除\" onclick=\"deleteComment('" + dr["Commentator"].ToString() + "','mini','" + dr["ID"].ToString() + "','mini_" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Cid)) + "','" + dr["MiniBlogID"].ToString() + "','" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Cid)) + "');\">x</a>";
+                    _cmldele = "<span class=\"delete\"><a href=\"javascript:void(0);\" class=\"m-del\" title=\"删除\" onclick=\"deleteComment('" + dr["Commentator"].ToString() + "','mini','" + dr["ID"].ToString() + "','mini_" + Input.JsAttr(Cid) + "','" + dr["MiniBlogID"].ToString() + "','" + Input.JsAttr(Cid) + "');\">x</a>";
                 }
                 _CommentList += " <img src=\"/images/comments.gif\" /> <a href=\"/user/?r=" + dr["Commentator"].ToString() + "\">" + _u_name + "</a> <span style=\"color:#666666;\">" + dr["Content"].ToString() + " " + _cmldele + " &nbsp; " + Public.getTimeSpan(Convert.ToDateTime(dr["PostTime"].ToString())) + "</span><br />";
             }

@@ -78,7 +78,7 @@ public class showPoint : SollaDor.UI.Page.UserPage
             if (dr.Read())
             {
                 content = content + "<div class=\"cpstr\"> &nbsp; &bull; 积分：<span>" + dr["integral"] + "</span>  <br /> &nbsp; &bull; " + UiConfig.gName + "：<span>" + dr["inteyb"] + "</span></div>";
-                content = content + "<div class=\"cpstr\"> &nbsp; <a href=\"javascript:void(0);\" onclick=\"javascript:showPointHistory('1','" + JsArg(sTime) + "','" + JsArg(eTime) + "');\">查看记录</a> &nbsp;&nbsp;  <a href=\"" + rooDir + "/help/?a=point\" style=\"cursor:help;\" target=\"_blank\"><span style=\"color:Red;\">如何获得积分和" + UiConfig.gName + "</span></a></div>";
+                content = content + "<div class=\"cpstr\"> &nbsp; <a href=\"javascript:void(0);\" onclick=\"javascript:showPointHistory('1','" + SollaDor.Common.Input.JsAttr(sTime) + "','" + SollaDor.Common.Input.JsAttr(eTime) + "');\">查看记录</a> &nbsp;&nbsp;  <a href=\"" + rooDir + "/help/?a=point\" style=\"cursor:help;\" target=\"_blank\"><span style=\"color:Red;\">如何获得积分和" + UiConfig.gName + "</span></a></div>";
             }
             dr.Close();
 
@@ -97,11 +97,6 @@ public class showPoint : SollaDor.UI.Page.UserPage
             Response.Write(str + "<div class=\"content padding10\">" + content + "</div>");
         }
         Response.End();
-    }
-
-    private static string JsArg(string value)
-    {
-        return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(value));
     }
 
     private static string JsUrlArg(string value)

@@ -161,7 +161,7 @@ namespace SollaDor.Web.home.network
 
         private static string JsArg(object v)
         {
-            return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Convert.ToString(v)).Replace("%", "\\x25"));
+            return SollaDor.Common.Input.JsAttr(Convert.ToString(v)).Replace("%", "\\x25");
         }
 
         #endregion

@@ -220,7 +220,7 @@ namespace SollaDor.Web.home.ram
                 {
                     // The name and picture are JavaScript-escaped, then attribute-encoded, because
                     // they sit inside a quoted JS string in an onclick attribute.
-                    reHTML = "<li id=\"li_req_" + fuid + "\"><a href=\"javascript:void(0);\" onclick=\"AddFriend(" + fuid + ",'" + System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(unm))) + "','" + System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(Convert.ToString(upic))) + "','li_req_" + fuid + "');\" class=\"complexlink friend-add\">加为好友</a></li>\r\n";
+                    reHTML = "<li id=\"li_req_" + fuid + "\"><a href=\"javascript:void(0);\" onclick=\"AddFriend(" + fuid + ",'" + Input.JsAttr(Convert.ToString(unm)) + "','" + Input.JsAttr(Convert.ToString(upic)) + "','li_req_" + fuid + "');\" class=\"complexlink friend-add\">加为好友</a></li>\r\n";
                 }
                 else if (relState == 3)
                 {

@@ -248,11 +248,6 @@ namespace SollaDor.Web.home.search
             return Uri.EscapeDataString(value ?? string.Empty);
         }
 
-        private static string EscapeScriptAttr(object value)
-        {
-            return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(Convert.ToString(value)));
-        }
-
 
         protected string AddFriend(object uid, object unm)
         {
@@ -261,7 +256,7 @@ namespace SollaDor.Web.home.search
             #region
             if (base.isTimeOut())
             {
-                returnstr = "<div id=\"li_req_" + uid.ToString() + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + uid.ToString() + ",'" + EscapeScriptAttr(unm) + "','" + headPath.ToString() + "','li_req_" + uid.ToString() + "');\">加为好友</a></div>";
+                returnstr = "<div id=\"li_req_" + uid.ToString() + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + uid.ToString() + ",'" + Input.JsAttr(Convert.ToString(unm)) + "','" + headPath.ToString() + "','li_req_" + uid.ToString() + "');\">加为好友</a></div>";
                 return returnstr;
             }
             int nsf_id = Convert.ToInt32(uid);
@@ -271,7 +266,7 @@ namespace SollaDor.Web.home.search
                 int relstate = f.GetRelation(GetUserID(), nsf_id); //判断是否为好友
                 if (relstate == 0)
                 {
-                    returnstr = "<div id=\"li_req_" + nsf_id + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + nsf_id + ",'" + EscapeScriptAttr(unm) + "','" + headPath + "','li_req_" + uid + "');\">加为好友</a></div>";
+                    returnstr = "<div id=\"li_req_" + nsf_id + "\"><a href=\"javascript:void(0);\" onclick=\"javascript:AddFriend(" + nsf_id + ",'" + Input.JsAttr(Convert.ToString(unm)) + "','" + headPath + "','li_req_" + uid + "');\">加为好友</a></div>";
 
                 }
                 else if (relstate == 3)

@@ -318,7 +318,7 @@ namespace SollaDor.Web.user.Album
             int FriendStatusID = F.GetRelation(GetUserID(), UserID_Invited);
             if (FriendStatusID == 0)//请求添加
             {
-                strHTML = "<li id=\"li_req_" + UserID_Invited + "\"><a href=\"javascript:AddFriend(" + UserID_Invited + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(unm).Replace("%", "\\x25")) + "','" + upic + "','li_req_" + uid + "');\">加为好友</a></li>\r\n";
+                strHTML = "<li id=\"li_req_" + UserID_Invited + "\"><a href=\"javascript:AddFriend(" + UserID_Invited + ",'" + Input.JsAttr(unm).Replace("%", "\\x25") + "','" + upic + "','li_req_" + uid + "');\">加为好友</a></li>\r\n";
             }
             else if (FriendStatusID == 3)//等待验证
             {

@@ -21,7 +21,7 @@ namespace SollaDor.Web.inc.Ajax.friend
             string val = Request.QueryString["id"];
             string cName = Request.QueryString["cname"];
             string valAttr = HttpUtility.HtmlAttributeEncode(val);
-            string valJs = HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(val));
+            string valJs = SollaDor.Common.Input.JsAttr(val);
             if (act == "show")
             {
                 Response.Write("<form id=\"form_" + valAttr + "\" name=\"form_" + valAttr + "\" method=\"post\" action=\"\">" +
@@ -33,7 +33,7 @@ namespace SollaDor.Web.inc.Ajax.friend
                 string str = string.Empty;
                 Friend fd = new Friend();
                 fd.UpdateFriendClass(UserID, cName, Convert.ToInt32(val));
-                string cNameJs = HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(cName));
+                string cNameJs = SollaDor.Common.Input.JsAttr(cName);
                 string strNew = str + "<a href=\"" + rooDir + "/home/friend/?c=" + valAttr + "\">" + HttpUtility.HtmlEncode(cName) + " &nbsp; <span style=\"display:none;\" id=\"edit_" + valAttr + "\" onclick=\"aedit('" + valJs + "','" + cNameJs + "');return false;\" class=\"c999\">编辑</span></a>";
                 str = strNew;
                 Response.Write(str);

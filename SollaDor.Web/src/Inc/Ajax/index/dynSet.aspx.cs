@@ -22,7 +22,7 @@ namespace SollaDor.Web.inc.Ajax.index
             string uid = Request.QueryString["uid"];
             if (action == "clear")
             {
-                string uidJs = HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(uid));
+                string uidJs = Input.JsAttr(uid);
                 //屏蔽某人动态
                 Response.Write("<div class=\"f_box1\">" +
                  "<div class=\"boxtitle chengse\">" +

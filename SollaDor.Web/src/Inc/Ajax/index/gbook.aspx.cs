@@ -98,7 +98,7 @@ namespace SollaDor.Web.inc.Ajax.index
 
                 }
                 //加载回复框
-                string resText = "<div id=\"bookform_" + pid + "\"><form id=\"form1\" name=\"form1\" method=\"post\" action=\"\"><textarea name=\"repcontent_" + pid + "\" id=\"repcontent_" + pid + "\" cols=\"50\" maxlength=\"200\" class=\"f-text\" rows=\"4\"></textarea> <div><input type=\"button\" name=\"buttonbook\" id=\"buttonbook\" class=\"f-button\" onclick=\"sendreplybook('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(recID)) + "','" + SendID + "','" + pid + "')\" value=\"提交回复\" /> <span style=\"display: none;\" id=\"sendstate_" + pid + "\" class=\"showSumbitflow\">正在发送，请稍候……</span></div></form></div>";
+                string resText = "<div id=\"bookform_" + pid + "\"><form id=\"form1\" name=\"form1\" method=\"post\" action=\"\"><textarea name=\"repcontent_" + pid + "\" id=\"repcontent_" + pid + "\" cols=\"50\" maxlength=\"200\" class=\"f-text\" rows=\"4\"></textarea> <div><input type=\"button\" name=\"buttonbook\" id=\"buttonbook\" class=\"f-button\" onclick=\"sendreplybook('" + Input.JsAttr(recID) + "','" + SendID + "','" + pid + "')\" value=\"提交回复\" /> <span style=\"display: none;\" id=\"sendstate_" + pid + "\" class=\"showSumbitflow\">正在发送，请稍候……</span></div></form></div>";
                 dr.Close();
                 Response.Write("<div class=\"line-none\"></div><div style=\"padding-left:18px;\">" + repaycontent + resText + "</div>");
                 Response.End();
