@@ -406,6 +406,15 @@ namespace SollaDor.UI.Page
             this.Context.Response.End();
         }
 
+        /// <summary>
+        /// True when the request names a page of another host as its referrer.
+        /// </summary>
+        protected bool FromOtherSite()
+        {
+            Uri referrer = Request.UrlReferrer;
+            return referrer != null && !string.Equals(referrer.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
+        }
+
         protected void ShowErr(string ErrInfo, HtmlContainerControl DivID)
         {
             DivID.Style.Value = "display:";

@@ -38,8 +38,7 @@ namespace SollaDor.Web.inc.Ajax
                 string act = Request.QueryString["r"];
                 if (act == "save")
                 {
-                    Uri referrer = Request.UrlReferrer;
-                    if (referrer != null && !string.Equals(referrer.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase))
+                    if (FromOtherSite())
                     {
                         Response.End();
                     }

@@ -58,8 +58,7 @@ namespace SollaDor.Web.inc.Ajax.mood
             }
             else
             {
-                Uri referrer = base.Request.UrlReferrer;
-                if (referrer != null && !string.Equals(referrer.Host, base.Request.Url.Host, StringComparison.OrdinalIgnoreCase))
+                if (FromOtherSite())
                 {
                     base.Response.End();
                 }
