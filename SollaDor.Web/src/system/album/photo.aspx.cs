@@ -81,9 +81,15 @@ namespace SollaDor.Web.system.album
             }
         }
 
+        // The ids of the ticked photos; none when nothing is ticked.
+        private string[] CheckedIDs()
+        {
+            return (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         protected void delPhoto_Click(object sender, EventArgs e)
         {
-            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strArray = CheckedIDs();
             for (int i = 0; i < strArray.Length; i++)
             {
                 delPhotofuc(Convert.ToInt32(strArray[i]));
@@ -118,7 +124,7 @@ namespace SollaDor.Web.system.album
 
         protected void setCover_Click(object sender, EventArgs e)
         {
-            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strArray = CheckedIDs();
             Photo photo = new Photo();
             for (int i = 0; i < strArray.Length; i++)
             {
@@ -129,7 +135,7 @@ namespace SollaDor.Web.system.album
 
         protected void unlockPhoto_Click(object sender, EventArgs e)
         {
-            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strArray = CheckedIDs();
             Photo photo = new Photo();
             for (int i = 0; i < strArray.Length; i++)
             {
@@ -140,7 +146,7 @@ namespace SollaDor.Web.system.album
 
         protected void lockPhoto_Click(object sender, EventArgs e)
         {
-            string[] strArray = (base.Request.Form["albumchkedid"] ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strArray = CheckedIDs();
             Photo photo = new Photo();
             for (int i = 0; i < strArray.Length; i++)
             {
