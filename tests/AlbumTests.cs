@@ -272,8 +272,9 @@ namespace SollaDor.Tests
         [Fact]
         public void WebcamPictureBecomesHeadPicture()
         {
-            Member(out int uid);
-            Assert.Equal("保存成功", SavePicture(60, 50, 60 * 50, uid));
+            Site s = Member(out int uid);
+            Assert.Equal("请登录后进行操作", SavePicture(60, 50, 60 * 50, uid, new Site()));
+            Assert.Equal("保存成功", SavePicture(60, 50, 60 * 50, uid, s));
             int photo = Convert.ToInt32(Site.Scalar("select Portrait from NT_User where UserID=@p0", uid));
             Assert.Equal(0, Site.Scalar("select PhotoType from NT_Photo where PhotoID=@p0", photo));
             string file = (string)Site.Scalar("select FilePath from NT_Photo where PhotoID=@p0", photo);
@@ -282,15 +283,15 @@ namespace SollaDor.Tests
             using (Image small = Image.FromFile(Web + "uploads/head/1/" + file))
                 Assert.Equal(new Size(48, 48), small.Size);
 
-            Assert.Equal("Picture size does not match the pixel data.", SavePicture(60, 50, 10, uid));
+            Assert.Equal("Picture size does not match the pixel data.", SavePicture(60, 50, 10, uid, s));
             Assert.Equal(photo, Site.Scalar("select Portrait from NT_User where UserID=@p0", uid));
         }
 
         [Fact]
         public void AdminPhotoListShowsWebcamPicture()
         {
-            Member(out int uid);
-            SavePicture(60, 50, 60 * 50, uid);
+            Site m = Member(out int uid);
+            SavePicture(60, 50, 60 * 50, uid, m);
             string file = (string)Site.Scalar("select FilePath from NT_Photo p join NT_User u on u.Portrait=p.PhotoID where u.UserID=@p0", uid);
             string page = AdminTests.Admin().Get("/system/album/photo.aspx?key=" + Site.Scalar("select UserName from NT_User where UserID=@p0", uid));
             Site s = new Site();
@@ -299,8 +300,8 @@ namespace SollaDor.Tests
             Assert.Equal(200, s.Status);
         }
 
-        // Calls UploadPhoto.asmx as a SOAP client does, with a blue picture given as that many ARGB values.
-        static string SavePicture(int width, int height, int pixels, int uid)
+        // Calls UploadPhoto.asmx as a SOAP client in the browser's page does, with its cookies and a blue picture given as that many ARGB values.
+        static string SavePicture(int width, int height, int pixels, int uid, Site browser)
         {
             string[] data = new string[pixels];
             for (int i = 0; i < pixels; i++) data[i] = 0xFF336699u.ToString();
@@ -311,6 +312,7 @@ namespace SollaDor.Tests
             {
                 c.Headers["Content-Type"] = "text/xml; charset=utf-8";
                 c.Headers["SOAPAction"] = "\"http://webservices.example/webservices/SavePicture\"";
+                c.Headers[HttpRequestHeader.Cookie] = browser.Cookies.GetCookieHeader(new Uri(Site.Root));
                 string answer = Encoding.UTF8.GetString(c.UploadData(Site.Root + "/UploadPhoto.asmx", Encoding.UTF8.GetBytes(envelope)));
                 return System.Text.RegularExpressions.Regex.Match(answer, "<SavePictureResult>(.*)</SavePictureResult>").Groups[1].Value;
             }

@@ -27,6 +27,11 @@ namespace WebService
         {
             try
             {
+                int uid = Public.GetUserID();
+                if (uid == 0 || uid != Convert.ToInt32(userid))
+                {
+                    return "请登录后进行操作";
+                }
                 string[] array = bitmap_data.Split(new char[] { ',' });
                 if (pic_width <= 0 || pic_height <= 0 || (long)pic_width * pic_height > array.Length)
                 {
