@@ -46,7 +46,7 @@ namespace SollaDor.Web.system.app
                 int num = 0;
                 string str2 = base.Request.QueryString["value"];
                 int.TryParse(base.Request.QueryString["id"], out num);
-                if (!string.IsNullOrEmpty(s))
+                if (!string.IsNullOrEmpty(s) && !FromOtherSite())
                 {
                     switch (s.ToLower())
                     {
