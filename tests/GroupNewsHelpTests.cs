@@ -62,8 +62,11 @@ namespace SollaDor.Tests
             Assert.Contains(topic, member.Get("/home/group/"));
             Assert.Contains(memberName, owner.Get("/home/group/member.aspx?GroupID=" + gid));
 
+            int stayerId; string stayerName;
+            Member(out stayerId, out stayerName).Get("/home/group/group.aspx?Action=Join&GroupID=" + gid);
             member.Get("/home/group/out.aspx?GroupID=" + gid);
             Assert.Equal(0, Site.Scalar("select count(*) from NT_GroupMember where GroupID=@p0 and UserID=@p1 and Grade<3", gid, memberId));
+            Assert.Equal(1, Site.Scalar("select count(*) from NT_Dyn where cID=@p0 and UserID=@p1 and DynType='joingroup'", gid, stayerId));
             Assert.DoesNotContain(topic, member.Get("/home/group/"));
         }
 

@@ -99,7 +99,7 @@ namespace SollaDor.SQLServer
 					}
 
 					//删除动态
-					str="delete from NT_dyn where cID="+GroupID+" and (dynType='joingroup' or dynType='posttopic')";
+					str="delete from NT_dyn where cID="+GroupID+" and UserID="+UserID+" and (dynType='joingroup' or dynType='posttopic')";
 					DbHelper.ExecuteNonQuery(tran,CommandType.Text,str);
 
 					str="Update [NT_UserGroup] Set [Members]=[Members]-1 Where [GroupID]="+GroupID;
