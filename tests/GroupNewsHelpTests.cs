@@ -181,6 +181,11 @@ namespace SollaDor.Tests
             string found = s.Get("/help/index.aspx?key=" + Uri.EscapeDataString(title));
             Assert.Contains(title, found);
             Assert.DoesNotContain("如何注册和登录", found);
+            for (int i = 0; i < 20; i++) Site.Scalar("insert into NT_Help (SN,ClassID,Title,Content,SortNum,CreatTime) values (@p0,0,@p0,'',0,getdate())", title + i);
+            string next = Regex.Match(s.Get("/help/index.aspx?key=" + Uri.EscapeDataString(title)), "href=\"(index.aspx[^\"]*Page=2)\"").Groups[1].Value;
+            string second = s.Get("/help/" + next);
+            Assert.Contains(title + "9", second);
+            Assert.Equal(1, Regex.Matches(second, "index.aspx\\?r=").Count);
             Assert.Contains("<p>帮助正文</p>", s.Get("/help/index.aspx?r=" + id));
             Assert.Contains("找不到相关帮助", s.Get("/help/index.aspx?r=999999"));
         }

@@ -89,7 +89,7 @@ namespace SollaDor.Web.help
             }
             if (counts > 20)
             {
-                this.DivPage.InnerHtml = PageNavigator.Pagination(page, pageCount, "index.aspx");
+                this.DivPage.InnerHtml = PageNavigator.Pagination(page, pageCount, string.IsNullOrEmpty(key) ? "index.aspx" : "index.aspx?key=" + HttpUtility.UrlEncode(key));
             }
         }
     }
