@@ -541,7 +541,7 @@ namespace SollaDor.SQLServer
                             }
                             if (ItemID == 6)
                             {//邀请好友
-                                strSql = "select DISTINCT b.UserName from  NT_FriendInvite a inner join NT_User b on a.UserID=b.UserID  where a.UserID=@userid and Reply=0 and  Method=1 and a.PostTime<(getdate()-" + day + ")";
+                                strSql = "select DISTINCT b.UserName from  NT_FriendInvite a inner join NT_User b on a.InviteeID=b.UserID  where a.UserID=@userid and Reply=1 and  Method=1 and a.PostTime<(getdate()-" + day + ")";
                                 strHtml += getEmailUser(conn, strSql, "个人接受你的邀请加入了示例社区，分别是：", par);
                             }
                             if (ItemID == 7)
