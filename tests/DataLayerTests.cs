@@ -54,5 +54,13 @@ namespace SollaDor.Tests
             Assert.False(found(0, 1989, 2));
             Assert.False(found(0, 0, 0));
         }
+
+        [Fact]
+        public void NotepadIsOpenOnlyToItsOwner()
+        {
+            Notepad notepad = new Notepad();
+            Assert.True(notepad.Authority(7, 7));
+            Assert.False(notepad.Authority(0, 7));
+        }
     }
 }

@@ -90,7 +90,7 @@ namespace SollaDor.SQLServer
 
         bool INotepad.Authority(int guest, int masterid)
         {
-            return true;
+            return guest == masterid;
         }
         #endregion
     }
