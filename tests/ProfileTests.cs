@@ -233,11 +233,13 @@ namespace SollaDor.Tests
             Upload(s, true);
             Assert.Contains("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid));
             Assert.DoesNotContain("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid + "&a=logs"));
-            Assert.Contains("确定要屏蔽此用户的动态", s.Get("/Inc/Ajax/index/dynSet.aspx?a=clear&uid=7"));
-            s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=17");
-            s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=7");
-            s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=9");
-            Assert.Contains("<cleardyn>17,7,9,</cleardyn>", s.Get("/user/config/xml/" + uid + ".xml"));
+            // Other members' ids, one the tail of another (as 7 of 17), never the member's own.
+            string n = (uid + 1).ToString(), m = (uid + 2).ToString();
+            Assert.Contains("确定要屏蔽此用户的动态", s.Get("/Inc/Ajax/index/dynSet.aspx?a=clear&uid=" + n));
+            s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=1" + n);
+            s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=" + n);
+            s.Get("/Inc/Ajax/index/dynSet.aspx?a=save&uid=" + m);
+            Assert.Contains("<cleardyn>1" + n + "," + n + "," + m + ",</cleardyn>", s.Get("/user/config/xml/" + uid + ".xml"));
             Assert.Contains("更换了头像", s.Get("/home/space/dyn.aspx?r=" + uid));
         }
 
