@@ -312,8 +312,7 @@ namespace SollaDor.SQLServer
         
         /// <summary>
         /// Inserts a comment, then adds an optional activity entry and a notice to the share's
-        /// owner. A SqlException rolls everything back and is swallowed, so callers cannot tell
-        /// that it failed.
+        /// owner. A SqlException rolls everything back and is thrown on to the caller.
         /// </summary>
         public void PostComment(int ID, int UserID, string Content, int isLock)
         {
@@ -348,6 +347,7 @@ namespace SollaDor.SQLServer
             catch (SqlException)
             {
                 Transaction.Rollback();
+                throw;
             }
             finally
             {
