@@ -151,11 +151,11 @@ namespace SollaDor.Tests
         public void ActivityApiAddsListsGetsAndDeletes()
         {
             int uid = Site.NewUser(Site.Unique("act"), "pass123");
-            int id = int.Parse(Api("Activity", "Add", uid + ",{UserID} played {0} {1},chess|3"));
+            int id = int.Parse(Api("Activity", "Add", uid + ",{UserID} played {0}, {1},chess|3"));
             Assert.Equal(id, Site.Scalar("select max(ActiveID) from App_Activity where UserID=@p0", uid));
             string list = Api("Activity", "GetList", uid + ",5");
             Assert.Contains("<ActiveID>" + id + "</ActiveID>", list);
-            Assert.Contains("played chess 3", list);
+            Assert.Contains("played chess, 3", list);
             Assert.Contains("<ActiveID>" + id + "</ActiveID>", Api("Activity", "GetInfo", uid + "," + id));
 
             Assert.Equal("1", Api("Activity", "Del", id.ToString()));
@@ -179,9 +179,9 @@ namespace SollaDor.Tests
         public void NotificationApiSendsAndReadsTheUsersNotices()
         {
             int from = Site.NewUser(Site.Unique("nfrom"), "pass123"), to = Site.NewUser(Site.Unique("nto"), "pass123");
-            Assert.Equal("1", Api("Notification", "Send", from + "," + to + ",hello there,10.0.0.1"));
+            Assert.Equal("1", Api("Notification", "Send", from + "," + to + ",hello, there,10.0.0.1"));
             string notices = Api("Notification", "GetNotice", to.ToString());
-            Assert.Contains("<Notice>hello there</Notice>", notices);
+            Assert.Contains("<Notice>hello, there</Notice>", notices);
             Assert.Contains("<PostIP>10.0.0.1</PostIP>", notices);
             Assert.DoesNotContain("<Row>", Api("Notification", "GetNotice", from.ToString()));
         }

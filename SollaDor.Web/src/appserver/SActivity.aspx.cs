@@ -68,8 +68,9 @@ namespace SollaDor.Web.appserver
                 return;
             }
 
-            Content = s[1];
-            try { Params = s[2]; }
+            // Content may hold commas; Params is the last field.
+            Content = string.Join(",", s, 1, Math.Max(1, s.Length - 2));
+            try { Params = s[Math.Max(2, s.Length - 1)]; }
             catch { }
 
             AppActiveInfo info = new AppActiveInfo();

@@ -59,7 +59,7 @@ namespace SollaDor.Web.appserver
         {
             NoticeInfo ni = new NoticeInfo();
             string[] noticeinfo = param.Split(',');
-            if (noticeinfo.Length != 4)
+            if (noticeinfo.Length < 4)
             {
                 Response.Write(105);
                 return;
@@ -70,8 +70,9 @@ namespace SollaDor.Web.appserver
             DateTime postTime = DateTime.Now;
             int.TryParse(noticeinfo[0], out fromUid);
             int.TryParse(noticeinfo[1], out toUid);
-            title = noticeinfo[2];
-            ip = noticeinfo[3];
+            // The notice may hold commas; the IP is the last field.
+            title = string.Join(",", noticeinfo, 2, noticeinfo.Length - 3);
+            ip = noticeinfo[noticeinfo.Length - 1];
 
             ni.AppID = AppID;
             ni.Sender = fromUid;
