@@ -118,6 +118,10 @@ namespace SollaDor.Tests
             Assert.Contains("来吧", page);
             Assert.Contains("value=\"" + email + "\"", page);
 
+            Site e = new Site();
+            e.PostBack("/InviteReg.aspx?r=" + code, Site.Fields("TxtName", name, "TxtPassword", "pass123", "Slctgender", "", "SlctProvince", "1", "SlctCity", "7"));
+            Assert.Contains("所有项目必须填写", Uri.UnescapeDataString(e.Url));
+            Assert.Null(User("UserID", email));
             s.PostBack("/InviteReg.aspx?r=" + code, Site.Fields("TxtName", name, "TxtPassword", "pass123", "Slctgender", "0", "SlctProvince", "1", "SlctCity", "7"));
             Assert.Contains("/home/space/edit.aspx?f=1", s.Url);
             int id = Convert.ToInt32(User("UserID", email));

@@ -144,7 +144,6 @@ namespace SollaDor.Web
 
             UserBasicInfo baseinfo = new UserBasicInfo();
             bool isIncomplete = false;
-            baseinfo.Sex = Convert.ToInt32(Request["Slctgender"]);
             if (string.IsNullOrEmpty(Request["Slctgender"])) { isIncomplete = true; }
 
             if (isIncomplete)
@@ -152,6 +151,7 @@ namespace SollaDor.Web
                 error = "所有项目必须填写！";
                 Response.Redirect(rooDir + "/?r=" + Input.URLEncode(error));
             }
+            baseinfo.Sex = Convert.ToInt32(Request["Slctgender"]);
             EnumRegister ev = user.InviterRegister(info, baseinfo, mode, Request["r"], out id);
 
             if (ev == EnumRegister.Succeed || ev == EnumRegister.EmailEnable)
