@@ -49,8 +49,8 @@ namespace SollaDor.Tests
             int a;
             Site sa = Member(out a);
             string title = Site.Unique("s2");
-            Assert.Equal("SaveSharesuccess", sa.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=2&stitle=" + title + "&scontent=pic&shareID=5"));
-            Assert.Equal(5, Site.ScalarInt("select CaseID from NT_Share where Title=@p0 and ShareType=2 and UserID=@p1", title, a));
+            Assert.Equal("SaveSharesuccess", sa.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=2&stitle=" + title + "&scontent=pic&shareID=40000"));
+            Assert.Equal(40000, Site.ScalarInt("select CaseID from NT_Share where Title=@p0 and ShareType=2 and UserID=@p1", title, a));
             Share(sa, title);
             Assert.Equal("http://example.com/" + title, Site.Scalar("select URL from NT_Share where Title=@p0 and ShareType=1", title));
             sa.Get("/Inc/Ajax/ShareOperator.aspx?action=add&ShareType=1&ShareUrl=https://example.com/s&stitle=" + title + "s&scontent=d&shareID=0");

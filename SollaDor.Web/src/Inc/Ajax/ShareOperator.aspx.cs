@@ -39,7 +39,7 @@ namespace SollaDor.Web.Inc.Ajax
                 model.Title = stitle;
                 model.Description = scontent;
                 model.Url = string.Empty;
-                model.CaseID = Convert.ToInt16(shareID);
+                model.CaseID = Convert.ToInt32(shareID);
 
                 switch (ShareType)
                 {
