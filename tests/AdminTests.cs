@@ -412,6 +412,14 @@ namespace SollaDor.Tests
             a.Get("/system/sys/Area.aspx?Type=del&id=" + id);
             Assert.Equal(0, Site.ScalarInt("select count(*) from NT_Dict_Area where ID=@p0", id));
             Assert.Contains("/Area.aspx", a.Url);
+
+            // the next page of a search lists the rest of what it found
+            string key = Site.Unique("rs");
+            for (int i = 0; i < 21; i++) Site.Scalar("insert into NT_Dict_Area (ParentID, Name) values (1, @p0)", key + i);
+            string found = a.PostBack("/system/sys/Area.aspx", Site.Fields("Key", key, "Button1", "搜索"));
+            string next = a.Get("/system/sys/" + WebUtility.HtmlDecode(Regex.Match(found, "href=\"([^\"]*Page=2)\"").Groups[1].Value));
+            Site.Scalar("delete from NT_Dict_Area where Name like @p0", key + "%");
+            Assert.Single(Regex.Matches(next, ">" + key + "\\d+<"));
         }
 
         [Fact]

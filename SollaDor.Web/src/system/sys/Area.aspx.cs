@@ -57,6 +57,7 @@ namespace SollaDor.Web.system.sys
                 {
                     if (!Page.IsPostBack)
                     {
+                        Key.Text = Request.QueryString["key"];
                         LoadList();
                     }
                 }
@@ -89,7 +90,7 @@ namespace SollaDor.Web.system.sys
 			}
             if (recordCount > 20)
             {
-                DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(pageIndex, pageCount, "Area.aspx");
+                DivPage.InnerHtml = SollaDor.UI.Control.PageNavigator.Pagination(pageIndex, pageCount, "Area.aspx?key=" + HttpUtility.UrlEncode(Key.Text));
             }
 
 		}
